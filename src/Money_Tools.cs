@@ -1,0 +1,8 @@
+using UnityEngine;
+using Facebook.Unity;
+
+public class Money_Tools : MonoBehaviour
+{
+
+  
+}

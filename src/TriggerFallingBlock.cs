@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+
+public class TriggerFallingBlock : BaseTriggerBox
+{
+    public FallingData data;
+
+    Dictionary<GameObject, Vector3> m_blockPosDic = new Dictionary<GameObject, Vector3>();
+    List<GameObject> m_fallingList = new List<GameObject>();
+    
+    Transform m_model;
+
+    public override void Read(string info)
+    {
+        data = JsonUtility.FromJson<FallingData>(info);
+    }
+
+    public override string Write()
+    {
+        return JsonUtility.ToJson(data);
+    }
+
+    public override void Initialize()
+    {
+        base.Initialize();
+        m_model = transform.Find("model");
+        for (int i = 0; i < m_model.childCount; i++)
+        {
+            Transform tran = m_model.GetChild(i);
+            // World positions at init are the rest positions; Reset puts the blocks back there and
+            // the 30-unit fall limit is measured from them.
+            m_blockPosDic[tran.gameObject] = tran.position;
+        }
+    }
+
+
+    public override void TriggerEnter(Ball ball)
+    {
+        int nDropIndex = 0;
+        foreach (var item in m_blockPosDic.Keys)
+        {
+            // Block i starts falling at i * IntervalTime seconds, in dictionary order; for
+            // example, 0.2 gives 0, 0.2, 0.4 and so on.
+            CoroutineManager.CreateCoroutine(CoroutineManagerType.FALLING_BLOCK, waiteDrop(item, nDropIndex * data.IntervalTime));
+            nDropIndex++;
+        }
+    }
+
+    IEnumerator waiteDrop(GameObject fallingObj ,float time)
+    {
+        yield return new WaitForSeconds(time);
+        m_fallingList.Add(fallingObj);
+    }
+
+
+    [System.Serializable]
+    public struct FallingData
+    {
+        public float IntervalTime;
+        public float FallingSpeed;
+    }
+
+
+    public override void UpdateElement()
+    {
+        base.UpdateElement();
+
+        for(int i = 0; i < m_fallingList.Count; i++)
+        {
+            Transform tran = m_fallingList[i].transform;
+            tran.position -= new Vector3(0, Time.deltaTime * data.FallingSpeed, 0);
+            // Stops moving a block once it has dropped 30 units below its rest position. i-- keeps
+            // the loop from skipping the next entry after RemoveAt.
+            if (m_blockPosDic[tran.gameObject].y - tran.position.y >= 30f)
+            {
+                m_fallingList.RemoveAt(i);
+                i--;
+            }
+        }
+    }
+
+    public override void Reset()
+    {
+        base.Reset();
+        foreach (var item in m_blockPosDic.Keys)
+        {
+            item.transform.position = m_blockPosDic[item];
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class TriggerFly : BaseTriggerBox
+{
+    public GameObject PathPreafab ;
+    public override void Initialize()
+    {
+        base.Initialize();
+        PathPreafab.SetActive(false);
+        
+        // Every TriggerFly listens to the same global event, so one collider hitting any instance
+        // drives all of them.
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
+    }
+
+    private GameObject obj;
+
+    public override void TriggerEnter(Collider collider)
+    {
+        base.TriggerEnter(collider);
+        if (collider)
+        {
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.TriggerFly, collider);
+        }
+    }
+
+    void TriggerAction(object data)
+    {
+        PathPreafab.SetActive(true);
+        Collider coll = data as Collider;
+        // A "Trigger" collider is re-parented to the ball and disabled; "Endcollider" detaches the
+        // object stored then. The end case needs obj set by an earlier "Trigger".
+        if (coll && coll.name == "Trigger")
+        {
+            coll.transform.parent = Ball.theBall.gameObject.transform;
+            obj = coll.transform.gameObject;
+            obj.GetComponent<Collider>().enabled = false;
+
+        }
+        else if (coll && coll.name == "Endcollider")
+        {
+
+            obj.transform.parent = null;
+
+        }
+    }
+}
