@@ -22,7 +22,7 @@ public class CameraMask : MonoBehaviour
 	void Update () {
 	    if (m_mesh != null)
 	    {
-            _num = tempColor.a;
+            _num = m_mesh.material.GetColor("_Color").a;
 	        if (isActive)
 	        {
 	            // The step is scaled by frame time: numMin 0, numMax 0.8, numTime 2 give 0.4 alpha

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The game's start: the scene's one object. It holds the switches the scripts read and creates
+/// what the first scene held.
+/// </summary>
+public class GameLauncher : MonoBehaviour
+{
+    public static GameLauncher _gameLancher;
+    public static bool isInitAnimation;
+
+    public bool isDebug;
+    public bool isAutoMove;
+    public bool isNewCamerMode;
+    public bool isTestTrigger;
+    public bool isTestUI;
+    public bool showOperateDot;
+    public Camera UI2DCamera;
+    public Material tempMat;
+
+    private int m_battleCount;
+
+    void Awake()
+    {
+        _gameLancher = this;
+    }
+
+    public void setBattleCount()
+    {
+        m_battleCount++;
+    }
+
+    public int getBattleCount()
+    {
+        return m_battleCount;
+    }
+}

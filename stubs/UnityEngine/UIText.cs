@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.UI.Text (uGUI; nothing is drawn): it keeps its text.
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        [SerializeField]
+        string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value; }
+        }
+    }
+}

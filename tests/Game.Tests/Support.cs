@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global scene: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    // Each test starts with an empty scene, a fresh clock and its own saved-data folder.
+    public abstract class SceneTest : IDisposable
+    {
+        protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        protected SceneTest()
+        {
+            Directory.CreateDirectory(DataDir);
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+            PlayerLoop.Reset();
+        }
+
+        protected static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + ", got " + actual);
+        }
+
+        public virtual void Dispose()
+        {
+            PlayerLoop.Reset();
+            Directory.Delete(DataDir, true);
+        }
+    }
+}
