@@ -1,0 +1,7 @@
+/// <summary>
+/// Refreshes its texts when the language changes.
+/// </summary>
+public interface ILanguage
+{
+    void OnLanguageChange();
+}
