@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -82,4 +83,72 @@ public class ViewPool : MonoBehaviour
 	public GameObject m_settingViewModule;
 	//分享界面
 	public GameObject m_shareViewModule;
+}
+
+/// <summary>
+/// Holds one instance of every view module, by the name it gives (GetName), and opens and closes
+/// them by that name. A module subscribes its events when it is registered; its root is built on
+/// the first open, under the UI root.
+/// </summary>
+public class ViewModuleManager
+{
+	// The UI root that GameLauncher creates; views are parented under it.
+	public Transform m_uiRoot;
+
+	private Dictionary<string, ViewModule> m_modules = new Dictionary<string, ViewModule>();
+	private Dictionary<string, GameObject> m_roots = new Dictionary<string, GameObject>();
+	private HashSet<string> m_opened = new HashSet<string>();
+
+	public void RegisterViewModule(ViewModule module)
+	{
+		m_modules.Add(module.GetName(), module);
+		module.SubscribeEvents(Singleton<EventSystem>.GetSingleton());
+	}
+
+	// Builds the view on its first open, shows it and calls OnOpen before returning. Names with no
+	// registered module, and views already open, are left alone.
+	public void OpenView(string name)
+	{
+		ViewModule module;
+		if (!m_modules.TryGetValue(name, out module) || m_opened.Contains(name))
+		{
+			return;
+		}
+		GameObject root;
+		if (!m_roots.TryGetValue(name, out root))
+		{
+			root = module.OnCreate();
+			if (m_uiRoot != null)
+			{
+				root.transform.SetParent(m_uiRoot, false);
+			}
+			m_roots.Add(name, root);
+		}
+		root.SetActive(true);
+		m_opened.Add(name);
+		module.OnOpen();
+	}
+
+	// Hides the view and calls OnClose; a view that is not open is left alone.
+	public void CloseView(string name)
+	{
+		if (!m_opened.Remove(name))
+		{
+			return;
+		}
+		m_roots[name].SetActive(false);
+		m_modules[name].OnClose();
+	}
+
+	public bool IsOpened(string name)
+	{
+		return m_opened.Contains(name);
+	}
+
+	public T GetViewModule<T>(string name)
+	{
+		ViewModule module;
+		m_modules.TryGetValue(name, out module);
+		return (T)module;
+	}
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// The kinds of text tip (ViewTools.WarningTips).
+/// </summary>
+public enum LabelTipsType
+{
+    Fixed,
+    Floating,
+}

@@ -1,0 +1,20 @@
+// Namespaces that files import and use nothing from.
+namespace DataModels
+{
+}
+
+namespace ZentaBex
+{
+}
+
+namespace CalraVio
+{
+}
+
+namespace GameProcessCore
+{
+}
+
+namespace UI.Achievement
+{
+}
