@@ -24,6 +24,19 @@ public class GameLauncher : MonoBehaviour
     void Awake()
     {
         _gameLancher = this;
+        CreateUIRoot();
+        new GameObject("PoolManager").AddComponent<PoolManager>();
+        CoroutineManager.Init();
+    }
+
+    // The UI root with its camera; the views are parented under it.
+    void CreateUIRoot()
+    {
+        GameObject uiRoot = new GameObject("UI Root");
+        GameObject cameraObj = new GameObject("Camera");
+        cameraObj.transform.SetParent(uiRoot.transform, false);
+        UI2DCamera = cameraObj.AddComponent<Camera>();
+        Singleton<ViewModuleManager>.GetSingleton().m_uiRoot = uiRoot.transform;
     }
 
     public void setBattleCount()
