@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class Cannon_wave : BeanBuilder
+	{
+		public int ID;
+	}
+}

@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class Gift_Sheet1 : BeanBuilder
+	{
+		public int ID;
+	}
+}

@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class LevelLoadInfo_LevelLoadInfo : BeanBuilder
+	{
+		public int id;
+	}
+}

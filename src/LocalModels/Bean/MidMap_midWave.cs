@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class MidMap_midWave : BeanBuilder
+	{
+		public int ID;
+	}
+}

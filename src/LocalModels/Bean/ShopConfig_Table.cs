@@ -1,0 +1,8 @@
+namespace LocalModels.Bean
+{
+	public class ShopConfig_Table : BeanBuilder
+	{
+		public int id;
+		public string productId;
+	}
+}

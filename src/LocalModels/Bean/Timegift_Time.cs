@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class Timegift_Time : BeanBuilder
+	{
+		public int ID;
+	}
+}

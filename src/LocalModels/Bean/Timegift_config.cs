@@ -1,0 +1,7 @@
+namespace LocalModels.Bean
+{
+	public class Timegift_config : BeanBuilder
+	{
+		public int ID;
+	}
+}
