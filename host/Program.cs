@@ -1,8 +1,10 @@
 // The start: does Unity's part. It creates the scene's one object, GameLauncher, then runs frames of 1/60 s
-// and reads commands from standard input, one a line: wait S, tap, quit.
+// and reads commands from standard input, one a line: wait S, tap, click NAME, show, quit.
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 static class Program
 {
@@ -34,13 +36,54 @@ static class Program
                 case "tap":
                     Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
                     break;
+                case "click":
+                    Click(words.Length > 1 ? words[1] : "");
+                    break;
+                case "show":
+                    Show();
+                    break;
                 case "quit":
                     return 0;
                 default:
-                    Console.WriteLine("commands: wait S, tap, quit");
+                    Console.WriteLine("commands: wait S, tap, click NAME, show, quit");
                     break;
             }
         }
         return 0;
+    }
+
+    // An object takes clicks when it has a collider and something that answers OnClick or OnPress.
+    static bool TakesClicks(GameObject go)
+    {
+        return go.GetComponents<Collider>().Any(c => c.enabled)
+            && go.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethod("OnClick", Flags) != null || mb.GetType().GetMethod("OnPress", Flags) != null);
+    }
+
+    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+    static void Click(string name)
+    {
+        GameObject[] named = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToArray();
+        GameObject go = named.FirstOrDefault(TakesClicks) ?? named.FirstOrDefault();
+        if (go == null)
+        {
+            Console.WriteLine("no active object named " + name);
+            return;
+        }
+        UICamera.hoveredObject = go;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    // The screen: the active labels with their text, then the active objects that take clicks.
+    static void Show()
+    {
+        foreach (UILabel label in Object.FindObjectsOfType<UILabel>().Where(l => l.enabled))
+        {
+            Console.WriteLine("label " + label.name + ": " + label.text);
+        }
+        string[] buttons = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(TakesClicks).Select(g => g.name).ToArray();
+        Console.WriteLine("buttons: " + string.Join(", ", buttons));
     }
 }

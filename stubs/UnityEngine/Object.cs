@@ -104,20 +104,18 @@ namespace UnityEngine
         {
         }
 
-        public static T FindObjectOfType<T>() where T : Object
+        // Every live component of that type on an active object, in creation order.
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
+            var list = new List<T>();
             foreach (GameObject go in GameObject.SceneObjects())
             {
                 if (go.activeInHierarchy)
                 {
-                    T c = go.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
+                    list.AddRange(go.GetComponents<T>());
                 }
             }
-            return null;
+            return list.ToArray();
         }
 
         public static Object Instantiate(Object original)
