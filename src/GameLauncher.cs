@@ -27,6 +27,19 @@ public class GameLauncher : MonoBehaviour
         CreateUIRoot();
         new GameObject("PoolManager").AddComponent<PoolManager>();
         CoroutineManager.Init();
+        RegisterViewModules();
+    }
+
+    // One instance of every view module, subscribed to its events.
+    void RegisterViewModules()
+    {
+        ViewModuleManager views = Singleton<ViewModuleManager>.GetSingleton();
+        views.RegisterViewModule(new LoadingViewModule());
+        views.RegisterViewModule(new PlayViewModule());
+        views.RegisterViewModule(new GuideViewModule());
+        views.RegisterViewModule(new TrainingViewModule());
+        views.RegisterViewModule(new SelectLanguageViewModule());
+        views.RegisterViewModule(new WarningComingSoonViewModule());
     }
 
     // The UI root with its camera; the views are parented under it.
@@ -36,6 +49,7 @@ public class GameLauncher : MonoBehaviour
         GameObject cameraObj = new GameObject("Camera");
         cameraObj.transform.SetParent(uiRoot.transform, false);
         UI2DCamera = cameraObj.AddComponent<Camera>();
+        cameraObj.AddComponent<UICamera>();
         Singleton<ViewModuleManager>.GetSingleton().m_uiRoot = uiRoot.transform;
     }
 

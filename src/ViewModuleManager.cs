@@ -99,9 +99,13 @@ public class ViewModuleManager
 	private Dictionary<string, GameObject> m_roots = new Dictionary<string, GameObject>();
 	private HashSet<string> m_opened = new HashSet<string>();
 
+	// A module registered again under a name (a new start) takes the place of the one before.
 	public void RegisterViewModule(ViewModule module)
 	{
-		m_modules.Add(module.GetName(), module);
+		string name = module.GetName();
+		m_modules[name] = module;
+		m_roots.Remove(name);
+		m_opened.Remove(name);
 		module.SubscribeEvents(Singleton<EventSystem>.GetSingleton());
 	}
 
