@@ -18,8 +18,8 @@ public class PoolManager : MonoBehaviour
     {
         instance = this;
         levelPool = new SpawnPool(transform, "", false, false);
-        effectPool = new SpawnPool(transform, "Pack/Effect/", true, true);
-        skinPool = new SpawnPool(transform, "Pack/Skin/", true, false);
+        effectPool = new SpawnPool(transform, CommonDefine.ResourcesPath_Effect, true, true);
+        skinPool = new SpawnPool(transform, CommonDefine.ResourcesPath_Role, true, false);
     }
 }
 

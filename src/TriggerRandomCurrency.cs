@@ -269,7 +269,7 @@ public class TriggerRandomCurrency : BaseTriggerBox
         {
             // Any model from an earlier Initialize goes back to the pool first, so repeated calls
             // never stack effects.
-            PoolManager.instance.effectPool.DoDeSpawn(currencyModel);
+            PoolManager.instance.effectPool.Despwan(currencyModel);
         }
 
         switch (currencyType)

@@ -44,5 +44,20 @@ namespace Game.Tests
             Assert.Equal(new object[] { 30, 0 }, totals);
             Assert.Equal(0, PlayerPrefs.GetInt(CommonDefine.Prefs_gold));
         }
+    
+        [Fact]
+        public void TheLauncherBuildsTheUIRootThePoolsAndEffectsGoBackToTheirPool()
+        {
+            GameLauncher launcher = new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            Assert.Same(launcher.UI2DCamera, UICamera.mainCamera);
+            Transform ball = new GameObject("ball").transform;
+            ball.position = new Vector3(5, 0, 0);
+            Transform fx = PoolManager.instance.effectPool.DoSpawn("Effect_Nova", new Vector3(0, 1, 0), Quaternion.identity, ball);
+            Near(new Vector3(5, 1, 0), fx.position);
+            PlayerLoop.Run(2.1f);
+            Assert.False(fx.gameObject.activeSelf);
+            Assert.Same(fx, PoolManager.instance.effectPool.DoSpawn("Effect_Nova", Vector3.zero, Quaternion.identity));
+            Assert.True(fx.gameObject.activeSelf);
+        }
     }
 }
