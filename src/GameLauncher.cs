@@ -28,6 +28,14 @@ public class GameLauncher : MonoBehaviour
         new GameObject("PoolManager").AddComponent<PoolManager>();
         CoroutineManager.Init();
         RegisterViewModules();
+        ADUtils.Instance.onVideoEnd -= OnVideoEnd;
+        ADUtils.Instance.onVideoEnd += OnVideoEnd;
+    }
+
+    // The ad SDK reports the end of a video; the views hear it as OnViewVideo.
+    static void OnVideoEnd(bool watched)
+    {
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnViewVideo, (int)(watched ? VideoCallBack.Close : VideoCallBack.Fail));
     }
 
     // One instance of every view module, subscribed to its events.
