@@ -32,36 +32,12 @@ public static class ViewTools
         go.GetComponent<UIButton>().onClick.Add(del);
     }
 
-    // Adds delta (negative to spend) to the currency kept under its CommonDefine key and announces
-    // the new total through Refresh_<currency>. A spend larger than the balance is refused with a tip.
+    // Adds delta (negative to spend) to the currency through GameDataModule, which keeps and
+    // announces it. A spend larger than the balance is refused with a tip.
     public static void DoConsumption(int delta, CurrencyType type, Action<bool> onDone = null)
     {
-        string key;
-        int refreshEvent;
-        int defaultValue = 0;
-        switch (type)
-        {
-            case CurrencyType.gold:
-                key = CommonDefine.Prefs_gold;
-                refreshEvent = EventNameList.Refresh_gold;
-                break;
-            case CurrencyType.diamond:
-                key = CommonDefine.Prefs_diamond;
-                refreshEvent = EventNameList.Refresh_diamond;
-                break;
-            case CurrencyType.fatiguePoint:
-                key = CommonDefine.Prefs_fatiguePoint;
-                refreshEvent = EventNameList.Refresh_fatiguePoint;
-                // A new player starts with full stamina (15).
-                defaultValue = 15;
-                break;
-            default:
-                key = CommonDefine.Prefs_partnerPoint;
-                refreshEvent = EventNameList.Refresh_partner;
-                break;
-        }
-        int value = PlayerPrefs.GetInt(key, defaultValue) + delta;
-        if (value < 0)
+        GameDataModule gameData = DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
+        if (gameData.GetCurrency(type) + delta < 0)
         {
             ShowTips("the " + type + " is not enough", Color.red);
             if (onDone != null)
@@ -70,9 +46,7 @@ public static class ViewTools
             }
             return;
         }
-        PlayerPrefs.SetInt(key, value);
-        PlayerPrefs.Save();
-        EventDispatcher.Instance.InvokeTrigger(refreshEvent, value);
+        gameData.SetCurrency(type, delta);
         if (onDone != null)
         {
             onDone(true);
