@@ -40,6 +40,8 @@ public class GameLauncher : MonoBehaviour
         views.RegisterViewModule(new TrainingViewModule());
         views.RegisterViewModule(new SelectLanguageViewModule());
         views.RegisterViewModule(new WarningComingSoonViewModule());
+        views.RegisterViewModule(new PassLevelViewModule());
+        views.RegisterViewModule(new ToScoreViewModule());
     }
 
     // The UI root with its camera; the views are parented under it.
