@@ -40,10 +40,11 @@ namespace UnityEngine
             s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
-        // Forgets the scene, the clock and the input (tests start afresh).
+        // A new start: forgets the scene, the clock, the input and the saved data read so far.
         public static void Reset()
         {
             GameObject.ClearScene();
+            PlayerPrefs.Reload();
             s_behaviours.Clear();
             s_destroys.Clear();
             s_fixedAccumulator = 0f;

@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             ViewTools.DoConsumption(50, CurrencyType.gold);
             ViewTools.DoConsumption(-1, CurrencyType.fatiguePoint);
-            Restart();
+            PlayerLoop.Reset();
             Assert.Equal(50, new GameDataModule().Gold);
             Assert.Equal(14, new GameDataModule().FatiguePoint);
         }
@@ -46,7 +46,7 @@ namespace Game.Tests
             EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_TrainingUnlock, refresh);
             level.SetUnlock();
             EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.Refresh_TrainingUnlock, refresh);
-            Restart();
+            PlayerLoop.Reset();
             Assert.Same(level, sent);
             Assert.True(new TrainingDataElement(level.table).IsUnlock);
         }

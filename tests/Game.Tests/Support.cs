@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,13 +18,6 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             PlayerLoop.Reset();
-            Restart();
-        }
-
-        // As a new start of the game: saved data is read again from the folder.
-        protected static void Restart()
-        {
-            typeof(PlayerPrefs).GetMethod("Reload", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
 
         protected static void Near(Vector3 expected, Vector3 actual)
