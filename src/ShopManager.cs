@@ -1,4 +1,5 @@
 using UnityEngine;
+using LocalModels.Bean;
 using LocalModels.Model;
 
 /// <summary>
@@ -21,5 +22,25 @@ public class ShopManager
     public string GetProductId(int id)
     {
         return shopTable.GetElementById(id).productId;
+    }
+
+    // Grants a paid product: remove-ads (reward type 0) or its currency. An empty or unknown id grants nothing.
+    public void ToHandlePurchase(string productId)
+    {
+        foreach (ShopConfig_Table product in shopTable.GetAllElements())
+        {
+            if (product.productId != productId)
+            {
+                continue;
+            }
+            if (product.RewardType == 0)
+            {
+                PlayerPrefs.SetInt(Prefs_RemoveAD, 1);
+            }
+            else
+            {
+                ViewTools.DoConsumption(product.RewardValue, (CurrencyType)product.RewardType);
+            }
+        }
     }
 }

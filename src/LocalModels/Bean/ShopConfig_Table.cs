@@ -4,5 +4,7 @@ namespace LocalModels.Bean
 	{
 		public int id;
 		public string productId;
+		public int RewardType;
+		public int RewardValue;
 	}
 }
