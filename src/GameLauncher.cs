@@ -50,6 +50,7 @@ public class GameLauncher : MonoBehaviour
         views.RegisterViewModule(new WarningComingSoonViewModule());
         views.RegisterViewModule(new PassLevelViewModule());
         views.RegisterViewModule(new ToScoreViewModule());
+        views.RegisterViewModule(new AnimationViewModule());
     }
 
     // The UI root with its camera; the views are parented under it.
