@@ -51,6 +51,8 @@ public class GameLauncher : MonoBehaviour
         views.RegisterViewModule(new PassLevelViewModule());
         views.RegisterViewModule(new ToScoreViewModule());
         views.RegisterViewModule(new AnimationViewModule());
+        views.RegisterViewModule(new SettingScriptModule());
+        views.RegisterViewModule(new SelectLevelViewModule());
     }
 
     // The UI root with its camera; the views are parented under it.
