@@ -397,6 +397,12 @@ public class CameraRole : MonoBehaviour
         
     }
 
+    // The perfect pass of a gold level (Type_ZJ) plays effect 4 at once.
+    public void EffectCamera(EffectType type)
+    {
+        EffectCamera(4, 0f);
+    }
+
     void BeginCameraEffectMap()
     {
         GameController.m_gameControl.setGameLevelUpData();

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +10,8 @@ public class GameLauncher : MonoBehaviour
 {
     public static GameLauncher _gameLancher;
     public static bool isInitAnimation;
+    // The levels by name (level<id>, gold1, gold2), read from Resources/TileMap by GameLoading.
+    public static Dictionary<string, TileMapScripTable> dicTempLoadGridLevel = new Dictionary<string, TileMapScripTable>();
 
     public bool isDebug;
     public bool isAutoMove;
@@ -18,6 +21,7 @@ public class GameLauncher : MonoBehaviour
     public bool showOperateDot;
     public Camera UI2DCamera;
     public Material tempMat;
+    public ChangeColorList colorList;
 
     private int m_battleCount;
 
@@ -27,6 +31,7 @@ public class GameLauncher : MonoBehaviour
         CreateUIRoot();
         new GameObject("PoolManager").AddComponent<PoolManager>();
         CoroutineManager.Init();
+        colorList = new ChangeColorList();
         RegisterViewModules();
         ADUtils.Instance.onVideoEnd -= OnVideoEnd;
         ADUtils.Instance.onVideoEnd += OnVideoEnd;
@@ -61,6 +66,26 @@ public class GameLauncher : MonoBehaviour
         UI2DCamera = cameraObj.AddComponent<Camera>();
         cameraObj.AddComponent<UICamera>();
         Singleton<ViewModuleManager>.GetSingleton().m_uiRoot = uiRoot.transform;
+    }
+
+    /// <summary>
+    /// Reads the levels, one a frame, announcing the share done (a boxed float 0..1) through
+    /// OnLoading.
+    /// </summary>
+    public void GameLoading()
+    {
+        StartCoroutine(YieldGameLoading());
+    }
+
+    IEnumerator YieldGameLoading()
+    {
+        TextAsset[] levels = Resources.LoadAll<TextAsset>(CommonDefine.Resources_LevelData);
+        for (int i = 0; i < levels.Length; i++)
+        {
+            dicTempLoadGridLevel[levels[i].name] = JsonUtility.FromJson<TileMapScripTable>(levels[i].text);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnLoading, (float)(i + 1) / levels.Length);
+            yield return null;
+        }
     }
 
     public void setBattleCount()

@@ -1,5 +1,6 @@
 using SonicBloom.Koreo.Players;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using User.TileMap;
 using UnityEngine;
@@ -531,6 +532,134 @@ public class RevertMap
         // anchor for attaching the next one.
         curConnectTrans = futureConnectTrans;
     }
+    /// <summary>
+    /// Builds the level LoadGridLevel picked (tileMap) over several frames, its root inactive
+    /// until it is attached at the current connector, then records it and moves the connector on
+    /// to the one the new level registered. A load started while another runs waits for it.
+    /// </summary>
+    public static IEnumerator LoadLevel()
+    {
+        TileMapScripTable table = tileMap;
+        int levelID = LoadLevelID;
+        while (isRun)
+        {
+            yield return null;
+        }
+        isRun = true;
+        ++m_iLoadLevelNum;
+
+        LevelInfo lv = new LevelInfo();
+        List<Grid> grids = new List<Grid>();
+        lv.LevelGridParentObj = new GameObject("Level" + levelID);
+        lv.LevelGridParentObj.SetActive(false);
+        Transform map = lv.LevelGridParentObj.transform;
+        map.parent = GameController.m_gameControl.transform;
+
+        for (int i = 0; i < table.m_gridDatas.Count; i++)
+        {
+            table.m_gridDatas[i].m_gridCellDatasDictionary = TileMapScripTableExtended.ListToDictionary(table.m_gridDatas[i].m_gridCellDatas);
+            GameObject node = new GameObject("Grid_" + (map.childCount + 1));
+            Grid grid = node.AddComponent<Grid>();
+            node.transform.parent = map;
+            node.layer = LayerMask.NameToLayer("TileMapGrid");
+            grid.m_id = table.m_gridDatas[i].m_id;
+            grid.m_x = table.m_gridDatas[i].m_height;
+            grid.m_y = table.m_gridDatas[i].m_width;
+            grid.transform.position = table.m_gridDatas[i].m_position;
+            grid.transform.eulerAngles = table.m_gridDatas[i].m_rotation;
+            grid.m_samplingIntervalUp = table.m_gridDatas[i].m_samplingIntervalUp;
+            grid.m_samplingIntervalDown = table.m_gridDatas[i].m_samplingIntervalDown;
+            grids.Add(grid);
+        }
+        for (int i = 0; i < table.m_gridDatas.Count; i++)
+        {
+            grids[i].m_parentGrids = new List<Grid>();
+            for (int j = 0; j < table.m_gridDatas[i].m_parentIds.Count; j++)
+            {
+                grids[i].m_parentGrids.Add(grids[table.m_gridDatas[i].m_parentIds[j]]);
+            }
+        }
+        //分帧创建
+        int iNum = 0;
+        for (int i = 0; i < table.m_gridDatas.Count; i++)
+        {
+            Transform gridTrans = grids[i].gameObject.transform;
+            foreach (KeyValuePair<Point, GridCellData> keyValuePair in table.m_gridDatas[i].m_gridCellDatasDictionary)
+            {
+                for (int j = 0; j < keyValuePair.Value.m_substanceDatas.Count; j++)
+                {
+                    SubstanceData substance = keyValuePair.Value.m_substanceDatas[j];
+                    BaseElement element = SpawnElement(substance, gridTrans);
+                    if (element is BaseTile)
+                    {
+                        ((BaseTile)element).point = keyValuePair.Value.m_point;
+                    }
+                    if (element != null)
+                    {
+                        element.groupTransform = gridTrans;
+                        element.Initialize();
+                        lv.elementList.Add(element);
+                    }
+                    if (++iNum % 10 == 0)
+                    {
+                        yield return null;
+                    }
+                }
+            }
+        }
+
+        levelInfoList.Add(lv);
+        map.position = new Vector3(curConnectTrans.position.x - 0.5f, curConnectTrans.position.y - 0.25f, curConnectTrans.position.z + 0.5f);
+        lv.LevelGridParentObj.SetActive(true);
+        curConnectTrans = futureConnectTrans;
+        isRun = false;
+    }
+
+    /// <summary>
+    /// One piece from the level pool at its stored world pose, its data read; midground pieces
+    /// only read theirs and are not returned.
+    /// </summary>
+    private static BaseElement SpawnElement(SubstanceData substance, Transform gridTrans)
+    {
+        Quaternion rot = Quaternion.Euler(substance.m_rotation);
+        BaseElement element = null;
+        Transform trans;
+        switch (substance.m_type)
+        {
+            case 0:
+                BrushData brush = BrushsManager.m_tileBrushs[substance.m_id];
+                trans = PoolManager.instance.levelPool.DoSpawn(brush.m_resourcesPath, substance.m_position, rot, gridTrans);
+                if (brush.m_typeClass == typeof(Tile_TurnDirection))
+                {
+                    trans.eulerAngles = Vector3.zero;
+                }
+                element = trans.GetComponent<BaseTile>();
+                break;
+            case 1:
+                trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_enemyBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
+                element = trans.GetComponent<BaseEnemy>();
+                break;
+            case 2:
+                trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midgroundBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
+                User.LightingMap.LightingMapManager.SetSubstanceGroupDataByGameOject(trans.gameObject, substance.m_lightingMapSubstanceGroupData);
+                trans.GetComponent<BaseMidground>().Read(substance.m_saveAttributes);
+                return null;
+            case 3:
+                trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_triggerBoxBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
+                element = trans.GetComponent<BaseTriggerBox>();
+                break;
+            case 4:
+                trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midiBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
+                element = trans.GetComponent<BaseMidi>();
+                break;
+            default:
+                return null;
+        }
+        User.LightingMap.LightingMapManager.SetSubstanceGroupDataByGameOject(trans.gameObject, substance.m_lightingMapSubstanceGroupData);
+        element.Read(substance.m_saveAttributes);
+        return element;
+    }
+
     //卸载关卡
     public static void UnLoadGridLevel()
     {

@@ -100,6 +100,8 @@ public class SelectLevelData
 
     private int m_meter;
     private int m_collect;
+    // The pieces passed in this run.
+    private List<BaseElement> m_overElements = new List<BaseElement>();
     // The training level of this run, which keeps the best progress; null in other modes.
     private TrainingDataElement m_training;
 
@@ -118,6 +120,7 @@ public class SelectLevelData
         failNum = 0;
         m_meter = 0;
         m_collect = 0;
+        m_overElements.Clear();
         m_training = training;
     }
 
@@ -144,6 +147,11 @@ public class SelectLevelData
     public void SetCollect(int delta)
     {
         m_collect += delta;
+    }
+
+    public void OverElement(BaseElement element)
+    {
+        m_overElements.Add(element);
     }
 
     public void SetPathProgress(float progress)
