@@ -40,6 +40,7 @@ public class TriggerMoveRadian : BaseTriggerBox
     public override void Initialize()
     {
         base.Initialize();
+        anim = GetComponent<Animator>();
 
         center = (startPos.position + EndPos.transform.position) * 0.5f;
 

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MapTests : SceneTest
+    {
+        // The launcher reads the levels over frames; then a controller builds the first one.
+        static GameController StartRun(List<float> progress = null)
+        {
+            GameLauncher launcher = new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            launcher.isNewCamerMode = true;
+            RevertMap.DeleteMap();
+            GameLauncher.dicTempLoadGridLevel.Clear();
+            System.Action<object> onLoading = o => { if (progress != null) progress.Add((float)o); };
+            EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnLoading, onLoading);
+            launcher.GameLoading();
+            PlayerLoop.Run(0.5f);
+            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnLoading, onLoading);
+            return new GameObject("GameController").AddComponent<GameController>();
+        }
+
+        static Transform Piece(string level, string name, Vector3 pos)
+        {
+            foreach (Transform t in GameObject.Find(level).GetComponentsInChildren<Transform>())
+            {
+                if (t.name.StartsWith(name) && Vector3.Distance(t.position, pos) < 1e-3f)
+                {
+                    return t;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void LoadingReadsEveryLevelAndTheFirstLevelPutsItsPiecesWhereTheDataSays()
+        {
+            List<float> progress = new List<float>();
+            StartRun(progress);
+            Assert.Equal(new[] { "gold1", "gold2", "level0", "level1", "level2", "level3" }, new SortedSet<string>(GameLauncher.dicTempLoadGridLevel.Keys));
+            Assert.Equal(6, progress.Count);
+            Assert.Equal(1f, progress[5]);
+            Assert.Equal(1, RevertMap.LoadLevelID);
+            Assert.Equal(TurnDirection.RIGHT, Piece("Level1", "Tile_TurnDirectionRight", new Vector3(0, -1, 14)).GetComponent<Tile_TurnDirection>().m_turnDirection);
+            Assert.NotNull(Piece("Level1", "TriggerGold", new Vector3(0, -0.25f, 9)).GetComponent<TriggerGold>());
+            Assert.NotNull(Piece("Level1", "Tile_LevelUp", new Vector3(5, -1, 28)));
+        }
+
+        [Fact]
+        public void AStreamedLevelAttachesAtTheConnectorAndUnloadingKeepsTheNewestTwo()
+        {
+            GameController controller = StartRun();
+            RevertMap.LoadGridLevel(false);
+            PlayerLoop.Run(0.5f);
+            Transform second = controller.transform.GetChild(controller.transform.childCount - 1);
+            Assert.True(second.gameObject.activeSelf);
+            // level1 ends at tile (5,-1,29); its connector puts the next level's origin one tile on.
+            Near(new Vector3(5, 0, 30), second.position);
+            Assert.NotNull(Piece(second.name, "Tile_Normal", new Vector3(5, -1, 30)));
+
+            RevertMap.LoadGridLevel(false);
+            PlayerLoop.Run(0.5f);
+            Assert.NotEqual(second.name, controller.transform.GetChild(controller.transform.childCount - 1).name);
+            RevertMap.UnLoadGridLevel();
+            PlayerLoop.Run(0.1f);
+            Assert.Null(GameObject.Find("Level1"));
+            Assert.NotNull(GameObject.Find(second.name));
+        }
+
+        [Fact]
+        public void TheLevelPickTakesTheOrderedIdsThenDrawsByWeightNeverTheSameTwice()
+        {
+            RevertMap.setEndlessModuleData();
+            RevertMap.m_iCurrentLevelUp = 3;
+            Assert.Equal(3, RevertMap.getLoadLevelID());
+            int[] counts = new int[4];
+            for (int i = 0; i < 4000; i++)
+            {
+                RevertMap.curLevelID = -1;
+                counts[RevertMap.getLoadLevelID()]++;
+            }
+            // Weight "4,3,3" over levelRandom "1,2,3".
+            Assert.InRange(counts[1] / 4000f, 0.37f, 0.43f);
+            Assert.InRange(counts[3] / 4000f, 0.27f, 0.33f);
+            RevertMap.curLevelID = 2;
+            for (int i = 0; i < 200; i++)
+            {
+                Assert.NotEqual(2, RevertMap.getLoadLevelID());
+            }
+        }
+    }
+}
