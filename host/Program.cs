@@ -43,12 +43,14 @@ static class Program
                     Show();
                     break;
                 case "quit":
+                    PlayerLoop.Quit();
                     return 0;
                 default:
                     Console.WriteLine("commands: wait S, tap, click NAME, show, quit");
                     break;
             }
         }
+        PlayerLoop.Quit();
         return 0;
     }
 

@@ -5,8 +5,10 @@ public static class EventID
 {
     // TriggerAchievement sends the literal 27.
     public const int TRIGGER_ACHIEVEMENT = 27;
-    public const int START_GAME = 400;
-    public const int Loading_Complete = 401;
+    // The warning view sends these when the splash ends: the first opens the main menu with its
+    // data (ViewsMessageController), the second starts the menu's intro.
+    public const int START_GAME = EventNameList.ResultOpen;
+    public const int Loading_Complete = EventConst.Event_id_GameLoadSuccessEvent;
     // One language change reaches every screen, whichever name it listens to.
     public const int EventID_LanguageChanged = EventNameID.LANGUAGE_CHANGE;
 }

@@ -15,7 +15,7 @@ public class GameLauncher : MonoBehaviour
 
     public bool isDebug;
     public bool isAutoMove;
-    public bool isNewCamerMode;
+    public bool isNewCamerMode = true;
     public bool isTestTrigger;
     public bool isTestUI;
     public bool showOperateDot;
@@ -24,6 +24,7 @@ public class GameLauncher : MonoBehaviour
     public ChangeColorList colorList;
 
     private int m_battleCount;
+    private FatigueController fatigueController;
 
     void Awake()
     {
@@ -32,9 +33,51 @@ public class GameLauncher : MonoBehaviour
         new GameObject("PoolManager").AddComponent<PoolManager>();
         CoroutineManager.Init();
         colorList = new ChangeColorList();
+        // What the first scene held: the two audio sources and the store's listeners.
+        new GameObject("MusicSource").AddComponent<AudioSource>();
+        new GameObject("AudioSource").AddComponent<AudioSource>();
+        new GameObject("StoreKitManager").AddComponent<StoreKitManager>();
+        new GameObject("Payment").AddComponent<Payment>();
         RegisterViewModules();
+        new ViewsMessageController().SubscribeEvents();
         ADUtils.Instance.onVideoEnd -= OnVideoEnd;
         ADUtils.Instance.onVideoEnd += OnVideoEnd;
+    }
+
+    // The boot: the warning view shows the loading (its OnCreate starts GameLoading) over the main
+    // menu, whose first open only prepares it; the splash's end opens it for real. Stamina regains
+    // a point every 300 s, counted each second.
+    void Start()
+    {
+        Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.WARNING_VIEW);
+        Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.GAME_START_VIEW);
+        fatigueController = new FatigueController();
+        InvokeRepeating("UpdateFatigue", 1f, 1f);
+    }
+
+    void UpdateFatigue()
+    {
+        fatigueController.UpdateFatigue();
+    }
+
+    // The quit time lets the stamina regain what passed while the game was away.
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            SaveQuitTime();
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveQuitTime();
+    }
+
+    void SaveQuitTime()
+    {
+        PlayerPrefs.SetString(CommonDefine.QuitTime, DateTimeTool.GetBeijingTime().ToString("yyyy-MM-dd HH:mm:ss"));
+        PlayerPrefs.SetInt(CommonDefine.Prefs_FatigueCoolDown, fatigueController.fatigueCoolDown);
     }
 
     // The ad SDK reports the end of a video; the views hear it as OnViewVideo.
@@ -58,6 +101,19 @@ public class GameLauncher : MonoBehaviour
         views.RegisterViewModule(new AnimationViewModule());
         views.RegisterViewModule(new SettingScriptModule());
         views.RegisterViewModule(new SelectLevelViewModule());
+        views.RegisterViewModule(new WarningViewModule());
+        views.RegisterViewModule(new GameNewStartViewModule());
+        views.RegisterViewModule(new SkinViewModule());
+        views.RegisterViewModule(new GamePlayingViewModule());
+        views.RegisterViewModule(new ResurrectionViewModule());
+        views.RegisterViewModule(new DeathViewModule());
+        views.RegisterViewModule(new ShoppingViewModule());
+        views.RegisterViewModule(new ReportViewModule());
+        views.RegisterViewModule(new TestViewModule());
+        views.RegisterViewModule(new SettingViewModule());
+        views.RegisterViewModule(new BuyViewModule(ViewNames.BuyCoinView, "BuyCoinViewUI"));
+        views.RegisterViewModule(new BuyViewModule(ViewNames.BuyDiamondView, "BuyDiamondViewUI"));
+        views.RegisterViewModule(new BuyViewModule(ViewNames.BuyPowerView, "BuyPowerViewUI"));
     }
 
     // The UI root with its camera; the views are parented under it.
@@ -89,6 +145,7 @@ public class GameLauncher : MonoBehaviour
             EventDispatcher.Instance.InvokeTrigger(EventNameList.OnLoading, (float)(i + 1) / levels.Length);
             yield return null;
         }
+        Singleton<ViewModuleManager>.GetSingleton().GetViewModule<WarningViewModule>(ViewNames.WARNING_VIEW).PlayTweenSplash();
     }
 
     public void setBattleCount()

@@ -109,12 +109,12 @@ public class ViewModuleManager
 		module.SubscribeEvents(Singleton<EventSystem>.GetSingleton());
 	}
 
-	// Builds the view on its first open, shows it and calls OnOpen before returning. Names with no
-	// registered module, and views already open, are left alone.
+	// Builds the view on its first open, shows it and calls OnOpen before returning; a view opened
+	// again runs OnOpen again. Names with no registered module are left alone.
 	public void OpenView(string name)
 	{
 		ViewModule module;
-		if (!m_modules.TryGetValue(name, out module) || m_opened.Contains(name))
+		if (!m_modules.TryGetValue(name, out module))
 		{
 			return;
 		}

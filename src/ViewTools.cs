@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -10,9 +9,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class ViewTools
 {
-    // How long a tip stays on screen, in unscaled seconds.
-    public const float TipsTime = 2f;
-
     // Every object under root (root too, inactive ones as well) by its name; the first of a name counts.
     public static Dictionary<string, GameObject> collectAllGameObjects(GameObject root)
     {
@@ -58,52 +54,16 @@ public static class ViewTools
         WarningTips(LabelTipsType.Floating, text, color);
     }
 
-    // A label over the views for a moment.
+    // A tip over the views, shown by the warning view.
     public static void WarningTips(LabelTipsType type, string text, Color color)
     {
-        UILabel label = new GameObject("Tips").AddComponent<UILabel>();
-        label.transform.SetParent(Singleton<ViewModuleManager>.GetSingleton().m_uiRoot, false);
-        label.text = text;
-        label.color = color;
-        CoroutineManager.StartCoroutine(YieldTips(label.gameObject));
+        Singleton<ViewModuleManager>.GetSingleton().GetViewModule<WarningViewModule>(ViewNames.WARNING_VIEW).SpawnLabelTips(type, text, color);
     }
 
-    private static IEnumerator YieldTips(GameObject tips)
-    {
-        yield return WaitUnscaled(TipsTime);
-        Object.Destroy(tips);
-    }
-
-    // Counts count, count-1 ... 1 a second each, on unscaled time (the game is paused meanwhile),
-    // then calls back.
+    // The resume countdown of the warning view, count seconds, then the callback.
     public static void Countdown(int count, EventDelegate.Callback onEnd)
     {
-        UILabel label = new GameObject("Countdown").AddComponent<UILabel>();
-        label.transform.SetParent(Singleton<ViewModuleManager>.GetSingleton().m_uiRoot, false);
-        CoroutineManager.StartCoroutine(YieldCountdown(label, count, onEnd));
-    }
-
-    private static IEnumerator YieldCountdown(UILabel label, int count, EventDelegate.Callback onEnd)
-    {
-        for (int i = count; i > 0; i--)
-        {
-            label.text = i.ToString();
-            yield return WaitUnscaled(1f);
-        }
-        Object.Destroy(label.gameObject);
-        if (onEnd != null)
-        {
-            onEnd();
-        }
-    }
-
-    private static IEnumerator WaitUnscaled(float seconds)
-    {
-        float end = Time.unscaledTime + seconds;
-        while (Time.unscaledTime < end)
-        {
-            yield return null;
-        }
+        Singleton<ViewModuleManager>.GetSingleton().GetViewModule<WarningViewModule>(ViewNames.WARNING_VIEW).Countdown(count, onEnd);
     }
 
     // Draws value under parent as one sprite a digit (spritePrefix + digit), size apart, lined up

@@ -103,6 +103,18 @@ namespace UnityEngine
             Time.frameCount++;
         }
 
+        // The end of the program: OnApplicationQuit to every running behaviour.
+        public static void Quit()
+        {
+            foreach (MonoBehaviour mb in Live())
+            {
+                if (mb.Running)
+                {
+                    Messages.Send(mb, "OnApplicationQuit", null);
+                }
+            }
+        }
+
         static List<MonoBehaviour> Live()
         {
             s_behaviours.RemoveAll(mb => !mb.IsAlive);

@@ -6,16 +6,14 @@ namespace Game.Tests
 {
     public class MapTests : SceneTest
     {
-        // The launcher reads the levels over frames; then a controller builds the first one.
+        // The launcher reads the levels over frames as it starts; then a controller builds the first one.
         static GameController StartRun(List<float> progress = null)
         {
-            GameLauncher launcher = new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            launcher.isNewCamerMode = true;
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
             RevertMap.DeleteMap();
             GameLauncher.dicTempLoadGridLevel.Clear();
             System.Action<object> onLoading = o => { if (progress != null) progress.Add((float)o); };
             EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnLoading, onLoading);
-            launcher.GameLoading();
             PlayerLoop.Run(0.5f);
             EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnLoading, onLoading);
             return new GameObject("GameController").AddComponent<GameController>();

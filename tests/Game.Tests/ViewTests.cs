@@ -32,6 +32,8 @@ namespace Game.Tests
         [Fact]
         public void ASpendBeyondTheBalanceIsRefusedAndAGrantIsAnnounced()
         {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Tick(0.1f);
             List<object> totals = new List<object>();
             List<bool> results = new List<bool>();
             System.Action<object> refresh = o => totals.Add(o);
