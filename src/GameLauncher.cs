@@ -44,13 +44,11 @@ public class GameLauncher : MonoBehaviour
         ADUtils.Instance.onVideoEnd += OnVideoEnd;
     }
 
-    // The boot: the warning view shows the loading (its OnCreate starts GameLoading) over the main
-    // menu, whose first open only prepares it; the splash's end opens it for real. Stamina regains
-    // a point every 300 s, counted each second.
+    // The boot: the warning view shows the loading (its OnCreate starts GameLoading). Stamina
+    // regains a point every 300 s, counted each second.
     void Start()
     {
         Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.WARNING_VIEW);
-        Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.GAME_START_VIEW);
         fatigueController = new FatigueController();
         InvokeRepeating("UpdateFatigue", 1f, 1f);
     }
@@ -145,6 +143,9 @@ public class GameLauncher : MonoBehaviour
             EventDispatcher.Instance.InvokeTrigger(EventNameList.OnLoading, (float)(i + 1) / levels.Length);
             yield return null;
         }
+        // The main menu is prepared under the splash (its first open only marks it ready); the
+        // splash's end opens it for real.
+        Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.GAME_START_VIEW);
         Singleton<ViewModuleManager>.GetSingleton().GetViewModule<WarningViewModule>(ViewNames.WARNING_VIEW).PlayTweenSplash();
     }
 
