@@ -6,17 +6,20 @@ namespace Game.Tests
 {
     public class MapTests : SceneTest
     {
-        // The launcher reads the levels over frames as it starts; then a controller builds the first one.
+        // The game boots (reading the levels over frames, then the menu makes the controller); an
+        // endless run is then reset, which builds its first level.
         static GameController StartRun(List<float> progress = null)
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            RevertMap.DeleteMap();
             GameLauncher.dicTempLoadGridLevel.Clear();
             System.Action<object> onLoading = o => { if (progress != null) progress.Add((float)o); };
             EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnLoading, onLoading);
-            PlayerLoop.Run(0.5f);
+            PlayerLoop.Run(3f);
             EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnLoading, onLoading);
-            return new GameObject("GameController").AddComponent<GameController>();
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichGameMode, GameMode.InfiniteMode);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichGameState, GameState.GAME_RESET);
+            PlayerLoop.Tick(1f / 60f);
+            return GameController.m_gameControl;
         }
 
         static Transform Piece(string level, string name, Vector3 pos)
