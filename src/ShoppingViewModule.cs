@@ -358,6 +358,8 @@ public class ShoppingViewModule : EventObserver, Module, ViewModule, ILanguage
             obj_itemRemoveAD.SetActive(!ShopManager.Instance.HasRemovedID());
         }
 
+        // The skin view may have unlocked or worn another skin since the tiles were set.
+        RefreshGird();
         Skin_ScrollView.ResetPosition();
 
     }

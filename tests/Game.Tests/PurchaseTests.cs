@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    // The shop and the buy screens, played from the boot by clicks, as the host does.
     public class PurchaseTests : SceneTest
     {
         static GameDataModule GameData
@@ -10,10 +11,18 @@ namespace Game.Tests
             get { return DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule); }
         }
 
-        public PurchaseTests()
+        static void Boot()
         {
-            new GameObject("StoreListener").AddComponent<StoreKitManager>();
-            new GameObject("Payment").AddComponent<Payment>();
+            ModulePrefs.SetInt("isFirstLaunch", 1);
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(5f);
+            Click("btn_ModelMode");
+        }
+
+        static void Click(string name)
+        {
+            GameObject.Find(name).SendMessage("OnClick");
+            PlayerLoop.Run(0.5f);
         }
 
         public override void Dispose()
@@ -23,22 +32,67 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASkinUnlockChargesAndPersistsAndTheShopShowsTheSkinWorn()
+        {
+            PlayerPrefs.SetInt(CommonDefine.Prefs_gold, 700);
+            Boot();
+            Click("2");
+            Click("2");
+            Assert.Null(GameObject.Find("2"));
+            // The skin view wears another; the shop shows it when opened again.
+            SkinDataManager.GetSkinDataModule.CurLevelId = 1;
+            Click("btn_TrainingMode");
+            Click("btn_ModelMode");
+            Assert.NotNull(GameObject.Find("2"));
+            PlayerLoop.Reset();
+            Assert.True(SkinDataManager.GetSkinDataModule.dicSkinLevel[2].IsUnlock);
+            Assert.Equal(200, GameData.Gold);
+        }
+
+        [Fact]
         public void TheStoreRefusesAPurchaseAndNothingIsGranted()
         {
-            Payment.Instance.ToBuyProduct(Payment.ProductIds.Glod1);
-            Payment.Instance.ToBuyProduct(Payment.ProductIds.RemoveAD);
+            Boot();
+            Click("btn_FatiguePoint");
+            Click("btn_Energy");
+            Click("btn_GoldPoint");
+            Assert.False(GameObject.Find("ToggleExterior"));
+            Click("btn_Gold1");
+            Click("CloseBtn");
+            Click("SkinRemoveADBtn");
+            Assert.True(GameObject.Find("ToggleExterior"));
             Assert.Equal(0, GameData.Gold);
+            Assert.Equal(15, GameData.FatiguePoint);
             Assert.False(ShopManager.Instance.HasRemovedID());
         }
 
         [Fact]
-        public void APaidAnswerGrantsTheProductOnce()
+        public void APaidAnswerGrantsTheProductOnceAndRemoveAdsStays()
         {
             NativeCaller.answerPaidForTest = true;
-            Payment.Instance.ToBuyProduct(Payment.ProductIds.Dimoan1);
-            Payment.Instance.ToBuyProduct(Payment.ProductIds.RemoveAD);
+            Boot();
+            Click("btn_DiamondPoint");
+            Click("btn_Diamond1");
+            Click("CloseBtn");
+            Click("ToggleDiscount");
+            Click("CNYBgSprite");
+            Click("btn_TrainingMode");
+            Click("btn_ModelMode");
             Assert.Equal(50, GameData.Diamond);
             Assert.True(ShopManager.Instance.HasRemovedID());
+            Assert.False(GameObject.Find("CNYBgSprite"));
+        }
+
+        [Fact]
+        public void TheVideoOfferGivesAHundredGoldThreeTimesADay()
+        {
+            Boot();
+            Click("ToggleDiscount");
+            for (int i = 0; i < 4; i++)
+            {
+                Click("ViewBtn");
+            }
+            Assert.Equal(300, GameData.Gold);
         }
     }
 }
