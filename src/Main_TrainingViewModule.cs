@@ -270,8 +270,8 @@ public class Main_TrainingViewModule : ILanguage
     /// </summary>
     private void OnBtnFatiguePoint()
     {
-        // Stamina is bought on its buy screen, as a start without stamina does.
-        Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.BuyPowerView);
+        // Charges 15 stamina with no callback; the same 15 is the cap shown in the stamina label.
+        ViewTools.DoConsumption(15, CurrencyType.fatiguePoint, null);
     }
 
     /// <summary>

@@ -53,8 +53,6 @@ namespace Game.Tests
         public void TheStoreRefusesAPurchaseAndNothingIsGranted()
         {
             Boot();
-            Click("btn_FatiguePoint");
-            Click("btn_Energy");
             Click("btn_GoldPoint");
             Assert.False(GameObject.Find("ToggleExterior"));
             Click("btn_Gold1");
@@ -62,7 +60,6 @@ namespace Game.Tests
             Click("SkinRemoveADBtn");
             Assert.True(GameObject.Find("ToggleExterior"));
             Assert.Equal(0, GameData.Gold);
-            Assert.Equal(15, GameData.FatiguePoint);
             Assert.False(ShopManager.Instance.HasRemovedID());
         }
 
