@@ -49,6 +49,11 @@ public class GameLauncher : MonoBehaviour
     void Start()
     {
         Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.WARNING_VIEW);
+        // The debug screen (isTestUI): it starts and resets runs and follows their progress.
+        if (isTestUI)
+        {
+            Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.TEST_VIEW);
+        }
         fatigueController = new FatigueController();
         InvokeRepeating("UpdateFatigue", 1f, 1f);
     }

@@ -76,6 +76,7 @@ public class PassLevelViewModule : EventObserver, Module, ViewModule, ILanguage
         LeftSelectBtn = dictionary["LeftSelectBtn"];
         LevelProgress = dictionary["LevelProgress"].GetComponent<UILabel>();
         LevelName = dictionary["LevelName"].GetComponent<UILabel>();
+        UIEventListener.Get(ReturnButton).onClick = ReturnButtonClick;
         UIEventListener.Get(RightSelectBtn).onClick = RightSelectBtnClick;
         UIEventListener.Get(LeftSelectBtn).onClick = LeftSelectBtnClick;
         UIEventListener.Get(SharedButton).onClick = this.SharedButtonClick;

@@ -277,17 +277,17 @@ public class WarningViewModule : EventObserver, Module, ViewModule, ILanguage
 		lblConfirmTile.text = mTile;
 		lblConfirmDes.text = mDescribe;
 		// Handlers from an earlier board are cleared so they do not fire as well. Both callbacks
-		// must be non-null. The board hides itself only when autoClose is false.
+		// must be non-null. The board hides itself after an answer when autoClose is true.
 		btnConfirmYes.onClick.Clear ();
 		btnConfirmYes.onClick.Add (new EventDelegate (delegate() {
 			mCallYes.Invoke();
-			if(!autoClose)
+			if(autoClose)
 				GroundConfirm.SetActive(false);
 		}));
 		btnConfirmNo.onClick.Clear ();
 		btnConfirmNo.onClick.Add (new EventDelegate (delegate() {
 			mCallNo.Invoke();
-			if(!autoClose)
+			if(autoClose)
 				GroundConfirm.SetActive(false);
 		}));
 		GroundConfirm.SetActive (true);
