@@ -171,32 +171,36 @@ public class UICenterOnChild : MonoBehaviour
 
     public OnCenterCallback onCenter;
 
-    // Raised once, when the first centring after Start is done.
+    // This game's own: raised at Start instead of the first centring, so the game centres on the
+    // item it has chosen; without a listener the component centres on the nearest child itself.
     public event System.Action OnFinishStart;
-
-    bool m_finishedStart;
 
     void Start()
     {
-        Recenter();
-        if (!m_finishedStart)
+        if (OnFinishStart != null)
         {
-            m_finishedStart = true;
-            if (OnFinishStart != null)
-            {
-                OnFinishStart();
-            }
+            Reposition();
+            OnFinishStart();
+        }
+        else
+        {
+            Recenter();
+        }
+    }
+
+    // A grid on this object places its children first.
+    void Reposition()
+    {
+        UIGrid grid = GetComponent<UIGrid>();
+        if (grid != null)
+        {
+            grid.Reposition();
         }
     }
 
     void Recenter()
     {
-        // A grid on this object that still has to place its children does it first.
-        UIGrid grid = GetComponent<UIGrid>();
-        if (grid != null && grid.repositionNow)
-        {
-            grid.Reposition();
-        }
+        Reposition();
         UIScrollView view = NGUITools.FindInParents<UIScrollView>(gameObject);
         Transform best = null;
         float bestDistance = float.MaxValue;
