@@ -76,9 +76,7 @@ public class Main_TrainingViewModule : ILanguage
         centerView = m_gameobjectDic["Grid_TrainingMode"].GetComponent<UICenterOnChild>(); //组件
         picLock = m_gameobjectDic["pic_lock"].GetComponent<UISprite>(); //锁
         btnBuyGold = m_gameobjectDic["btnUnlockGold"].GetComponent<UIButton>(); //金币购买按钮
-        btnBuyGold.onClick.Add(new EventDelegate(OnClickUnlockGold)); //事件绑定
         btnBuyDiamond = m_gameobjectDic["btnUnlockDiamond"].GetComponent<UIButton>(); //钻石购买按钮
-        btnBuyDiamond.onClick.Add(new EventDelegate(OnClickUnlockDiamond));
         groupBuy = m_gameobjectDic["btn_Buy"]; //购买组
         scrollView = m_gameobjectDic["ScrollView_Mode"].GetComponent<UIScrollView>(); //滑动组件
         panelScrollView = m_gameobjectDic["ScrollView_Mode"].GetComponent<UIPanel>(); //滑动面板
@@ -351,12 +349,12 @@ public class Main_TrainingViewModule : ILanguage
 
     private void HandlerUnlockGold(bool mValue)
     {
-        // Unlock happens only if the payment succeeded, and the buttons refresh before the level
-        // is marked unlocked.
+        // Unlock happens only if the payment succeeded; the buttons refresh once the level is
+        // marked unlocked.
         if (mValue)
         {
-            SetMapLockInfo(); //设置关卡锁信息
             currTrainingElement.SetUnlock(); //设置解锁
+            SetMapLockInfo(); //设置关卡锁信息
             OnClickCloseUnlock(); //关闭解锁界面
         }
     }
@@ -374,8 +372,8 @@ public class Main_TrainingViewModule : ILanguage
     {
         if (mValue)
         {
-            SetMapLockInfo(); //设置关卡锁信息
             currTrainingElement.SetUnlock(); //设置解锁
+            SetMapLockInfo(); //设置关卡锁信息
             OnClickCloseUnlock(); //关闭解锁界面
         }
     }

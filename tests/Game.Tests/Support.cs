@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,8 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             PlayerLoop.Reset();
+            // The trigger bus outlives a scene: listeners of an earlier test's views must not hear this one's events.
+            typeof(EventDispatcher).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         protected static void Near(Vector3 expected, Vector3 actual)
