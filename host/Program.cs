@@ -78,12 +78,23 @@ static class Program
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
-    // The screen: the active labels with their text, then the active objects that take clicks.
+    static bool IsDigit(Transform t)
+    {
+        UISprite sprite = t.GetComponent<UISprite>();
+        return t.gameObject.activeSelf && t.name.Length == 1 && char.IsDigit(t.name[0]) && sprite != null && sprite.spriteName.EndsWith(t.name);
+    }
+
+    // The screen: the active labels with their text, the active numbers drawn as sprites, then the active objects that take clicks.
     static void Show()
     {
         foreach (UILabel label in Object.FindObjectsOfType<UILabel>().Where(l => l.enabled))
         {
             Console.WriteLine("label " + label.name + ": " + label.text);
+        }
+        // Numbers drawn as sprites (ViewTools.GenerateImgNum): children named by their digit, with a sprite named prefix + digit.
+        foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.childCount > 0 && t.Cast<Transform>().All(IsDigit)))
+        {
+            Console.WriteLine("number " + t.name + ": " + string.Concat(t.Cast<Transform>().Select(c => c.name)));
         }
         string[] buttons = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(TakesClicks).Select(g => g.name).ToArray();
         Console.WriteLine("buttons: " + string.Join(", ", buttons));

@@ -600,6 +600,11 @@ public class Ball : MonoBehaviour
 				m_update = new onUpdate (UpdateLevelUp);
 				break;
 			}
+		case BallState.GoldLevelDown:
+			{
+				m_update = new onUpdate (UpdateDrop2);
+				break;
+			}
 		case BallState.GoldLevelUp:
 			{
 				UpdateGoldLevelUp();
@@ -780,6 +785,7 @@ public class Ball : MonoBehaviour
 	public void GoldLevelUp()
 	{
 		m_FrontPos = transform.position;
+		m_beginPoint = transform.position;
 		m_intermediatePoint = new Vector3(transform.position.x, transform.position.y + 22.0f, transform.position.z);
 		m_endPoint = new Vector3 (transform.position.x, transform.position.y + 20, theBall.transform.position.z);
 		m_fVelocity = -1;

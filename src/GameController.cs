@@ -205,14 +205,14 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// A run counts as finished at progress 100 or more and as failed below that. Levels 1 and 2
+    /// A run counts as finished at progress 1 (the whole path) and as failed below that. Levels 1 and 2
     /// also report progress times 100 as a whole number, so 0.5 is sent as "50".
     /// </summary>
     private void GameEndReport() {
 
         SelectLevelDataModule module = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule>(DataNames.SelectLevelDataModule);
         SelectLevelData data = module.GetLevelDataByCurId();
-        if (data.levelTempProgress >= 100) {
+        if (data.levelTempProgress >= 1f) {
             UmengUtils.m_builder.FinishLevel(data.LevelID);
         }
         else {
@@ -472,7 +472,7 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Fires only when exactly one finger is down and only on the frame that touch begins;
-    /// multi-touch taps are ignored.
+    /// multi-touch taps are ignored. The press is also held (LongPress true) until the touch ends.
     /// </summary>
     private void CheckPhoneAction()
     {
@@ -482,6 +482,11 @@ public class GameController : MonoBehaviour
             {
                 Vector3 v3 = (Vector3)Input.GetTouch(0).position;
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.OnInputAction, v3);
+                EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, true);
+            }
+            else if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            {
+                EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, false);
             }
         }
     }

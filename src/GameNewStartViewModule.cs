@@ -518,6 +518,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.GAME_START_VIEW);
         Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.Skin_VIEW);
         EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichGameMode, GameMode.InfiniteMode);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichGameState, GameState.GAME_RESET);
     }
 
     public void CreateSceneAndCamera(bool isOnOpenCallBack, int curLevelId)

@@ -5,7 +5,7 @@ using LocalModels.ModelImpl;
 /// <summary>
 /// 关卡数据: one SelectLevelData per row of LevelConfig_Levels_levelTable and the level played.
 /// It follows the run through the game's events: a new run clears the level's run data, the meter
-/// and the pickups are counted, the end of a run keeps the best meter, and in the training mode the
+/// and the pickups are counted (a pickup also goes to the player's gold or diamonds), the end of a run keeps the best meter, and in the training mode the
 /// progress goes on to the training level.
 /// </summary>
 public class SelectLevelDataModule : EventObserver
@@ -76,9 +76,11 @@ public class SelectLevelDataModule : EventObserver
                 break;
             case EventNameID.EVENT_ADD_GOLD:
                 data.levelTempGold++;
+                ViewTools.DoConsumption(1, CurrencyType.gold);
                 break;
             case EventNameID.EVENT_ADD_DIAMOND:
                 data.levelTempDiamond++;
+                ViewTools.DoConsumption(1, CurrencyType.diamond);
                 break;
         }
     }

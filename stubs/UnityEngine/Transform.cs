@@ -48,7 +48,8 @@ namespace UnityEngine
         {
             if (m_parent != null)
             {
-                m_parent.m_children.Remove(this);
+                // By reference: a destroyed object equals no live one (fake null), so Remove would miss it.
+                m_parent.m_children.RemoveAll(c => ReferenceEquals(c, this));
             }
             m_parent = p;
             if (p != null)
