@@ -44,8 +44,8 @@ namespace Game.Tests
             Assert.Equal(1f, progress[5]);
             Assert.Equal(1, RevertMap.LoadLevelID);
             Assert.Equal(TurnDirection.RIGHT, Piece("Level1", "Tile_TurnDirectionRight", new Vector3(0, -1, 14)).GetComponent<Tile_TurnDirection>().m_turnDirection);
-            Assert.NotNull(Piece("Level1", "TriggerGold", new Vector3(0, -0.25f, 9)).GetComponent<TriggerGold>());
-            Assert.NotNull(Piece("Level1", "Tile_LevelUp", new Vector3(5, -1, 28)));
+            Assert.NotNull(Piece("Level1", "TriggerGold", new Vector3(0, -0.25f, 10)).GetComponent<TriggerGold>());
+            Assert.NotNull(Piece("Level1", "Tile_LevelUp", new Vector3(24, -1, 49)));
         }
 
         [Fact]
@@ -56,9 +56,9 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
             Transform second = controller.transform.GetChild(controller.transform.childCount - 1);
             Assert.True(second.gameObject.activeSelf);
-            // level1 ends at tile (5,-1,29); its connector puts the next level's origin one tile on.
-            Near(new Vector3(5, 0, 30), second.position);
-            Assert.NotNull(Piece(second.name, "Tile_Normal", new Vector3(5, -1, 30)));
+            // level1 ends at tile (24,-1,51); its connector puts the next level's origin one tile on.
+            Near(new Vector3(24, 0, 52), second.position);
+            Assert.NotNull(Piece(second.name, "Tile_Normal", new Vector3(24, -1, 52)));
 
             RevertMap.LoadGridLevel(false);
             PlayerLoop.Run(0.5f);
