@@ -54,14 +54,10 @@ namespace UnityEngine
             return !(a == b);
         }
 
+        // The same object, or null for a destroyed one (lists find destroyed objects by reference).
         public override bool Equals(object other)
         {
-            Object o = other as Object;
-            if (ReferenceEquals(other, null))
-            {
-                return !Alive(this);
-            }
-            return o != null && this == o;
+            return ReferenceEquals(this, other) || (ReferenceEquals(other, null) && !Alive(this));
         }
 
         public override int GetHashCode()

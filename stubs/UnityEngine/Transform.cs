@@ -48,8 +48,7 @@ namespace UnityEngine
         {
             if (m_parent != null)
             {
-                // By reference: a destroyed object equals no live one (fake null), so Remove would miss it.
-                m_parent.m_children.RemoveAll(c => ReferenceEquals(c, this));
+                m_parent.m_children.Remove(this);
             }
             m_parent = p;
             if (p != null)
