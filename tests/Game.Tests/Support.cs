@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,16 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             PlayerLoop.Reset();
+            ResetSingletons();
+        }
+
+        // As a new start of the program: the game's singletons (with their listeners) are made anew.
+        static void ResetSingletons()
+        {
+            foreach (Type t in new[] { typeof(EventDispatcher), typeof(Singleton<EventSystem>), typeof(Singleton<ViewModuleManager>), typeof(Singleton<DataModuleManager>), typeof(Singleton<GameApp>) })
+            {
+                t.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
         }
 
         protected static void Near(Vector3 expected, Vector3 actual)
