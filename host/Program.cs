@@ -1,5 +1,5 @@
 // The start: does Unity's part. It creates the scene's one object, GameLauncher, then runs frames of 1/60 s
-// and reads commands from standard input, one a line: wait S, tap, click NAME, show, quit.
+// and reads commands from standard input, one a line: wait S, tap, press, release, click NAME, show, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -36,6 +36,12 @@ static class Program
                 case "tap":
                     Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
                     break;
+                case "press":
+                    Input.QueuePress(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                    break;
+                case "release":
+                    Input.QueueRelease();
+                    break;
                 case "click":
                     Click(words.Length > 1 ? words[1] : "");
                     break;
@@ -46,7 +52,7 @@ static class Program
                     PlayerLoop.Quit();
                     return 0;
                 default:
-                    Console.WriteLine("commands: wait S, tap, click NAME, show, quit");
+                    Console.WriteLine("commands: wait S, tap, press, release, click NAME, show, quit");
                     break;
             }
         }
