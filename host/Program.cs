@@ -1,5 +1,5 @@
 // The start: does Unity's part. It creates the scene's one object, GameLauncher, then runs frames of 1/60 s
-// and reads commands from standard input, one a line: wait S, tap, click NAME, show, quit.
+// and reads commands from standard input, one a line: wait S, tap, press, release, click NAME, show, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -36,6 +36,12 @@ static class Program
                 case "tap":
                     Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
                     break;
+                case "press":
+                    Input.QueuePress(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                    break;
+                case "release":
+                    Input.QueueRelease();
+                    break;
                 case "click":
                     Click(words.Length > 1 ? words[1] : "");
                     break;
@@ -46,7 +52,7 @@ static class Program
                     PlayerLoop.Quit();
                     return 0;
                 default:
-                    Console.WriteLine("commands: wait S, tap, click NAME, show, quit");
+                    Console.WriteLine("commands: wait S, tap, press, release, click NAME, show, quit");
                     break;
             }
         }
@@ -78,12 +84,23 @@ static class Program
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
-    // The screen: the active labels with their text, then the active objects that take clicks.
+    static bool IsDigit(Transform t)
+    {
+        UISprite sprite = t.GetComponent<UISprite>();
+        return t.gameObject.activeSelf && t.name.Length == 1 && char.IsDigit(t.name[0]) && sprite != null && sprite.spriteName.EndsWith(t.name);
+    }
+
+    // The screen: the active labels with their text, the active numbers drawn as sprites, then the active objects that take clicks.
     static void Show()
     {
         foreach (UILabel label in Object.FindObjectsOfType<UILabel>().Where(l => l.enabled))
         {
             Console.WriteLine("label " + label.name + ": " + label.text);
+        }
+        // Numbers drawn as sprites (ViewTools.GenerateImgNum): children named by their digit, with a sprite named prefix + digit.
+        foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.childCount > 0 && t.Cast<Transform>().All(IsDigit)))
+        {
+            Console.WriteLine("number " + t.name + ": " + string.Concat(t.Cast<Transform>().Select(c => c.name)));
         }
         string[] buttons = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(TakesClicks).Select(g => g.name).ToArray();
         Console.WriteLine("buttons: " + string.Join(", ", buttons));
