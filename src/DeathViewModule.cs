@@ -195,6 +195,9 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         group_FatiguePoint.SetActive(GameController.m_gameControl.CurMode == GameMode.TrainingModel);
 
         group_BtnNormor.SetActive(false);
+        // The first-clear reward shows only on the run that pays it.
+        group_FirstClearGold.SetActive(false);
+        group_FirstClearDiamond.SetActive(false);
 
         // Level names are localized strings numbered consecutively from ID 27, so level 1 uses ID
         // 27 and level 3 uses ID 29.

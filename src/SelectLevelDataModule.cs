@@ -24,6 +24,7 @@ public class SelectLevelDataModule : EventObserver
         eventSystem.SubscribeEvent(GameEvent.GameEnd, this);
         eventSystem.SubscribeEvent(EventNameID.EVENT_ADD_GOLD, this);
         eventSystem.SubscribeEvent(EventNameID.EVENT_ADD_DIAMOND, this);
+        eventSystem.SubscribeEvent(EventTypeEnum.SetMode.ToInt(), this);
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.SwtichGameMode, OnSwitchGameMode);
     }
 
@@ -61,6 +62,10 @@ public class SelectLevelDataModule : EventObserver
         SelectLevelData data = GetLevelDataByCurId();
         switch (eventObject.m_eventId)
         {
+            // A training level is played as the level of the same id.
+            case (int)EventTypeEnum.SetMode:
+                CurLevelId = (int)eventObject.m_eventObject;
+                break;
             case GameEvent.GameStart:
                 data.Clear(m_mode == GameMode.TrainingModel ? TrainingDataManager.GetTrainingDataModule.GetLevelDataByCurId() : null);
                 break;

@@ -25,6 +25,26 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
         }
 
+        static string Label(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            return go ? go.GetComponent<UILabel>().text : null;
+        }
+
+        // From the skin view's Start: a tap on each of level1's ten turn tiles and its two plain
+        // turns, a second's run apart, then one at its jump; the ball reaches the pass trigger.
+        static void StartAndClearLevel1()
+        {
+            Click("btn_Start");
+            PlayerLoop.Run(1.45f);
+            for (int i = 0; i < 13; i++)
+            {
+                Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                PlayerLoop.Run(i < 11 ? 1f : 2f);
+            }
+            PlayerLoop.Run(4f);
+        }
+
         [Fact]
         public void AnUnlockChargesOnceAndPersists()
         {
@@ -38,6 +58,46 @@ namespace Game.Tests
             PlayerLoop.Reset();
             Assert.True(TrainingDataManager.GetTrainingDataModule.dicTrainingLevel[2].IsUnlock);
             Assert.Equal(700, GameData.Gold);
+        }
+    
+        [Fact]
+        public void AStartedLevelIsLoadedAndNamedOnTheDeathScreen()
+        {
+            ModulePrefs.SetBool(CommonDefine.GetPrefs_trainingData(2, CommonDefine.Prefs_isUnlock), true);
+            Boot();
+            Click("Skin_ItemModule_2");
+            Click("btn_Start");
+            Click("btn_Start");
+            Assert.Equal(2, RevertMap.curLevelID);
+            PlayerLoop.Run(5f);
+            Assert.Equal("Level 2", Label("LevelName"));
+            Assert.Equal(14, GameData.FatiguePoint);
+        }
+
+        [Fact]
+        public void AClearsProgressReachesTheDeathScreenAndIsKept()
+        {
+            Boot();
+            Click("btn_Start");
+            StartAndClearLevel1();
+            Assert.Equal("100%", Label("lbl_TrainingProgress"));
+            Assert.NotNull(GameObject.Find("btnHome_Win"));
+            PlayerLoop.Reset();
+            Assert.Equal(1f, TrainingDataManager.GetTrainingDataModule.dicTrainingLevel[1].Progress);
+        }
+
+        [Fact]
+        public void TheFirstClearRewardIsPaidOnce()
+        {
+            Boot();
+            Click("btn_Start");
+            StartAndClearLevel1();
+            Assert.Equal("100", Label("lblFirstClearGold"));
+            Click("btnRestart_Win");
+            StartAndClearLevel1();
+            Assert.Null(Label("lblFirstClearGold"));
+            // Level1's coin lies on the path: a training run picks up nothing.
+            Assert.Equal(100, GameData.Gold);
         }
     }
 }
