@@ -39,9 +39,9 @@ namespace Game.Tests
         {
             List<float> progress = new List<float>();
             StartRun(progress);
-            Assert.Equal(new[] { "gold1", "gold2", "level0", "level1", "level2", "level3" }, new SortedSet<string>(GameLauncher.dicTempLoadGridLevel.Keys));
-            Assert.Equal(6, progress.Count);
-            Assert.Equal(1f, progress[5]);
+            Assert.Equal(new[] { "gold1", "gold2", "level0", "level1", "level2", "level3", "level4" }, new SortedSet<string>(GameLauncher.dicTempLoadGridLevel.Keys));
+            Assert.Equal(7, progress.Count);
+            Assert.Equal(1f, progress[6]);
             Assert.Equal(1, RevertMap.LoadLevelID);
             Assert.Equal(TurnDirection.RIGHT, Piece("Level1", "Tile_TurnDirectionRight", new Vector3(0, -1, 14)).GetComponent<Tile_TurnDirection>().m_turnDirection);
             Assert.NotNull(Piece("Level1", "TriggerGold", new Vector3(0, -0.25f, 10)).GetComponent<TriggerGold>());
@@ -75,19 +75,19 @@ namespace Game.Tests
             RevertMap.setEndlessModuleData();
             RevertMap.m_iCurrentLevelUp = 3;
             Assert.Equal(3, RevertMap.getLoadLevelID());
-            int[] counts = new int[4];
+            int[] counts = new int[5];
             for (int i = 0; i < 4000; i++)
             {
                 RevertMap.curLevelID = -1;
                 counts[RevertMap.getLoadLevelID()]++;
             }
-            // Weight "4,3,3" over levelRandom "1,2,3".
+            // Weight "4,3,3" over levelRandom "1,4,3".
             Assert.InRange(counts[1] / 4000f, 0.37f, 0.43f);
             Assert.InRange(counts[3] / 4000f, 0.27f, 0.33f);
-            RevertMap.curLevelID = 2;
+            RevertMap.curLevelID = 4;
             for (int i = 0; i < 200; i++)
             {
-                Assert.NotEqual(2, RevertMap.getLoadLevelID());
+                Assert.NotEqual(4, RevertMap.getLoadLevelID());
             }
         }
     }
