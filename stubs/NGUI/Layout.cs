@@ -175,14 +175,26 @@ public class UICenterOnChild : MonoBehaviour
     // item it has chosen; without a listener the component centres on the nearest child itself.
     public event System.Action OnFinishStart;
 
+    bool m_started;
+
     void Start()
     {
+        m_started = true;
         if (OnFinishStart != null)
         {
             Reposition();
             OnFinishStart();
         }
         else
+        {
+            Recenter();
+        }
+    }
+
+    // Shown again, it centres on the nearest child, as NGUI does.
+    void OnEnable()
+    {
+        if (m_started)
         {
             Recenter();
         }
