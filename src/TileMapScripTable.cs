@@ -68,12 +68,6 @@ public struct Point : IEquatable<Point>
     public int m_x;
     public int m_y;
 
-    public Point(int x, int y)
-    {
-        m_x = x;
-        m_y = y;
-    }
-
     public bool Equals(Point other)
     {
         return m_x == other.m_x && m_y == other.m_y;

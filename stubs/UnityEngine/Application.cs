@@ -8,14 +8,10 @@ namespace UnityEngine
     // Unity's numbers for the platforms named here.
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public static class Application
@@ -59,18 +55,9 @@ namespace UnityEngine
             get { return false; }
         }
 
-        // Kept only; the host sets its own frame rate.
-        public static int targetFrameRate { get; set; } = -1;
-
         public static void OpenURL(string url)
         {
             Debug.Log("OpenURL: " + url);
-        }
-
-        // Nothing to close here; said on the output.
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
         }
     }
 

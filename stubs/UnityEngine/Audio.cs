@@ -19,7 +19,6 @@ namespace UnityEngine
         }
     }
 
-    // Playing is a flag: it stays set until Pause or Stop, and time moves only when set.
     public class AudioSource : Behaviour
     {
         [SerializeField]
@@ -30,15 +29,6 @@ namespace UnityEngine
 
         [SerializeField]
         float m_Volume = 1f;
-
-        [SerializeField]
-        bool m_Mute;
-
-        [NonSerialized]
-        bool m_playing;
-
-        [NonSerialized]
-        bool m_paused;
 
         [NonSerialized]
         float m_time;
@@ -61,52 +51,23 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return m_playing; }
-        }
-
         public float time
         {
             get { return m_time; }
             set { m_time = value; }
         }
 
-        // Without a clip nothing plays.
+        // Nothing plays; Stop puts the time back to the start.
         public void Play()
         {
-            m_playing = m_Clip != null;
-            m_paused = false;
         }
 
         public void Pause()
         {
-            if (m_playing)
-            {
-                m_playing = false;
-                m_paused = true;
-            }
-        }
-
-        public void UnPause()
-        {
-            if (m_paused)
-            {
-                m_playing = true;
-                m_paused = false;
-            }
         }
 
         public void Stop()
         {
-            m_playing = false;
-            m_paused = false;
             m_time = 0f;
         }
 

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Bounds (no Unity here): the members the game and the stand-in call.
 using System;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -17,34 +16,11 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        // Worked out from extents, so left out of JSON; center and extents carry the box.
-        [JsonIgnore]
-        public Vector3 size
-        {
-            get { return m_Extents * 2f; }
-            set { m_Extents = value * 0.5f; }
-        }
-
-        // Half the size.
-        public Vector3 extents
-        {
-            get { return m_Extents; }
-            set { m_Extents = value; }
-        }
-
-        [JsonIgnore]
         public Vector3 min
         {
             get { return m_Center - m_Extents; }
         }
 
-        [JsonIgnore]
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
@@ -71,16 +47,6 @@ namespace UnityEngine
             return lo.x <= otherHi.x && hi.x >= otherLo.x
                 && lo.y <= otherHi.y && hi.y >= otherLo.y
                 && lo.z <= otherHi.z && hi.z >= otherLo.z;
-        }
-
-        // True when point is inside the box or on its surface.
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
         }
 
         // Slab test. On a hit, distance is how far along the ray it enters the box; that is

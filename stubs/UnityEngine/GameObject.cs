@@ -29,15 +29,6 @@ namespace UnityEngine
             ActivateTree();
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponentRaw(t);
-            }
-            ActivateTree();
-        }
-
         internal GameObject(string name, bool raw)
         {
             this.name = name;
@@ -213,11 +204,6 @@ namespace UnityEngine
             return m_components.FirstOrDefault(c => t.IsInstanceOfType(c) && c.IsAlive);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_components.FirstOrDefault(c => c.GetType().Name == type && c.IsAlive);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_components.Where(c => c is T && c.IsAlive).Cast<T>().ToArray();
@@ -282,11 +268,6 @@ namespace UnityEngine
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         // Calls the named method, public or not, on every component that has it.
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -328,16 +309,6 @@ namespace UnityEngine
                 }
             }
             return !rooted || t.parent == null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
 
         internal override void DoDestroy()
@@ -420,16 +391,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type t)
-        {
-            return m_gameObject.GetComponent(t);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
@@ -458,21 +419,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return m_gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
         }
 
         internal override void DoDestroy()
@@ -546,11 +492,6 @@ namespace UnityEngine
                 s_cache[(t, name)] = ms;
             }
             return ms;
-        }
-
-        internal static bool Has(object target, string name)
-        {
-            return Find(target.GetType(), name).Length > 0;
         }
 
         // Calls the method with no argument or with the value; returns whether one was there.

@@ -12,10 +12,6 @@ namespace UnityEngine
         public static void DrawCube(Vector3 center, Vector3 size)
         {
         }
-
-        public static void DrawSphere(Vector3 center, float radius)
-        {
-        }
     }
 
     public static class GUILayout
@@ -27,10 +23,6 @@ namespace UnityEngine
         public static bool Button(string text)
         {
             return false;
-        }
-
-        public static void Label(string text)
-        {
         }
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     // Only the keys the game asks about.
     public enum KeyCode
     {
-        None = 0,
         Space = 32,
         J = 106,
     }
@@ -12,9 +11,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
         Stationary = 2,
         Ended = 3,
-        Canceled = 4,
     }
 }

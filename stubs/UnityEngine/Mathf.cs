@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
         public const float Infinity = float.PositiveInfinity;
@@ -113,11 +112,6 @@ namespace UnityEngine
         public static int RoundToInt(float f)
         {
             return (int)Math.Round(f);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
         }
 
         // Critically damped spring towards target (the closed form of Game Programming Gems 4, 1.10),

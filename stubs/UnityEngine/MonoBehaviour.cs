@@ -290,11 +290,6 @@ namespace UnityEngine
             m_invokes.RemoveAll(i => i.name == methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return m_invokes.Any(i => i.name == methodName);
-        }
-
         internal void RunInvokes()
         {
             foreach (Invocation i in m_invokes.OrderBy(x => x.time).ToList())
@@ -313,11 +308,6 @@ namespace UnityEngine
                 }
                 Messages.Send(this, i.name, null);
             }
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -118,16 +118,6 @@ namespace UnityEngine
             return GameObject.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.Live);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
@@ -138,11 +128,6 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
             return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
         }
 
         // Every enabled collider on the ray within maxDistance whose layer is in the mask, nearest first.

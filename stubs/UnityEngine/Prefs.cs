@@ -85,26 +85,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteKey(string key)
-        {
-            lock (s_lock)
-            {
-                if (Values.Remove(key))
-                {
-                    Write();
-                }
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_lock)
-            {
-                Values.Clear();
-                Write();
-            }
-        }
-
         // Every change is already on disk.
         public static void Save()
         {

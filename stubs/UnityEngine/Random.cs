@@ -25,11 +25,5 @@ namespace UnityEngine
             }
             return min;
         }
-
-        // A number between min and max, both ends included.
-        public static float Range(float min, float max)
-        {
-            return min + (max - min) * value;
-        }
     }
 }

@@ -7,35 +7,16 @@ namespace UnityEngine
     // Known by name only.
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> s_shaders = new Dictionary<string, Shader>();
-
         internal Shader()
         {
         }
-
-        // Every name is found; the same name gives the same shader.
-        public static Shader Find(string name)
-        {
-            lock (s_shaders)
-            {
-                Shader s;
-                if (!s_shaders.TryGetValue(name, out s))
-                {
-                    s = new Shader();
-                    s.name = name;
-                    s_shaders[name] = s;
-                }
-                return s;
-            }
-        }
     }
 
-    // Keeps colours, floats and textures by property name.
+    // Keeps colours and floats by property name.
     public class Material : Object
     {
         Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
         Dictionary<string, float> m_floats = new Dictionary<string, float>();
-        Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
         Vector2 m_offset;
 
         // A blank material (placeholders, a renderer with none).
@@ -61,13 +42,6 @@ namespace UnityEngine
         {
             get { return GetColor("_Color"); }
             set { SetColor("_Color", value); }
-        }
-
-        // "_MainTex".
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
         }
 
         public Vector2 mainTextureOffset
@@ -100,18 +74,7 @@ namespace UnityEngine
             m_floats[name] = value;
         }
 
-        public Texture GetTexture(string name)
-        {
-            Texture t;
-            return m_textures.TryGetValue(name, out t) ? t : null;
-        }
-
-        public void SetTexture(string name, Texture value)
-        {
-            m_textures[name] = value;
-        }
-
-        // Colours, floats, textures and the texture offset; the shader stays.
+        // Colours, floats and the texture offset; the shader stays.
         public void CopyPropertiesFromMaterial(Material mat)
         {
             if (mat == null)
@@ -120,7 +83,6 @@ namespace UnityEngine
             }
             m_colors = new Dictionary<string, Color>(mat.m_colors);
             m_floats = new Dictionary<string, float>(mat.m_floats);
-            m_textures = new Dictionary<string, Texture>(mat.m_textures);
             m_offset = mat.m_offset;
         }
     }
@@ -139,12 +101,6 @@ namespace UnityEngine
     {
         internal Texture2D()
         {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -198,16 +154,6 @@ namespace UnityEngine
         [NonSerialized]
         bool m_instanced;
 
-        public Mesh sharedMesh
-        {
-            get { return m_Mesh; }
-            set
-            {
-                m_Mesh = value;
-                m_instanced = false;
-            }
-        }
-
         // The first read gives this filter its own copy (a new empty mesh if it has none).
         public Mesh mesh
         {
@@ -228,7 +174,7 @@ namespace UnityEngine
         }
     }
 
-    // Holds materials; reading material or materials first gives this renderer its own copies.
+    // Holds materials; reading material first gives this renderer its own copies.
     public class Renderer : Component
     {
         [SerializeField]
@@ -267,20 +213,6 @@ namespace UnityEngine
             set
             {
                 SetFirst(value);
-                m_instanced = true;
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                MakeInstances();
-                return (Material[])m_Materials.Clone();
-            }
-            set
-            {
-                m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
                 m_instanced = true;
             }
         }
@@ -324,7 +256,7 @@ namespace UnityEngine
     {
     }
 
-    // Keeps its widths and points.
+    // Keeps its widths.
     public class LineRenderer : Renderer
     {
         [SerializeField]
@@ -333,88 +265,18 @@ namespace UnityEngine
         [SerializeField]
         float m_EndWidth = 1f;
 
-        [SerializeField]
-        Vector3[] m_Positions = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 1f) };
-
-        public float startWidth
-        {
-            get { return m_StartWidth; }
-            set { m_StartWidth = value; }
-        }
-
-        public float endWidth
-        {
-            get { return m_EndWidth; }
-            set { m_EndWidth = value; }
-        }
-
         public void SetWidth(float start, float end)
         {
             m_StartWidth = start;
             m_EndWidth = end;
         }
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set
-            {
-                Vector3[] p = new Vector3[Math.Max(0, value)];
-                Array.Copy(m_Positions, p, Math.Min(p.Length, m_Positions.Length));
-                m_Positions = p;
-            }
-        }
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (index < 0 || index >= m_Positions.Length)
-            {
-                Debug.LogError("LineRenderer.SetPosition index out of bounds!");
-                return;
-            }
-            m_Positions[index] = position;
-        }
     }
 
-    // Keeps whether it was told to play.
+    // Nothing plays.
     public class ParticleSystem : Component
     {
-        [NonSerialized]
-        bool m_playing;
-
-        public bool isPlaying
-        {
-            get { return m_playing; }
-        }
-
         public void Play(bool withChildren = true)
         {
-            foreach (ParticleSystem p in Affected(withChildren))
-            {
-                p.m_playing = true;
-            }
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Affected(withChildren))
-            {
-                p.m_playing = false;
-            }
-        }
-
-        // No particles to clear.
-        public void Clear(bool withChildren = true)
-        {
-        }
-
-        IEnumerable<ParticleSystem> Affected(bool withChildren)
-        {
-            if (!withChildren || gameObject == null)
-            {
-                return new[] { this };
-            }
-            return GetComponentsInChildren<ParticleSystem>(true);
         }
     }
 
@@ -422,11 +284,9 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog { get; set; }
         public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
         public static float fogStartDistance { get; set; } = 0f;
         public static float fogEndDistance { get; set; } = 300f;
-        public static Material skybox { get; set; }
     }
 
     // Unity's numbers.
@@ -434,14 +294,11 @@ namespace UnityEngine
     {
         Skybox = 1,
         SolidColor = 2,
-        Depth = 3,
-        Nothing = 4,
     }
 
     [Flags]
     public enum DepthTextureMode
     {
-        None = 0,
         Depth = 1,
     }
 }

@@ -22,20 +22,11 @@ namespace UnityEngine
         {
             get { return Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF'); }
         }
-
-        public byte[] bytes
-        {
-            get { return m_bytes; }
-        }
     }
 
     public class ResourceRequest
     {
         public Object asset { get; internal set; }
-        public bool isDone
-        {
-            get { return true; }
-        }
     }
 
     public static class Resources
@@ -56,11 +47,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return new ResourceRequest { asset = Load(path) };
         }
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object

@@ -24,11 +24,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get { return m_parent == null ? this : m_parent.root; }
-        }
-
         public int childCount
         {
             get { return m_children.Count; }
@@ -55,11 +50,6 @@ namespace UnityEngine
             {
                 p.m_children.Add(this);
             }
-        }
-
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
         }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -113,18 +103,6 @@ namespace UnityEngine
         public Transform FindChild(string path)
         {
             return Find(path);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public Vector3 localPosition
@@ -183,11 +161,6 @@ namespace UnityEngine
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
         }
 
         public Vector3 TransformPoint(Vector3 p)
