@@ -6,11 +6,6 @@ namespace Game.Tests
 {
     public class BootTests : SceneTest
     {
-        static GameDataModule GameData
-        {
-            get { return DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule); }
-        }
-
         static void Boot()
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();

@@ -6,11 +6,6 @@ namespace Game.Tests
 {
     public class DataModuleTests : SceneTest
     {
-        static GameDataModule GameData
-        {
-            get { return DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule); }
-        }
-
         [Fact]
         public void CurrenciesSpentAndGrantedAreKeptAcrossARestart()
         {

@@ -6,11 +6,6 @@ namespace Game.Tests
     // The shop and the buy screens, played from the boot by clicks, as the host does.
     public class PurchaseTests : SceneTest
     {
-        static GameDataModule GameData
-        {
-            get { return DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule); }
-        }
-
         static void Boot()
         {
             ModulePrefs.SetInt("isFirstLaunch", 1);

@@ -31,6 +31,11 @@ namespace Game.Tests
             }
         }
 
+        protected static GameDataModule GameData
+        {
+            get { return DataModuleManager.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule); }
+        }
+
         protected static void Near(Vector3 expected, Vector3 actual)
         {
             Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + ", got " + actual);
