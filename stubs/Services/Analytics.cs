@@ -49,7 +49,6 @@ public class UmengBuilder
     }
 }
 
-// The analytics event names.
 public static class GAEventType
 {
     public const string AddToCart = "AddToCart";

@@ -271,7 +271,6 @@ namespace UnityEngine
                 lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
         }
 
-        // The point rotated by the rotation.
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
             // v' = v + 2w (q x v) + 2 q x (q x v), with q the vector part.
