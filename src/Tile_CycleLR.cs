@@ -27,7 +27,7 @@ public class Tile_CycleLR : BaseTile
         base.Initialize();
         m_model = transform.Find("model");
         initMaterial(data.titleChangeID);
-        m_startPos = transform.position;
+        m_startPos = transform.localPosition;
         m_time = 0;
     }
 
@@ -42,7 +42,7 @@ public class Tile_CycleLR : BaseTile
         {
             m_time += Time.deltaTime;
             float offset = (float)System.Math.Sin(m_time / data.m_period * 2 * System.Math.PI) * data.m_distance;
-            transform.position = m_startPos + m_direction.normalized * offset;
+            transform.localPosition = m_startPos + m_direction.normalized * offset;
         }
     }
 

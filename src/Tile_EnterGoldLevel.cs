@@ -92,6 +92,10 @@ public class Tile_EnterGoldLevel : BaseTile
     public override void UpdateElement()
     {
         base.UpdateElement();
+        if (!GameLauncher._gameLancher.isDebug)
+        {
+            hideOrShowMode();
+        }
 
         if (data.determineAppear)
         {

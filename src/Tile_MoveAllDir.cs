@@ -28,7 +28,7 @@ public class Tile_MoveAllDir : BaseTile
         base.Initialize();
         m_model = transform.Find("model");
         initMaterial(data.titleChangeID);
-        m_startPos = transform.position;
+        m_startPos = transform.localPosition;
         m_moved = 0;
         m_bMove = false;
     }
@@ -43,7 +43,7 @@ public class Tile_MoveAllDir : BaseTile
         if (m_bMove && m_moved < data.m_distance)
         {
             m_moved = Mathf.Min(data.m_distance, m_moved + data.m_speed * Time.deltaTime);
-            transform.position = m_startPos + m_direction.normalized * m_moved;
+            transform.localPosition = m_startPos + m_direction.normalized * m_moved;
         }
     }
 

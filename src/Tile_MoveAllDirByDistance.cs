@@ -26,8 +26,8 @@ public class Tile_MoveAllDirByDistance : BaseTile
         base.Initialize();
         m_model = transform.Find("model");
         initMaterial(data.titleChangeID);
-        m_restPos = transform.position;
-        transform.position = m_restPos + data.m_offset;
+        m_restPos = transform.localPosition;
+        transform.localPosition = m_restPos + data.m_offset;
         m_bMove = false;
     }
 
@@ -45,7 +45,7 @@ public class Tile_MoveAllDirByDistance : BaseTile
         }
         if (m_bMove)
         {
-            transform.position = Vector3.MoveTowards(transform.position, m_restPos, data.m_speed * Time.deltaTime);
+            transform.localPosition = Vector3.MoveTowards(transform.localPosition, m_restPos, data.m_speed * Time.deltaTime);
         }
     }
 

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The pieces after the tutorial, played as a player plays them: a tap on each turn, jump and
+    // level-up tile, and on level1's two plain turns.
+    public class PiecesTests : SceneTest
+    {
+        static void Click(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // Plays from Start until done holds (or 120 s pass); false when the ball dies first.
+        static bool Play(Func<bool> done)
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            Click("PlayStart");
+            PlayerLoop.Run(2f);
+            Click("btn_Start");
+            bool guided = false;
+            HashSet<Vector3> tapped = new HashSet<Vector3>();
+            Vector3[] plainTurns = { new Vector3(20, -1, 34), new Vector3(24, -1, 34) };
+            for (int i = 0; i < 120 * 60 && !done(); i++)
+            {
+                if (!guided && GameObject.Find("HandleSprite") != null)
+                {
+                    guided = true;
+                    Click("HandleSprite");
+                }
+                BaseTile tile = GameController.m_gameControl.HandleTile;
+                Vector3 ball = Ball.theBall.transform.position;
+                bool turnHere = tile != null && Array.IndexOf(plainTurns, tile.transform.position) >= 0 && Mathf.Abs(ball.x - tile.transform.position.x) + Mathf.Abs(ball.z - tile.transform.position.z) < 0.1f;
+                if (tile != null && (tile is Tile_TurnDirection || tile is Tile_NormalJump || tile is Tile_JumpToPoint || tile is Tile_LevelUp || turnHere) && tapped.Add(tile.transform.position))
+                {
+                    Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                }
+                PlayerLoop.Tick(1f / 60f);
+                if (Ball.theBall.BallIsDeath())
+                {
+                    return false;
+                }
+            }
+            return done();
+        }
+
+        // The guide, once done, stays done for the program's life (a static count); the next test
+        // starts as a new program.
+        public override void Dispose()
+        {
+            Ball.m_iGuideTimes = 0;
+            base.Dispose();
+        }
+
+        [Fact]
+        public void TheGoldLevelPaysItsCoinsAndReturnsTheBallToThePath()
+        {
+            bool down = false;
+            Assert.True(Play(() => (down |= Ball.theBall.CurrentState == BallState.GoldLevelDown) && Ball.theBall.CurrentState == BallState.Move));
+            Assert.Null(RevertMap.goldlevelInfo);
+            Assert.True(GameController.m_gameControl.m_iGoldNum >= 6, "gold " + GameController.m_gameControl.m_iGoldNum);
+            Assert.Equal(-0.25f, Ball.theBall.transform.position.y, 1);
+        }
+
+        [Fact]
+        public void TheLevelUpHopLandsOnTheNextStagesLevel()
+        {
+            bool hop = false;
+            // The hop comes down on the rest of the old level; the ball runs on into the new one.
+            Assert.True(Play(() => (hop |= Ball.theBall.CurrentState == BallState.LevelUp) && Ball.theBall.CurrentTile != null && Ball.theBall.CurrentTile.transform.parent.parent.name == "Level4"));
+            Assert.Equal(2, RevertMap.m_iCurrentLevelUp);
+            Assert.Equal(4, RevertMap.LoadLevelID);
+            Assert.Equal(4.5f, GameController.ROLE_SPEED);
+        }
+    }
+}
