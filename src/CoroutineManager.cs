@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs the coroutines of plain classes on one lasting object. Each key holds one coroutine:
-/// creating another under the key stops the one before, even when that one is the caller.
+/// Runs the coroutines of plain classes on one lasting object. A key groups the coroutines
+/// started under it: creating one leaves the others running, and destroying the key stops them all,
+/// even when one of them is the caller.
 /// </summary>
 public static class CoroutineManager
 {
@@ -13,7 +14,7 @@ public static class CoroutineManager
     }
 
     private static Host s_host;
-    private static Dictionary<CoroutineManagerType, Coroutine> s_coroutines = new Dictionary<CoroutineManagerType, Coroutine>();
+    private static Dictionary<CoroutineManagerType, Dictionary<IEnumerator, Coroutine>> s_coroutines = new Dictionary<CoroutineManagerType, Dictionary<IEnumerator, Coroutine>>();
 
     // Creates the host object (GameLauncher does it at start).
     public static void Init()
@@ -29,25 +30,43 @@ public static class CoroutineManager
 
     public static void CreateCoroutine(CoroutineManagerType type, IEnumerator routine)
     {
-        DestroyCoroutine(type);
-        Coroutine coroutine = StartCoroutine(routine);
-        // The routine runs to its first yield here; if it has put a new one under the key meanwhile,
-        // that one stays.
-        if (!s_coroutines.ContainsKey(type))
+        Init();
+        Dictionary<IEnumerator, Coroutine> group;
+        if (!s_coroutines.TryGetValue(type, out group))
         {
-            s_coroutines.Add(type, coroutine);
+            group = new Dictionary<IEnumerator, Coroutine>();
+            s_coroutines.Add(type, group);
         }
+        group[routine] = null;
+        Coroutine coroutine = StartCoroutine(RunInGroup(group, routine));
+        // The routine runs to its first yield here; one that has ended or been destroyed meanwhile
+        // has left its group.
+        if (group.ContainsKey(routine))
+        {
+            group[routine] = coroutine;
+        }
+    }
+
+    // Runs a routine and takes it out of its group when it ends.
+    private static IEnumerator RunInGroup(Dictionary<IEnumerator, Coroutine> group, IEnumerator routine)
+    {
+        yield return routine;
+        group.Remove(routine);
     }
 
     public static void DestroyCoroutine(CoroutineManagerType type)
     {
-        Coroutine coroutine;
-        if (s_coroutines.TryGetValue(type, out coroutine))
+        Dictionary<IEnumerator, Coroutine> group;
+        if (s_coroutines.TryGetValue(type, out group))
         {
-            s_coroutines.Remove(type);
-            if (s_host != null)
+            List<Coroutine> coroutines = new List<Coroutine>(group.Values);
+            group.Clear();
+            foreach (Coroutine coroutine in coroutines)
             {
-                s_host.StopCoroutine(coroutine);
+                if (s_host != null && coroutine != null)
+                {
+                    s_host.StopCoroutine(coroutine);
+                }
             }
         }
     }

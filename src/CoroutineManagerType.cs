@@ -1,5 +1,5 @@
 /// <summary>
-/// The keys of CoroutineManager: one coroutine runs under each.
+/// The keys of CoroutineManager: each groups the coroutines started under it.
 /// </summary>
 public enum CoroutineManagerType
 {

@@ -265,7 +265,13 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
             PoolManager.instance.effectPool.DoSpawn("Effect_UIProgress", picProgress.transform.position, picProgress.transform.rotation);
             yield return new WaitForEndOfFrame();
         }
-      
+
+        ShowFirstClear();
+    }
+
+    // The first clear's reward, paid once, as the count-up ends or is skipped.
+    void ShowFirstClear()
+    {
         var _TrainingDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<TrainingDataModule>(DataNames.TrainingDataModule);
         var _element = _TrainingDataModule.GetLevelDataByCurId();
         // SetIsFirstClear is called before the reward is granted, and the check requires it to be
@@ -295,8 +301,13 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
     void PromptlyTrainingDeath()
     {
+        tweenPosLevelButton.ToEndValue();
+        tweenAlh_Score_InfiniteMode.ToEndValue();
 
+        picProgress.value = deathLevelData.levelTempProgress;
+        lbl_TrainingProgress.text = string.Format("{0}%", Math.Round(deathLevelData.levelTempProgress * 100, 0));
 
+        ShowFirstClear();
     }
 
     void OnRefresh_gold(object mData)

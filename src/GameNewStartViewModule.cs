@@ -265,7 +265,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         if (mToggle.value == true)
         {
             // The first time the endless tab is shown, the bottom bar and best score stay hidden,
-            // and the pref is set so this happens once only.
+            // and the pref is set so this happens once only; later entries show them again.
             if (ModulePrefs.GetInt("isFirstLaunch", 0) == 0)
             {
                 Anchor_Bottom_Public.SetActive(false);
@@ -273,7 +273,10 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
                 ModulePrefs.SetInt("isFirstLaunch", 1);
             }
             else
+            {
                 Anchor_Bottom_Public.SetActive(true);
+                lblBestScore.gameObject.SetActive(true);
+            }
             ExtendTools.TweenAlphaPlay(tweenGround_White.transform, true, null, true);
             OnChangeViewInfinite(mToggle.value);
 
@@ -494,6 +497,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         tweenViewMgr.AddOnFinished(delegate ()
         {
             Anchor_Bottom_Public.SetActive(true);
+            lblBestScore.gameObject.SetActive(true);
         });
 
         string dateStr = "meng_StartGame";

@@ -74,7 +74,8 @@ public class SelectLevelDataModule : EventObserver
                 break;
             case GameEvent.GameEnd:
                 data.SetMeter((int)eventObject.m_eventObject);
-                if (data.getMeterNum() > ModulePrefs.GetMeterValue())
+                // The best is the endless run's; a training run keeps its progress instead.
+                if (m_mode != GameMode.TrainingModel && data.getMeterNum() > ModulePrefs.GetMeterValue())
                 {
                     ModulePrefs.SetMeterValue(data.getMeterNum());
                 }

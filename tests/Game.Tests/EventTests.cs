@@ -79,15 +79,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACoroutineReplacesItselfUnderItsKeyAndAnotherReplacesIt()
+        public void ACoroutineRenewsItselfUnderItsKeyAndDestroyingAKeyStopsAllItsCoroutines()
         {
             CoroutineManager.CreateCoroutine(CoroutineManagerType.COUNTDOWN_TIME, Chain());
             PlayerLoop.Run(0.5f);
             Assert.Equal(3, m_steps);
             CoroutineManager.CreateCoroutine(CoroutineManagerType.DEATH_VIEW, Forever());
-            CoroutineManager.CreateCoroutine(CoroutineManagerType.DEATH_VIEW, Chain());
+            CoroutineManager.CreateCoroutine(CoroutineManagerType.DEATH_VIEW, Forever());
             PlayerLoop.Tick(0.1f);
-            Assert.Equal(4, m_steps);
+            Assert.Equal(203, m_steps);
+            CoroutineManager.DestroyCoroutine(CoroutineManagerType.DEATH_VIEW);
+            PlayerLoop.Tick(0.1f);
+            Assert.Equal(203, m_steps);
         }
     }
 }

@@ -60,6 +60,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFallingBlockDropsEachOfItsBlocksInTurn()
+        {
+            float rest = float.NaN;
+            bool inTurn = false;
+            Assert.True(Play(() =>
+            {
+                GameObject first = GameObject.Find("block1"), second = GameObject.Find("block2");
+                if (first == null)
+                {
+                    return false;
+                }
+                if (float.IsNaN(rest))
+                {
+                    rest = second.transform.position.y;
+                }
+                inTurn |= first.transform.position.y < rest && second.transform.position.y == rest;
+                return second.transform.position.y < rest - 1;
+            }));
+            Assert.True(inTurn);
+        }
+
+        [Fact]
         public void TheGoldLevelPaysItsCoinsAndReturnsTheBallToThePath()
         {
             bool down = false;

@@ -86,7 +86,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ADeclinedReviveShowsTheDeathScreenWithTheMeterAndKeepsTheBest()
+        public void ADeclinedReviveShowsTheDeathScreenWithTheMeterAndKeepsTheBestForTheMenu()
         {
             ModulePrefs.SetMeterValue(9);
             Start();
@@ -96,6 +96,10 @@ namespace Game.Tests
             Assert.Equal("11", GameObject.Find("LevelProgress").GetComponent<UILabel>().text);
             Assert.Equal("BEST  11", GameObject.Find("lblBestScore").GetComponent<UILabel>().text);
             Assert.Equal(11, ModulePrefs.GetMeterValue());
+            // Home: the main menu shows the best from the first session on.
+            Click("btnHome");
+            PlayerLoop.Run(3f);
+            Assert.Equal("BEST 11", GameObject.Find("lblBestScore").GetComponent<UILabel>().text);
         }
     }
 }

@@ -27,8 +27,9 @@ namespace Game.Tests
         }
 
         // From the skin view's Start: a tap on each of level1's ten turn tiles and its two plain
-        // turns, a second's run apart, then one at its jump; the ball reaches the pass trigger.
-        static void StartAndClearLevel1()
+        // turns, a second's run apart, then one at its jump; the ball reaches the pass trigger. The
+        // result's count-up runs, or is skipped by a tap on its background as soon as it shows.
+        static void StartAndClearLevel1(bool skipResult = false)
         {
             Click("btn_Start");
             PlayerLoop.Run(1.45f);
@@ -37,7 +38,14 @@ namespace Game.Tests
                 Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
                 PlayerLoop.Run(i < 11 ? 1f : 2f);
             }
-            PlayerLoop.Run(4f);
+            for (int i = 0; i < 240 && !(skipResult && GameObject.Find("BackGround_TrainingMode")); i++)
+            {
+                PlayerLoop.Tick(1f / 60f);
+            }
+            if (skipResult)
+            {
+                GameObject.Find("BackGround_TrainingMode").SendMessage("OnClick");
+            }
         }
 
         [Fact]
@@ -56,7 +64,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void AStartedLevelIsLoadedAndNamedOnTheDeathScreen()
+        public void AStartedLevelIsLoadedClearedByATapAtItsJumpAndNamedOnTheDeathScreen()
         {
             ModulePrefs.SetBool(CommonDefine.GetPrefs_trainingData(2, CommonDefine.Prefs_isUnlock), true);
             Boot();
@@ -64,8 +72,16 @@ namespace Game.Tests
             Click("btn_Start");
             Click("btn_Start");
             Assert.Equal(2, RevertMap.curLevelID);
-            PlayerLoop.Run(5f);
+            // Half a second's room before the level's first piece.
+            PlayerLoop.Run(0.5f);
+            for (int i = 0; i < 120 && !(GameController.m_gameControl.HandleTile is Tile_JumpToPoint); i++)
+            {
+                PlayerLoop.Tick(1f / 60f);
+            }
+            Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            PlayerLoop.Run(8f);
             Assert.Equal("Level 2", Label("LevelName"));
+            Assert.Equal("100%", Label("lbl_TrainingProgress"));
             Assert.Equal(14, GameData.FatiguePoint);
         }
 
@@ -77,16 +93,20 @@ namespace Game.Tests
             StartAndClearLevel1();
             Assert.Equal("100%", Label("lbl_TrainingProgress"));
             Assert.NotNull(GameObject.Find("btnHome_Win"));
+            Assert.Equal(100, GameData.Gold);
+            // A training run's meter is no endless best.
+            Assert.Equal(0, ModulePrefs.GetMeterValue());
             PlayerLoop.Reset();
             Assert.Equal(1f, TrainingDataManager.GetTrainingDataModule.dicTrainingLevel[1].Progress);
         }
 
         [Fact]
-        public void TheFirstClearRewardIsPaidOnce()
+        public void ASkippedFirstClearShowsItsEndAndTheRewardIsPaidOnce()
         {
             Boot();
             Click("btn_Start");
-            StartAndClearLevel1();
+            StartAndClearLevel1(true);
+            Assert.Equal("100%", Label("lbl_TrainingProgress"));
             Assert.Equal("100", Label("lblFirstClearGold"));
             Click("btnRestart_Win");
             StartAndClearLevel1();
