@@ -467,6 +467,9 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
 
     void ShopButtonClick(GameObject go)
     {
+        // The shop tab is left through the bottom bar, hidden on the first launch.
+        Anchor_Bottom_Public.SetActive(true);
+        OnBtnModelMode();
     }
 
     private void SettingButtonClick()

@@ -27,6 +27,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMainMenusShopButtonOpensTheShopTabOnTheFirstLaunchToo()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(20f);
+            Click("ShopButton");
+            Assert.NotNull(GameObject.Find("ToggleExterior"));
+            Click("btn_InfiniteMode");
+            Assert.NotNull(GameObject.Find("PlayStart"));
+        }
+
+        [Fact]
         public void ASkinUnlockChargesAndPersistsAndTheShopShowsTheSkinWorn()
         {
             PlayerPrefs.SetInt(CommonDefine.Prefs_gold, 700);
