@@ -161,6 +161,7 @@ public enum LanguageType
 {
     Chinese,
     English,
+    Japanese,
 }
 
 /// <summary>

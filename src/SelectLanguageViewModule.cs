@@ -101,6 +101,7 @@ public class SelectLanguageViewModule : EventObserver, Module, ViewModule, ILang
     {
         if (mToggle.value)
         {
+            LanguageManager.SetLanguage(LanguageType.Japanese);
         }
     }
     /// <summary>
@@ -110,6 +111,7 @@ public class SelectLanguageViewModule : EventObserver, Module, ViewModule, ILang
     {
         if (mToggle.value)
         {
+            LanguageManager.SetLanguage(LanguageType.English);
         }
     }
 
@@ -122,6 +124,7 @@ public class SelectLanguageViewModule : EventObserver, Module, ViewModule, ILang
         // reaction to the toggle being selected.
         if (mToggle.value)
         {           
+            LanguageManager.SetLanguage(LanguageType.Chinese);
         }
     }
 
@@ -140,6 +143,10 @@ public class SelectLanguageViewModule : EventObserver, Module, ViewModule, ILang
 
     public void OnOpen()
     {
+        // The picker opens on the game's language, so that a toggle's first Start does not choose one.
+        toggleChinese.value = LanguageManager.CurLanguage == LanguageType.Chinese;
+        toggle_English.value = LanguageManager.CurLanguage == LanguageType.English;
+        toggle_Japanese.value = LanguageManager.CurLanguage == LanguageType.Japanese;
     }
 
     public void SubscribeEvents(EventSystem eventSystem)

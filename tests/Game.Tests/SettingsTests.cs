@@ -5,21 +5,41 @@ namespace Game.Tests
 {
     public class SettingsTests : SceneTest
     {
+        static ViewModuleManager Views
+        {
+            get { return Singleton<ViewModuleManager>.GetSingleton(); }
+        }
+
+        static void OpenThePicker()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            Views.OpenView(ViewNames.Setting_ScriptModule);
+            Views.GetViewModule<SettingScriptModule>(ViewNames.Setting_ScriptModule).PlayTweenPosSettingItem();
+            PlayerLoop.Run(0.5f);
+            GameObject.Find("btn_Language").SendMessage("OnClick");
+            PlayerLoop.Tick(0.1f);
+        }
+
         [Fact]
         public void TheLanguageItemOpensThePickerWhichComesBackToTheSettings()
         {
-            new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            ViewModuleManager views = Singleton<ViewModuleManager>.GetSingleton();
-            views.OpenView(ViewNames.Setting_ScriptModule);
-            views.GetViewModule<SettingScriptModule>(ViewNames.Setting_ScriptModule).PlayTweenPosSettingItem();
-            PlayerLoop.Run(0.5f);
-            GameObject.Find("btn_Language").SendMessage("OnClick");
-            Assert.False(views.IsOpened(ViewNames.Setting_ScriptModule));
-            Assert.True(views.IsOpened(ViewNames.Select_LanguageView));
-            PlayerLoop.Tick(0.1f);
+            OpenThePicker();
+            Assert.False(Views.IsOpened(ViewNames.Setting_ScriptModule));
+            Assert.True(Views.IsOpened(ViewNames.Select_LanguageView));
             GameObject.Find("Toggle_Chinese").SendMessage("OnClick");
-            Assert.False(views.IsOpened(ViewNames.Select_LanguageView));
-            Assert.True(views.IsOpened(ViewNames.Setting_ScriptModule));
+            Assert.False(Views.IsOpened(ViewNames.Select_LanguageView));
+            Assert.True(Views.IsOpened(ViewNames.Setting_ScriptModule));
+        }
+
+        [Fact]
+        public void AChosenLanguageGivesTheTextsAndIsKeptAcrossARestart()
+        {
+            OpenThePicker();
+            Assert.Equal("Level 1", LanguageManager.GetInfoByID(27));
+            GameObject.Find("Toggle_Japanese").SendMessage("OnClick");
+            Assert.Equal("レベル1", LanguageManager.GetInfoByID(27));
+            PlayerLoop.Reset();
+            Assert.Equal("レベル1", LanguageManager.GetInfoByID(27));
         }
     }
 }

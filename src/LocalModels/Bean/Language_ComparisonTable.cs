@@ -3,6 +3,8 @@ namespace LocalModels.Bean
 	public class Language_ComparisonTable : BeanBuilder
 	{
 		public int id;
-		public string text;
+		public string Chinese;
+		public string English;
+		public string Japanese;
 	}
 }
