@@ -150,7 +150,7 @@ public class Main_TrainingViewModule : ILanguage
     /// <summary>
     /// 选中相应Item
     /// </summary>
-    private void SelectCurrItem()
+    public void SelectCurrItem()
     {
         Transform obj =
             centerView.transform.FindChild(string.Format("{0}{1}", ItemName,

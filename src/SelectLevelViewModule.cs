@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The level picker: it names the chosen level; the next-level button of a result moves the choice
-/// on; Back returns to the main menu.
+/// on; Start hands the level to the training tab, centred on it; Back returns to the main menu.
 /// </summary>
 public class SelectLevelViewModule : EventObserver , Module , ViewModule
 {
@@ -25,7 +25,16 @@ public class SelectLevelViewModule : EventObserver , Module , ViewModule
         Dictionary<string, GameObject> viewPool = ViewTools.collectAllGameObjects(m_gameObject);
         lblLevelName = viewPool["lbl_LevelName"].GetComponent<UILabel>();
         ViewTools.subscribeButtonEvent(viewPool["BackBtn"], new EventDelegate(OnBack));
+        ViewTools.subscribeButtonEvent(viewPool["StartBtn"], new EventDelegate(OnStart));
         return m_gameObject;
+    }
+
+    // The tab's Start plays the level, or offers its unlock, or the buy-stamina screen.
+    void OnStart()
+    {
+        OnBack();
+        TrainingDataManager.GetTrainingDataModule.CurLevelId = SelectLevelManager.GetSelectLevelDataModule.CurLevelId;
+        Singleton<ViewModuleManager>.GetSingleton().GetViewModule<GameNewStartViewModule>(ViewNames.GAME_START_VIEW).TrainingView.SelectCurrItem();
     }
 
     void OnBack()

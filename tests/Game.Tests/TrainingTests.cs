@@ -82,6 +82,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NextLevelLeadsThroughThePickerToTheTrainingTabOnThatLevel()
+        {
+            Boot();
+            Click("btn_Start");
+            StartAndClearLevel1();
+            Click("NextLevel");
+            Click("StartBtn");
+            Click("btn_UnlockEnter");
+            Assert.Equal("Level.2", Label("lbl_BuyName"));
+        }
+
+        [Fact]
         public void TheFirstClearRewardIsPaidOnce()
         {
             Boot();
