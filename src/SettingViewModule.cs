@@ -26,6 +26,8 @@ public class SettingViewModule : EventObserver , Module , ViewModule
         musicToggle = viewPool["tog_Music"].GetComponent<UIToggle>();
         soundToggle = viewPool["tog_Sound"].GetComponent<UIToggle>();
         musicToggle.onChange.Add(new EventDelegate(() => MusicController.setVolumeValue(musicToggle.value ? 1f : 0f)));
+        // The sounds (MusicController.PlayAudio) play through BgMusicSource.
+        soundToggle.onChange.Add(new EventDelegate(() => MusicController.BgMusicSource.volume = soundToggle.value ? 1f : 0f));
         ViewTools.subscribeButtonEvent(viewPool["CloseBtn"], new EventDelegate(() => Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.SETTING)));
         return m_gameObject;
     }

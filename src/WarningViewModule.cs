@@ -192,14 +192,14 @@ public class WarningViewModule : EventObserver, Module, ViewModule, ILanguage
 			OnTweenMaskWhite ();
 		}
 		// START_GAME is dispatched before Loading_Complete. YieldInitUI keeps the same order.
-		GameStartData data = new GameStartData(3, 3, true, false);
+		GameStartData data = new GameStartData(3, 3, true, true);
 		Singleton<EventSystem>.GetSingleton ().DispatchEvent (new EventObject (EventID.START_GAME, data));
 		Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventID.Loading_Complete, null));
 	}
 	private IEnumerator YieldInitUI()
 	{
 		yield return new WaitForSeconds (3f);
-		GameStartData data = new GameStartData(3, 3, true, false);
+		GameStartData data = new GameStartData(3, 3, true, true);
 		Singleton<EventSystem>.GetSingleton ().DispatchEvent (new EventObject (EventID.START_GAME, data));
 		Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventID.Loading_Complete, null));
 	}

@@ -32,6 +32,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePopupsSoundSwitchSwitchesTheSounds()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            GameObject.Find("SettingButton").SendMessage("OnClick");
+            PlayerLoop.Tick(0.1f);
+            GameObject.Find("tog_Sound").SendMessage("OnClick");
+            Assert.Equal(0f, MusicController.BgMusicSource.volume);
+            Assert.Equal(1f, MusicController.BgAudioSource.volume);
+        }
+
+        [Fact]
         public void AChosenLanguageGivesTheTextsAndIsKeptAcrossARestart()
         {
             OpenThePicker();
