@@ -1,5 +1,6 @@
-// The start: does Unity's part. It creates the scene's one object, GameLauncher, then runs frames of 1/60 s
-// and reads commands from standard input, one a line: wait S, tap, press, release, click NAME, show, quit.
+// The start: does Unity's part. It creates the scene's one object, GameLauncher, with the inspector switches
+// named as arguments turned on, then runs frames of 1/60 s and reads commands from standard input, one a line:
+// wait S, tap, press, release, click NAME, show, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -10,9 +11,25 @@ static class Program
 {
     const float Frame = 1f / 60f;
 
-    static int Main()
+    static readonly string[] Switches = { "isTestUI", "isDebug", "isAutoMove", "showOperateDot", "isTestTrigger", "isNewCamerMode" };
+
+    static int Main(string[] args)
     {
-        new GameObject("GameLauncher").AddComponent<GameLauncher>();
+        string unknown = args.FirstOrDefault(a => !Switches.Contains(a));
+        if (unknown != null)
+        {
+            Console.WriteLine("no switch named " + unknown + "; the switches: " + string.Join(", ", Switches));
+            return 1;
+        }
+        // As Unity's inspector does: the switches are set before the launcher's Awake.
+        GameObject go = new GameObject("GameLauncher");
+        go.SetActive(false);
+        GameLauncher launcher = go.AddComponent<GameLauncher>();
+        foreach (string name in args)
+        {
+            typeof(GameLauncher).GetField(name).SetValue(launcher, true);
+        }
+        go.SetActive(true);
         PlayerLoop.Tick(Frame);
         string line;
         while ((line = Console.ReadLine()) != null)
