@@ -234,6 +234,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         LevelProgress.text = "0";
         picProgress.value = 0;
+        lbl_TrainingProgress.text = "0%";
 
 
         picProgress.gameObject.SetActive(true);
