@@ -318,8 +318,11 @@ public class Ball : MonoBehaviour
 	}
 
 	Vector3 _pos;
+	// The long-press path sends its next node every frame while the press is held; the ball goes
+	// on toward it at the run speed.
 	void RecoderPos(object data){
 		_pos = (Vector3)data;
+		transform.position = Vector3.MoveTowards (transform.position, _pos, GameController.ROLE_SPEED * Time.deltaTime);
 	}
 
 	void RefreshBallJump(object data) {

@@ -84,6 +84,8 @@ public class PathTrigger_LongPress : BaseTriggerBox
         else
         {
             index++;
+            // Each node reached re-arms the drop, so a press released in the air lets the ball fall.
+            _isDrop = false;
         }
     }
 
@@ -114,8 +116,8 @@ public class PathTrigger_LongPress : BaseTriggerBox
         {
             isReach = false;
         }   
-        // _isDrop only goes from false to true, so kinematic mode is set for a single frame and
-        // cleared on every later update.
+        // On a tile with the drop armed (at the start, or after a node), gravity is turned off and
+        // the ball is kinematic for a single frame; kinematic is cleared on every later update.
         if (Ball.theBall.CurrentTile != null && _isDrop == false)
         {
             _isDrop = !_isDrop;

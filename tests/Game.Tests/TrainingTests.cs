@@ -64,7 +64,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void AStartedLevelIsLoadedClearedByATapAtItsJumpAndNamedOnTheDeathScreen()
+        public void AStartedLevelIsLoadedClearedByATapAtItsJumpAPressAtItsLongPressPathAndNamedOnTheDeathScreen()
         {
             ModulePrefs.SetBool(CommonDefine.GetPrefs_trainingData(2, CommonDefine.Prefs_isUnlock), true);
             Boot();
@@ -79,7 +79,13 @@ namespace Game.Tests
                 PlayerLoop.Tick(1f / 60f);
             }
             Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-            PlayerLoop.Run(8f);
+            // The press starts on the straight turn tile before the long-press path and is held.
+            for (int i = 0; i < 900 && !(GameController.m_gameControl.HandleTile is Tile_TurnDirection); i++)
+            {
+                PlayerLoop.Tick(1f / 60f);
+            }
+            Input.QueuePress(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            PlayerLoop.Run(6f);
             Assert.Equal("Level 2", Label("LevelName"));
             Assert.Equal("100%", Label("lbl_TrainingProgress"));
             Assert.Equal(14, GameData.FatiguePoint);
