@@ -24,7 +24,7 @@ public class Enemy_Anim : BaseEnemy
     public override void Initialize()
     {
         base.Initialize();
-        Animator ani = GetComponentInChildren<Animator>();
+        Animator ani = GetComponentInChildren<Animator>(true);
         if (ani != null && !string.IsNullOrEmpty(data.m_animName))
         {
             ani.Play(data.m_animName);
@@ -110,8 +110,8 @@ public class Enemy_MoveAllDirByDistance : BaseEnemy
     public override void Initialize()
     {
         base.Initialize();
-        m_restPos = transform.position;
-        transform.position = m_restPos + data.m_offset;
+        m_restPos = transform.localPosition;
+        transform.localPosition = m_restPos + data.m_offset;
         m_bMove = false;
     }
 
@@ -119,13 +119,14 @@ public class Enemy_MoveAllDirByDistance : BaseEnemy
     {
         base.UpdateElement();
         Vector3 ball = new Vector3(Ball.BallPosition.x, 0, Ball.BallPosition.z);
-        if (!m_bMove && Vector3.Distance(ball, new Vector3(m_restPos.x, 0, m_restPos.z)) <= data.m_distance)
+        Vector3 rest = transform.parent.TransformPoint(m_restPos);
+        if (!m_bMove && Vector3.Distance(ball, new Vector3(rest.x, 0, rest.z)) <= data.m_distance)
         {
             m_bMove = true;
         }
         if (m_bMove)
         {
-            transform.position = Vector3.MoveTowards(transform.position, m_restPos, data.m_speed * Time.deltaTime);
+            transform.localPosition = Vector3.MoveTowards(transform.localPosition, m_restPos, data.m_speed * Time.deltaTime);
         }
     }
 

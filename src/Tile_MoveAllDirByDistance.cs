@@ -39,7 +39,8 @@ public class Tile_MoveAllDirByDistance : BaseTile
             hideOrShowMode();
         }
         Vector3 ball = new Vector3(Ball.BallPosition.x, 0, Ball.BallPosition.z);
-        if (!m_bMove && Vector3.Distance(ball, new Vector3(m_restPos.x, 0, m_restPos.z)) <= data.m_distance)
+        Vector3 rest = transform.parent.TransformPoint(m_restPos);
+        if (!m_bMove && Vector3.Distance(ball, new Vector3(rest.x, 0, rest.z)) <= data.m_distance)
         {
             m_bMove = true;
         }

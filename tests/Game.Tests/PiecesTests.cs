@@ -96,7 +96,8 @@ namespace Game.Tests
         {
             bool hop = false;
             // The hop comes down on the rest of the old level; the ball runs on into the new one.
-            Assert.True(Play(() => (hop |= Ball.theBall.CurrentState == BallState.LevelUp) && Ball.theBall.CurrentTile != null && Ball.theBall.CurrentTile.transform.parent.parent.name == "Level4"));
+            // (level4 itself ends in a forced level-up, so the hop may start from a Level4 tile.)
+            Assert.True(Play(() => (hop |= Ball.theBall.CurrentState == BallState.LevelUp) && Ball.theBall.CurrentState == BallState.Move && Ball.theBall.CurrentTile != null && Ball.theBall.CurrentTile.transform.parent.parent.name == "Level4"));
             Assert.Equal(2, RevertMap.m_iCurrentLevelUp);
             Assert.Equal(4, RevertMap.LoadLevelID);
             Assert.Equal(4.5f, GameController.ROLE_SPEED);
