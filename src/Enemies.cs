@@ -65,8 +65,12 @@ public class Enemy_DropRock : BaseEnemy
     public override void Initialize()
     {
         base.Initialize();
-        m_model = transform.Find("model");
-        m_restPos = m_model.localPosition;
+        // A rock reused from the pool may still wait up high: its rest is taken once.
+        if (m_model == null)
+        {
+            m_model = transform.Find("model");
+            m_restPos = m_model.localPosition;
+        }
         m_model.localPosition = m_restPos + new Vector3(0, data.m_height, 0);
         m_bDrop = false;
     }

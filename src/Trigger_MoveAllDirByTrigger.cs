@@ -22,8 +22,13 @@ public class Trigger_MoveAllDirByTrigger : BaseTriggerBox
     public override void Initialize()
     {
         base.Initialize();
-        m_model = transform.Find("model");
-        m_startPos = m_model.localPosition;
+        // Reused from the pool, the model goes back to where it started.
+        if (m_model == null)
+        {
+            m_model = transform.Find("model");
+            m_startPos = m_model.localPosition;
+        }
+        m_model.localPosition = m_startPos;
         m_bMove = false;
     }
 

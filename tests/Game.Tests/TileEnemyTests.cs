@@ -16,8 +16,9 @@ namespace Game.Tests
             go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         }
 
-        [Fact]
-        public void AStreamedLevelsByDistancePiecesComeIntoTheirPlacesAndTheChomperPlays()
+        // Starts a run, streams level4 onto level1's connector (stage 2 plays level4 first), its
+        // origin at (24,0,52), and puts the ball on level4's (3,34), facing on along its path.
+        static void StartOnLevel4()
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
             PlayerLoop.Run(3f);
@@ -25,13 +26,17 @@ namespace Game.Tests
             PlayerLoop.Run(2f);
             Click("btn_Start");
             PlayerLoop.Run(0.6f);
-            // Stage 2 plays level4 first: it is built on level1's connector, its origin at (24,0,52).
             RevertMap.m_iCurrentLevelUp = 2;
             RevertMap.m_iLevelIndex = 0;
             RevertMap.LoadGridLevel(false);
             PlayerLoop.Run(0.5f);
-            // The ball goes on from level4's (3,34), facing on along its path.
             Ball.theBall.transform.position = new Vector3(27, -0.25f, 86);
+        }
+
+        [Fact]
+        public void AStreamedLevelsByDistancePiecesComeIntoTheirPlacesAndTheChomperPlays()
+        {
+            StartOnLevel4();
             Vector3 tile = new Vector3(27, -1, 90), enemy = new Vector3(27, -0.25f, 122);
             Tile_NormalJump tapped = null;
             for (int i = 0; i < 15 * 60 && Ball.theBall.transform.position.z < 123 && !Ball.theBall.BallIsDeath(); i++)
@@ -48,6 +53,23 @@ namespace Game.Tests
             Near(tile, Object.FindObjectsOfType<Tile_MoveAllDirByDistance>().Single().transform.position);
             Near(enemy, Object.FindObjectsOfType<Enemy_MoveAllDirByDistance>().Single().transform.position);
             Assert.Equal("chomp", Object.FindObjectsOfType<Enemy_Anim>().Single().GetComponentInChildren<Animator>().currentState);
+        }
+
+        // Nobody taps: the ball raises the trigger's block and dies on the first enemy, the rock
+        // still up; the level built again takes the rock and the trigger from the pool.
+        [Fact]
+        public void PiecesTakenAgainFromThePoolStartFromTheirPlaces()
+        {
+            StartOnLevel4();
+            PlayerLoop.Run(6f);
+            Assert.Equal(BallState.CrashDie, Ball.theBall.CurrentState);
+            RevertMap.DeleteMap();
+            RevertMap.m_iLevelIndex = 0;
+            RevertMap.LoadGridLevel(true);
+            PlayerLoop.Tick(1f / 60f);
+            Transform level = GameObject.Find("Level4").transform;
+            Near(new Vector3(0, 6, 0), level.GetComponentInChildren<Enemy_DropRock>(true).transform.Find("model").localPosition);
+            Near(new Vector3(1.5f, -3, 0), level.GetComponentInChildren<Trigger_MoveAllDirByTrigger>(true).transform.Find("model").localPosition);
         }
     }
 }
