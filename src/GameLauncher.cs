@@ -42,6 +42,16 @@ public class GameLauncher : MonoBehaviour
         new ViewsMessageController().SubscribeEvents();
         ADUtils.Instance.onVideoEnd -= OnVideoEnd;
         ADUtils.Instance.onVideoEnd += OnVideoEnd;
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.ChangeSkyShadeProperty, ChangeSky);
+    }
+
+    // The scene's sky: a theme change or a sky trigger gives it its material and that material's
+    // colour.
+    static void ChangeSky(object data)
+    {
+        TriggerChangeSkyShaderData sky = (TriggerChangeSkyShaderData)data;
+        RenderSettings.skybox = Resources.Load<Material>(sky._MaterialPath);
+        RenderSettings.skybox.color = sky.skyMaterialColorList[0];
     }
 
     // The boot: the warning view shows the loading (its OnCreate starts GameLoading). Stamina

@@ -534,8 +534,9 @@ public class RevertMap
     }
     /// <summary>
     /// Builds the level LoadGridLevel picked (tileMap) over several frames, its root inactive
-    /// until it is attached at the current connector, then records it and moves the connector on
-    /// to the one the new level registered. A load started while another runs waits for it.
+    /// until all its pieces are read, then starts them, records it, attaches it at the current
+    /// connector and moves the connector on to the one the new level registered. A load started
+    /// while another runs waits for it.
     /// </summary>
     public static IEnumerator LoadLevel()
     {
@@ -597,7 +598,6 @@ public class RevertMap
                     if (element != null)
                     {
                         element.groupTransform = gridTrans;
-                        element.Initialize();
                         lv.elementList.Add(element);
                     }
                     if (++iNum % 10 == 0)
@@ -608,9 +608,15 @@ public class RevertMap
             }
         }
 
+        // The pieces start once their level is active, as in a level built in one go: their
+        // Awake has run and their children are found.
+        lv.LevelGridParentObj.SetActive(true);
+        foreach (BaseElement element in lv.elementList)
+        {
+            element.Initialize();
+        }
         levelInfoList.Add(lv);
         map.position = new Vector3(curConnectTrans.position.x - 0.5f, curConnectTrans.position.y - 0.25f, curConnectTrans.position.z + 0.5f);
-        lv.LevelGridParentObj.SetActive(true);
         curConnectTrans = futureConnectTrans;
         isRun = false;
     }

@@ -5,7 +5,7 @@ using LocalModels.ModelImpl;
 /// <summary>
 /// 关卡数据: one SelectLevelData per row of LevelConfig_Levels_levelTable and the level played.
 /// It follows the run through the game's events: a new run clears the level's run data, the meter
-/// and the pickups are counted (a pickup also goes to the player's gold or diamonds), the end of a run keeps the best meter, and in the training mode the
+/// and the pickups are counted (a pickup also goes to the player's gold, diamonds or partners), the end of a run keeps the best meter, and in the training mode the
 /// progress goes on to the training level.
 /// </summary>
 public class SelectLevelDataModule : EventObserver
@@ -24,6 +24,7 @@ public class SelectLevelDataModule : EventObserver
         eventSystem.SubscribeEvent(GameEvent.GameEnd, this);
         eventSystem.SubscribeEvent(EventNameID.EVENT_ADD_GOLD, this);
         eventSystem.SubscribeEvent(EventNameID.EVENT_ADD_DIAMOND, this);
+        eventSystem.SubscribeEvent(EnumEventId.INIT_TRIGGER_WIN_COMPANION, this);
         eventSystem.SubscribeEvent(EventTypeEnum.SetMode.ToInt(), this);
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.SwtichGameMode, OnSwitchGameMode);
     }
@@ -87,6 +88,11 @@ public class SelectLevelDataModule : EventObserver
             case EventNameID.EVENT_ADD_DIAMOND:
                 data.levelTempDiamond++;
                 ViewTools.DoConsumption(1, CurrencyType.diamond);
+                break;
+            // The random pickup's partner.
+            case EnumEventId.INIT_TRIGGER_WIN_COMPANION:
+                data.levelTempPartner++;
+                ViewTools.DoConsumption(1, CurrencyType.partner);
                 break;
         }
     }

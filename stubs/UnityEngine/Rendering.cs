@@ -287,6 +287,7 @@ namespace UnityEngine
         public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
         public static float fogStartDistance { get; set; } = 0f;
         public static float fogEndDistance { get; set; } = 300f;
+        public static Material skybox { get; set; }
     }
 
     // Unity's numbers.
