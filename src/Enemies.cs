@@ -24,7 +24,7 @@ public class Enemy_Anim : BaseEnemy
     public override void Initialize()
     {
         base.Initialize();
-        Animator ani = GetComponentInChildren<Animator>(true);
+        Animator ani = GetComponentInChildren<Animator>();
         if (ani != null && !string.IsNullOrEmpty(data.m_animName))
         {
             ani.Play(data.m_animName);

@@ -52,6 +52,8 @@ public class PathTrigger : BaseTriggerBox
         base.Initialize();
         // Throws if the prefab has no "model" child.
         _model = transform.Find("model").gameObject;
+        // A ride reused from the level pool starts again.
+        SwitchState(TransferState.NONE);
     }
     #endregion
 

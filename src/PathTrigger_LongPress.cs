@@ -38,6 +38,12 @@ public class PathTrigger_LongPress : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.StartTrigger, SwitchTrigger);
         InitPath();
         _isDrop = false;
+        // Reused from the level pool, the path starts again from its first node, its colliders shown.
+        index = 0;
+        foreach (Collider collider in GetComponentsInChildren<Collider>(true))
+        {
+            collider.gameObject.SetActive(true);
+        }
     }
 
     public override void TriggerStay(Collider collider)

@@ -63,15 +63,11 @@ namespace Game.Tests
             Assert.Equal(700, GameData.Gold);
         }
     
-        [Fact]
-        public void AStartedLevelIsLoadedClearedByATapAtItsJumpAPressAtItsLongPressPathAndNamedOnTheDeathScreen()
+        // From the skin view's Start: a tap at level2's jump, then a press held from the straight turn
+        // tile before its long-press path.
+        static void StartAndClearLevel2()
         {
-            ModulePrefs.SetBool(CommonDefine.GetPrefs_trainingData(2, CommonDefine.Prefs_isUnlock), true);
-            Boot();
-            Click("Skin_ItemModule_2");
             Click("btn_Start");
-            Click("btn_Start");
-            Assert.Equal(2, RevertMap.curLevelID);
             // Half a second's room before the level's first piece.
             PlayerLoop.Run(0.5f);
             for (int i = 0; i < 120 && !(GameController.m_gameControl.HandleTile is Tile_JumpToPoint); i++)
@@ -79,16 +75,31 @@ namespace Game.Tests
                 PlayerLoop.Tick(1f / 60f);
             }
             Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-            // The press starts on the straight turn tile before the long-press path and is held.
             for (int i = 0; i < 900 && !(GameController.m_gameControl.HandleTile is Tile_TurnDirection); i++)
             {
                 PlayerLoop.Tick(1f / 60f);
             }
             Input.QueuePress(new Vector2(Screen.width / 2f, Screen.height / 2f));
             PlayerLoop.Run(6f);
+            Input.QueueRelease();
+        }
+
+        [Fact]
+        public void AStartedLevelIsLoadedClearedByItsTapAndPressNamedOnTheDeathScreenAndClearedAgainOnARestart()
+        {
+            ModulePrefs.SetBool(CommonDefine.GetPrefs_trainingData(2, CommonDefine.Prefs_isUnlock), true);
+            Boot();
+            Click("Skin_ItemModule_2");
+            Click("btn_Start");
+            StartAndClearLevel2();
+            Assert.Equal(2, RevertMap.curLevelID);
             Assert.Equal("Level 2", Label("LevelName"));
             Assert.Equal("100%", Label("lbl_TrainingProgress"));
             Assert.Equal(14, GameData.FatiguePoint);
+            // The level is built again from the pool: its ride and long-press path start anew.
+            Click("btnRestart_Win");
+            StartAndClearLevel2();
+            Assert.Equal("100%", Label("lbl_TrainingProgress"));
         }
 
         [Fact]
