@@ -48,6 +48,41 @@ namespace Game.Tests
             Assert.NotNull(Piece("Level1", "Tile_LevelUp", new Vector3(24, -1, 49)));
         }
 
+        // Levels 2, 3 and 4, built as the training builds a level, hold each substance of their data
+        // as an element of its brush's class where the data puts it; between them they hold every
+        // kind of piece.
+        [Fact]
+        public void TheLevelsHoldEveryKindOfPieceWhereTheirDataSays()
+        {
+            StartRun();
+            HashSet<System.Type> kinds = new HashSet<System.Type>();
+            var brushs = new[] { User.TileMap.BrushsManager.m_tileBrushs, User.TileMap.BrushsManager.m_enemyBrushs, User.TileMap.BrushsManager.m_midgroundBrushs, User.TileMap.BrushsManager.m_triggerBoxBrushs };
+            foreach (int id in new[] { 2, 3, 4 })
+            {
+                RevertMap.LoadTrainingGridLevel(id);
+                BaseElement[] elements = GameObject.Find("Level" + id).GetComponentsInChildren<BaseElement>(true);
+                foreach (GridData grid in GameLauncher.dicTempLoadGridLevel["level" + id].m_gridDatas)
+                {
+                    foreach (GridCellData cell in grid.m_gridCellDatas)
+                    {
+                        foreach (SubstanceData substance in cell.m_substanceDatas)
+                        {
+                            System.Type kind = brushs[substance.m_type][substance.m_id].m_typeClass;
+                            // The by-distance pieces wait aside until the ball comes near (TileEnemyTests).
+                            bool waitsAside = kind == typeof(Tile_MoveAllDirByDistance) || kind == typeof(Enemy_MoveAllDirByDistance);
+                            Assert.True(System.Array.Exists(elements, e => e.GetType() == kind && (waitsAside || Vector3.Distance(e.transform.position, substance.m_position) < 1e-3f)), kind + " at " + substance.m_position);
+                            kinds.Add(kind);
+                        }
+                    }
+                }
+            }
+            Assert.Subset(kinds, new HashSet<System.Type> { typeof(Tile_CycleLR), typeof(Tile_LevelUpForced), typeof(Tile_FreeTransformation), typeof(Tile_MoveAllDirByDistance),
+                typeof(NormalEnemy), typeof(Enemy_Anim), typeof(Enemy_DropRock), typeof(Enemy_MoveAllDirByDistance),
+                typeof(CameraFollow_Pos), typeof(CameraFollow_Rotation), typeof(PathTrigger_Glowworm), typeof(TriggerFly), typeof(PathTrigger_LongPress), typeof(TriggerJump),
+                typeof(TriggerAchievement), typeof(PathTriggerFly), typeof(Trigger_MoveAllDirByTrigger), typeof(DangerTipTrigger), typeof(Trigger_Scene1Anim), typeof(TriggerProgress),
+                typeof(TriggerChangeSceneSetting), typeof(TriggerChangeShader), typeof(TriggerChangeSkyShader), typeof(Trigger_FreeTransformation), typeof(TriggerRandomCurrency) });
+        }
+
         [Fact]
         public void AStreamedLevelAttachesAtTheConnectorAndUnloadingKeepsTheNewestTwo()
         {

@@ -9,7 +9,7 @@ namespace Game.Tests
     // level-up tile, and on level1's two plain turns.
     public class PiecesTests : SceneTest
     {
-        static void Click(string name)
+        internal static void Click(string name)
         {
             GameObject go = GameObject.Find(name);
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -18,7 +18,7 @@ namespace Game.Tests
         }
 
         // Plays from Start until done holds (or 120 s pass); false when the ball dies first.
-        static bool Play(Func<bool> done)
+        internal static bool Play(Func<bool> done)
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
             PlayerLoop.Run(3f);

@@ -8,23 +8,15 @@ namespace Game.Tests
     // connector, so that the level's places are not world places.
     public class TileEnemyTests : SceneTest
     {
-        static void Click(string name)
-        {
-            GameObject go = GameObject.Find(name);
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-        }
-
         // Starts a run, streams level4 onto level1's connector (stage 2 plays level4 first), its
         // origin at (24,0,52), and puts the ball on level4's (3,34), facing on along its path.
         static void StartOnLevel4()
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
             PlayerLoop.Run(3f);
-            Click("PlayStart");
+            PiecesTests.Click("PlayStart");
             PlayerLoop.Run(2f);
-            Click("btn_Start");
+            PiecesTests.Click("btn_Start");
             PlayerLoop.Run(0.6f);
             RevertMap.m_iCurrentLevelUp = 2;
             RevertMap.m_iLevelIndex = 0;
