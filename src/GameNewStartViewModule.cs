@@ -264,6 +264,9 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         groupInfiniteMode.SetActive(mToggle.value);
         if (mToggle.value == true)
         {
+            // While the endless tab is shown, it is the group that SetGroupActive toggles.
+            groupGameObject = groupInfiniteMode;
+
             // The first time the endless tab is shown, the bottom bar and best score stay hidden,
             // and the pref is set so this happens once only; later entries show them again.
             if (ModulePrefs.GetInt("isFirstLaunch", 0) == 0)
@@ -327,11 +330,6 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
                 Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.Select_LanguageView);
                 Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.shoppingView);
             }
-        }
-        else
-        {
-            // When the endless tab is left, it becomes the group that SetGroupActive toggles.
-            groupGameObject = groupInfiniteMode;
         }
 
         PlayTweenBtnPlay(btnInfiniteMode.transform, mToggle.value);

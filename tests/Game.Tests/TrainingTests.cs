@@ -62,6 +62,18 @@ namespace Game.Tests
             Assert.True(TrainingDataManager.GetTrainingDataModule.dicTrainingLevel[2].IsUnlock);
             Assert.Equal(700, GameData.Gold);
         }
+
+        [Fact]
+        public void TheStaminaScreenClosedOnTheEndlessTabLeavesTheTrainingTabHidden()
+        {
+            PlayerPrefs.SetInt(CommonDefine.Prefs_fatiguePoint, 0);
+            Boot();
+            Click("btn_Start");
+            Click("btn_InfiniteMode");
+            Click("CloseBtn");
+            Assert.Null(GameObject.Find("Group_TrainingMode"));
+            Assert.NotNull(GameObject.Find("PlayStart"));
+        }
     
         // From the skin view's Start: a tap at level2's jump, then a press held from the straight turn
         // tile before its long-press path.
