@@ -65,6 +65,8 @@ public class PlayViewModule : EventObserver, Module, ViewModule
 
     private void HomeClickHandler(GameObject obj)
     {
+        // Going home ends a countdown that Continue started, so the game is not resumed after it.
+        CoroutineManager.DestroyCoroutine(CoroutineManagerType.COUNTDOWN_TIME);
         Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.PLAY_VIEW);
         Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventTypeEnum.Destory.ToInt(), null));
     }

@@ -135,6 +135,32 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("TimeLabel"));
         }
 
+        class Heard : EventObserver
+        {
+            public int count;
+
+            public void HandleEvent(EventObject eventObject)
+            {
+                count++;
+            }
+        }
+
+        [Fact]
+        public void HomeDuringThePlayViewsCountdownResumesNothing()
+        {
+            Boot();
+            Heard continued = new Heard();
+            Singleton<EventSystem>.GetSingleton().SubscribeEvent(EventTypeEnum.ContinueGame.ToInt(), continued);
+            Views.OpenView(ViewNames.PLAY_VIEW);
+            Click("PauseSprite");
+            Click("ContinueSprite");
+            PlayerLoop.Run(1f);
+            Click("HomeSprite");
+            PlayerLoop.Run(3f);
+            Assert.False(Views.IsOpened(ViewNames.PLAY_VIEW));
+            Assert.Equal(0, continued.count);
+        }
+
         [Fact]
         public void ThePassLevelViewHidesTheEarnedStarsAndReturnsToTheLevelPicker()
         {
