@@ -440,8 +440,8 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         group_pickup_Gold.gameObject.SetActive(true);
         // These counters rise at twice the target per second, about half a second each, and run
-        // one after another: gold, then diamonds, then friends. A target of 0 leaves the label at
-        // its previous text.
+        // one after another: gold, then diamonds, then friends. Each ends on its exact target, 0
+        // included.
         while (_plusNum < curLevelData.levelTempGold)
         {
             _plusNum += Time.deltaTime * curLevelData.levelTempGold * 2;
@@ -449,6 +449,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
             yield return new WaitForEndOfFrame();
         }
+        lblPickGold.text = curLevelData.levelTempGold.ToString();
         // The accumulator is reset so the next counter starts from zero.
         _plusNum = 0;
 
@@ -462,6 +463,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
             yield return new WaitForEndOfFrame();
         }
+        lblPickDiamond.text = curLevelData.levelTempDiamond.ToString();
         _plusNum = 0;
 
 
@@ -473,6 +475,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
             yield return new WaitForEndOfFrame();
         }
+        lbl_InfinitePickupFriend.text = curLevelData.levelTempPartner.ToString();
 
 
 
@@ -541,6 +544,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         group_pickup_Gold.gameObject.SetActive(true);
         group_pickup_Diamond.gameObject.SetActive(true);
+        group_pickup_Friend.gameObject.SetActive(true);
         lineSprite.SetActive(true);
 
         pic_newScoreInfiniteMode.gameObject.SetActive(deathLevelData.getMeterNum() >= deathLevelData.getBestMeterNum());
@@ -548,6 +552,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         LevelProgress.text = string.Format("{0}", deathLevelData.getMeterNum());
         lblPickGold.text = deathLevelData.levelTempGold.ToString();
         lblPickDiamond.text = deathLevelData.levelTempDiamond.ToString();
+        lbl_InfinitePickupFriend.text = deathLevelData.levelTempPartner.ToString();
 
         lblBestScore.text = deathLevelData.getBestMeterNum() > 0 ? string.Format("BEST  {0}", deathLevelData.getBestMeterNum()) : string.Empty;
 

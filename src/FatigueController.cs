@@ -31,8 +31,14 @@ public class FatigueController
         //计算体力回复的剩余冷却时间
         fatigueCoolDown = ModulePrefs.GetInt("FatigueCoolDown", 300);
         // With a saved cooldown of 300 and 700 seconds offline, two points are credited and the
-        // countdown becomes 300 - 100 = 200.
+        // countdown becomes 300 - 100 = 200; with 50 saved, the countdown ran out offline: a third
+        // point, and 300 - 50 = 250 left.
         fatigueCoolDown -= (int)disTime % 300;
+        if (fatigueCoolDown < 0)
+        {
+            ReflexFatiguePoint++;
+            fatigueCoolDown += 300;
+        }
         //如果回复的体力加上当前体力，超过上限，那么把多余的体力截取掉
         if (ReflexFatiguePoint > 15 - gameData.FatiguePoint)
         {

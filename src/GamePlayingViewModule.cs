@@ -366,12 +366,12 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
 		if (oldMeterValue < m_iScoreValue&&oldMeterValue!=0)
         {
 			m_NewRecord.SetActive(true);
-            // The record animation plays the tweens on m_DiamondObj, not on m_NewRecord.
-            TweenPosition cur_posTween = m_DiamondObj.GetComponent<TweenPosition>();
+            // The banner's own tweens play its entry.
+            TweenPosition cur_posTween = m_NewRecord.GetComponent<TweenPosition>();
             cur_posTween.enabled = true;
             cur_posTween.ResetToBeginning();
 			
-            TweenAlpha cur_alphaTween = m_DiamondObj.GetComponent<TweenAlpha>();
+            TweenAlpha cur_alphaTween = m_NewRecord.GetComponent<TweenAlpha>();
             cur_alphaTween.enabled = true;
             cur_alphaTween.ResetToBeginning();
 		}

@@ -75,8 +75,9 @@ public class WaftingScoreScript : MonoBehaviour {
 			m_tweenAlpha.ResetToBeginning();
 			m_tweenAlpha.PlayForward ();
 			m_onUpdateEvent = RefreshPosition;
-			// Every open starts a new timer; reopening a popup before the old timer ends lets that
-			// older timer close it early.
+			// Every open starts a new timer in place of the one before, so an older timer does not
+			// close a reopened popup early.
+			StopAllCoroutines ();
 			StartCoroutine (Wait ());
 			break;
 		case WaftingScoreType.CLOSE:
