@@ -101,5 +101,31 @@ namespace Game.Tests
             PlayerLoop.Run(3f);
             Assert.Equal("BEST 11", GameObject.Find("lblBestScore").GetComponent<UILabel>().text);
         }
+
+        // Level4 streamed onto level1's connector (origin (24,0,52)); the ball taps its way over
+        // the jump-to-point tile, then the gold level, and the turn ride after it carries it onto
+        // the new column's centre (the tiles it passed no longer cut the ride short).
+        [Fact]
+        public void AfterAJumpToPointTheTurnRideStillEndsOnThePathsCentre()
+        {
+            Start();
+            RevertMap.m_iCurrentLevelUp = 2;
+            RevertMap.m_iLevelIndex = 0;
+            RevertMap.LoadGridLevel(false);
+            PlayerLoop.Run(0.5f);
+            TheBall.transform.position = new Vector3(24, -0.25f, 62);
+            bool tapped = false;
+            for (int i = 0; i < 30 * 60 && !(TheBall.transform.position.z > 82 && TheBall.transform.position.y < 0) && !TheBall.BallIsDeath(); i++)
+            {
+                if (!tapped && GameController.m_gameControl.HandleTile is Tile_JumpToPoint)
+                {
+                    tapped = true;
+                    Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                }
+                PlayerLoop.Tick(1f / 60f);
+            }
+            Assert.False(TheBall.BallIsDeath(), "died at " + TheBall.transform.position);
+            Assert.Equal(27f, TheBall.transform.position.x, 3);
+        }
     }
 }
