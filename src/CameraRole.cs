@@ -142,7 +142,8 @@ public class CameraRole : MonoBehaviour
 			tweenPos = GetComponent<TweenPosition> ();
 			tweenRota = GetComponent<TweenRotation> ();
 			// Each finished position tween starts the next track segment, which chains the
-			// DoubleTrack moves. DoDropDie reuses this tween, so its end also calls DoDoubleTrack.
+			// DoubleTrack moves. DoDropDie reuses this tween, so its end also calls DoDoubleTrack,
+			// which then returns (MoveSave).
 			tweenPos.onFinished.Add (new EventDelegate (delegate {
 				
 				DoDoubleTrack ();
@@ -688,11 +689,11 @@ public class CameraRole : MonoBehaviour
 
     /// <summary>
     /// Starts the segment at trackIndex and advances the index. It returns once all segments are
-    /// used, or when no track list has been set.
+    /// used, when no track list has been set, or outside DoubleTrack (the drop tween's end).
     /// </summary>
     private void DoDoubleTrack()
     {
-        if (listTrackData == null || (trackIndex >= listTrackData.Count && MoveType == Trigger_MoveCameraType.DoubleTrack))
+        if (listTrackData == null || trackIndex >= listTrackData.Count || MoveType != Trigger_MoveCameraType.DoubleTrack)
             return;
 
         float xangle = transform.localEulerAngles.x;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,30 @@ namespace Game.Tests
             Assert.Equal(0.8f, mesh.material.GetColor("_Color").a, 3);
             Assert.False(mask.enabled);
             Assert.False(blur.enabled);
+        }
+            // A run whose camera follows a two-segment DoubleTrack zone; the ball dies at the second
+        // turn while the first, long segment still plays: the camera eases to its drop pose (5
+        // high) and stays there (the end of the drop tween starts no further segment).
+        [Fact]
+        public void ADeathDuringADoubleTrackZoneHoldsTheDropPose()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            PiecesTests.Click("PlayStart");
+            PlayerLoop.Run(2f);
+            PiecesTests.Click("btn_Start");
+            PlayerLoop.Run(0.6f);
+            TriggerMoveCamera zone = new GameObject("zone").AddComponent<TriggerMoveCamera>();
+            zone.readedData = new MoveCameraData();
+            zone.data.moveType = Trigger_MoveCameraType.DoubleTrack;
+            zone.data.TrackData = new List<Trigger_MoveCameraTrackData> { new Trigger_MoveCameraTrackData { posTo = new Vector3(0, 6, 0), duration = 10f }, new Trigger_MoveCameraTrackData { posTo = new Vector3(0, 12, 0), duration = 0.5f } };
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.CameraForceMoveOpen, zone);
+            PlayerLoop.Run(2.5f);
+            PiecesTests.Click("HandleSprite");
+            PlayerLoop.Run(4f);
+            Assert.Equal(BallState.DropDie, Ball.theBall.CurrentState);
+            PlayerLoop.Run(1f);
+            Assert.Equal(5f, CameraManager.cameraManager.cameraShake.transform.position.y, 3);
         }
     }
 }
