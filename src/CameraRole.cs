@@ -220,8 +220,8 @@ public class CameraRole : MonoBehaviour
                 else if (MoveType == Trigger_MoveCameraType.Fixed)
                 {
                     // Fixed works in local space; the Fixed branch of CameraForceMoveOpen has
-                    // already added the ball's position to targetPos and lookAtPos. lookAtPos is
-                    // used here as Euler angles, not as a point.
+                    // already added the ball's position to targetPos. lookAtPos is used here as
+                    // Euler angles, not as a point.
                     transform.localPosition = Vector3.MoveTowards(transform.localPosition, targetPos, moveSpeed * Time.deltaTime);
                     Quaternion target = Quaternion.Euler(lookAtPos);
                     transform.localRotation = Quaternion.Lerp(transform.localRotation, target, rotateSpeed * Time.deltaTime);
@@ -602,9 +602,9 @@ public class CameraRole : MonoBehaviour
         }
         else if (MoveType == Trigger_MoveCameraType.Fixed)
         {
-                // Fixed mode expects offsets relative to the ball's position at trigger time.
+                // Fixed mode expects a position offset relative to the ball's position at trigger
+                // time; lookAtPos stays as Euler angles.
                 targetPos += Ball.theBall.transform.position;
-                lookAtPos += Ball.theBall.transform.position;
         }
         else if (MoveType == Trigger_MoveCameraType.DoubleTrack)
         {

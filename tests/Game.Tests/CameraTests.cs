@@ -6,6 +6,17 @@ namespace Game.Tests
 {
     public class CameraTests : SceneTest
     {
+        // Boot, Play, Start: the ball runs from (0,-0.25,8).
+        static void StartRun()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            PiecesTests.Click("PlayStart");
+            PlayerLoop.Run(2f);
+            PiecesTests.Click("btn_Start");
+            PlayerLoop.Run(0.6f);
+        }
+
         [Fact]
         public void FollowKeepsTheCameraAtItsWorldOffsetFromTheTarget()
         {
@@ -51,12 +62,7 @@ namespace Game.Tests
         [Fact]
         public void ADeathDuringADoubleTrackZoneHoldsTheDropPose()
         {
-            new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            PlayerLoop.Run(3f);
-            PiecesTests.Click("PlayStart");
-            PlayerLoop.Run(2f);
-            PiecesTests.Click("btn_Start");
-            PlayerLoop.Run(0.6f);
+            StartRun();
             TriggerMoveCamera zone = new GameObject("zone").AddComponent<TriggerMoveCamera>();
             zone.readedData = new MoveCameraData();
             zone.data.moveType = Trigger_MoveCameraType.DoubleTrack;
@@ -68,6 +74,18 @@ namespace Game.Tests
             Assert.Equal(BallState.DropDie, Ball.theBall.CurrentState);
             PlayerLoop.Run(1f);
             Assert.Equal(5f, CameraManager.cameraManager.cameraShake.transform.position.y, 3);
+        }
+            // A Fixed camera zone met with the ball 8 along z: the camera turns to the zone's angles.
+        [Fact]
+        public void AFixedZoneTurnsTheCameraToItsAnglesWhereverTheBallIs()
+        {
+            StartRun();
+            TriggerMoveCamera zone = new GameObject("zone").AddComponent<TriggerMoveCamera>();
+            zone.readedData = new MoveCameraData { moveSpeed = 100f, rotateSpeed = 60f, toPos = new Vector3(0, 5, -5), lookAtPos = new Vector3(30, 0, 0) };
+            zone.data.moveType = Trigger_MoveCameraType.Fixed;
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.CameraForceMoveOpen, zone);
+            PlayerLoop.Run(0.5f);
+            Near(new Vector3(30, 0, 0), CameraManager.cameraManager.cameraShake.transform.localEulerAngles);
         }
     }
 }
