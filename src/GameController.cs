@@ -257,7 +257,16 @@ public class GameController : MonoBehaviour
 
 
             // A new ball and camera are created on every call, and the GAME_INIT state calls this
-            // again.
+            // again: the old ball, camera rig and map go first, their listeners with them.
+            if (m_ball != null)
+            {
+                m_cameraManager.RemoveEvent();
+                m_ball.ResetEvent();
+                Destroy(m_cameraManager.gameObject);
+                Destroy(m_ball.followBallTransform.gameObject);
+                Destroy(m_ball.gameObject);
+                RevertMap.DeleteMap();
+            }
             m_ball = (Instantiate(ResourcesManager.Load<GameObject>("Prefab/Game/Role")) as GameObject).GetComponent<Ball>();
         EventDispatcher.Instance.InvokeTrigger(EventNameList.ChangeAnimation, "idle");
         m_ball.transform.parent = transform;

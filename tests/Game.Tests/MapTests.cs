@@ -125,5 +125,17 @@ namespace Game.Tests
                 Assert.NotEqual(4, RevertMap.getLoadLevelID());
             }
         }
+            // The init state, sent to a controller that woke up already, builds the ball, the camera
+        // rig and the first level anew in place of the old ones.
+        [Fact]
+        public void TheInitStateRebuildsTheBallCameraAndFirstLevelInPlaceOfTheOld()
+        {
+            GameController controller = StartRun();
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichGameState, GameState.GAME_INIT);
+            PlayerLoop.Tick(1f / 60f);
+            Assert.Equal(Ball.theBall, Assert.Single(controller.GetComponentsInChildren<Ball>()));
+            Assert.Equal(CameraManager.cameraManager, Assert.Single(controller.GetComponentsInChildren<CameraManager>()));
+            Assert.Single(controller.GetComponentsInChildren<Transform>(), t => t.name == "Level1");
+        }
     }
 }
