@@ -124,8 +124,8 @@ public class ChangeColorList
     public void DoQueueShader(changeShader mValue)
     {
         listQueueShader.Add(mValue);
-        // isQueue is shared with DoQueueUV, so while either queue coroutine runs, both methods
-        // only append to their list.
+        // While the queue's coroutine runs, this only appends to the list (DoQueueUV has its own
+        // flag, isQueueUV).
         if (!isQueue)
         {
             CoroutineManager.CreateCoroutine(CoroutineManagerType.ChangeQueueShader, YieldDoQueueShader());
@@ -159,14 +159,14 @@ public class ChangeColorList
     public void DoQueueUV(BaseTile mValue)
     {
         listQueueUV.Add(mValue);
-        if (!isQueue)
+        if (!isQueueUV)
         {
             CoroutineManager.CreateCoroutine(CoroutineManagerType.ChangeQueueShader, YieldDoQueueUV());
         }
     }
     IEnumerator YieldDoQueueUV()
     {
-        isQueue = true;
+        isQueueUV = true;
         int i = 0;
         float num=0;
         for (i = 0; i < listQueueUV.Count; i++)
@@ -185,6 +185,6 @@ public class ChangeColorList
                 yield return new WaitForEndOfFrame();
             }
         }
-        isQueue = false;
+        isQueueUV = false;
     }
 }

@@ -87,5 +87,18 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
             Near(new Vector3(30, 0, 0), CameraManager.cameraManager.cameraShake.transform.localEulerAngles);
         }
+            // A jump tile queued for its colours while the shader queue waits on an inactive shade
+        // is taken at once by its own queue.
+        [Fact]
+        public void TheUVQueueRunsBesideAWaitingShaderQueue()
+        {
+            ChangeColorList colours = new ChangeColorList();
+            GameObject idle = new GameObject("idle");
+            idle.SetActive(false);
+            colours.DoQueueShader(idle.AddComponent<changeShader>());
+            colours.DoQueueUV(new GameObject("tile").AddComponent<NormalTile>());
+            PlayerLoop.Run(0.5f);
+            Assert.Empty(colours.listQueueUV);
+        }
     }
 }
