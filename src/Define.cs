@@ -25,7 +25,7 @@ public class ChangeShaderList
     {
         // mIndex starts at -1, so the first call uses slot 0 and copies mMat's properties into a
         // pooled material instead of allocating one.
-        if (mIndex < listMat.Count)
+        if (mIndex + 1 < listMat.Count)
         {
             mIndex++;
             listMat[mIndex].CopyPropertiesFromMaterial(mMat);
@@ -43,10 +43,9 @@ public class ChangeShaderList
         List<float> keyList=new List<float>(ChangeShaderList.dicMaterial.Keys);
         for (i = 0; i < keyList.Count; i++)
         {
-            // Only the first key in the cache is checked, and the loop returns on either branch. A
-            // difference of 4 or less reuses that bucket, including any mY below the key. With key
-            // 10, mY 13 or mY 2 reuse it, while mY 15 creates a new bucket at 15.
-            if (mY - keyList[i]<=4)
+            // The first key within 4 of mY, above or below, gives the bucket. With key 10, mY 13
+            // or mY 7 reuse it, while mY 15 or mY 2 try the next key, then a new bucket at mY.
+            if (Mathf.Abs(mY - keyList[i])<=4)
             {
                 //根据名字判断字典里是否有该遮罩
                 if (ChangeShaderList.dicMaterial[keyList[i]].ContainsKey(mName))
@@ -69,11 +68,11 @@ public class ChangeShaderList
             }
             else
             {
-                // This branch runs when mY is more than 4 above the checked key.
-                return CreateMat(mY, mName, mMaterial);
+                // This key is more than 4 from mY; the next one is checked.
+                continue;
             }
         }
-        // Reached only when the cache is empty.
+        // Reached when no key is within 4 of mY (or the cache is empty).
         return CreateMat(mY, mName, mMaterial);
     }
 
@@ -88,8 +87,7 @@ public class ChangeShaderList
         mat.SetFloat("_FogYStartPos", mLineY + mY);
         Dictionary<string, Material> tempDic = new Dictionary<string, Material>();
         tempDic.Add(mName, mat);
-        // Assigning by index replaces any bucket already stored at exactly mY, dropping its other
-        // masks from the cache.
+        // ChangeShader comes here only when no bucket lies within 4 of mY, so this adds a bucket.
         ChangeShaderList.dicMaterial[mY] = tempDic;
         return mat;
     }

@@ -100,5 +100,25 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
             Assert.Empty(colours.listQueueUV);
         }
+            // The fog materials by height: a height within 4 of a kept bucket, above or below, takes
+        // that bucket's material; one further off gets its own, its fog start raised by the
+        // height. The pool of one material serves one call, then new materials follow.
+        [Fact]
+        public void FogMaterialsAreSharedWithinFourOfAKeptHeight()
+        {
+            GameObject go = new GameObject("launcher");
+            go.SetActive(false);
+            GameLauncher._gameLancher = go.AddComponent<GameLauncher>();
+            Material fog = GameLauncher._gameLancher.tempMat = new Material(Resources.Load<Material>("FogTest"));
+            fog.SetFloat("_FogYStartPos", 1f);
+            ChangeShaderList shaders = new ChangeShaderList();
+            Material at1000 = shaders.ChangeShader(1000, "mask", fog);
+            Material at2000 = shaders.ChangeShader(2000, "mask", fog);
+            Assert.Same(at2000, shaders.ChangeShader(2003, "mask", fog));
+            Assert.Same(at1000, shaders.ChangeShader(997, "mask", fog));
+            Assert.Equal(501f, shaders.ChangeShader(500, "mask", fog).GetFloat("_FogYStartPos"));
+            System.Reflection.MethodInfo temp = typeof(ChangeShaderList).GetMethod("GetTempMat", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.NotSame(temp.Invoke(shaders, new object[] { fog }), temp.Invoke(shaders, new object[] { fog }));
+        }
     }
 }
