@@ -1320,10 +1320,11 @@ public class Ball : MonoBehaviour
 							tileLevelUpForced.handleLevelup ();
 							UmengUtils.m_builder.SendMessageByID(GAEventType.LVUP_Success);
 						}
-						// Touching a tile while jumping to a point or levelling up, in any phase
-						// but the rise, counts as landing. At the end of a jump-to-point, the end
-						// direction is applied at most once per isJumptoPoint arm.
-						if ((CurrentState == BallState.JumpToPoint || CurrentState == BallState.LevelUp || CurrentState == BallState.GoldLevelUp) && m_JumpProcess != JumpToPointProcessState.ToIntermediate) {
+						// Touching a tile during any jump phase except the rise counts as landing;
+						// a ball that runs or jumps normally is left in its state. At the end of a
+						// jump-to-point, the end direction is applied at most once per isJumptoPoint
+						// arm.
+						if (m_JumpProcess != JumpToPointProcessState.ToIntermediate && CurrentState != BallState.Move && CurrentState != BallState.JumpUp && CurrentState != BallState.JumpDown) {
 							ChangeStateTo (BallState.Land);
 							if (m_JumpProcess == JumpToPointProcessState.ToEnd) {
 								Tile_JumpToPoint tile1 = CurrentTile as Tile_JumpToPoint;

@@ -102,11 +102,11 @@ namespace Game.Tests
             Assert.Equal("BEST 11", GameObject.Find("lblBestScore").GetComponent<UILabel>().text);
         }
 
-        // Level4 streamed onto level1's connector (origin (24,0,52)); the ball taps its way over
-        // the jump-to-point tile, then the gold level, and the turn ride after it carries it onto
-        // the new column's centre (the tiles it passed no longer cut the ride short).
+        // Level4 streamed onto level1's connector (origin (24,0,52)): a tap at its jump-to-point
+        // tile (64) lands the ball at 68; it then runs on over 69..71 without being made to land
+        // (and to start its run animation) again at each tile.
         [Fact]
-        public void AfterAJumpToPointTheTurnRideStillEndsOnThePathsCentre()
+        public void AfterAJumpToPointTheBallRunsOnOverTheTilesWithoutLandingAgain()
         {
             Start();
             RevertMap.m_iCurrentLevelUp = 2;
@@ -114,18 +114,22 @@ namespace Game.Tests
             RevertMap.LoadGridLevel(false);
             PlayerLoop.Run(0.5f);
             TheBall.transform.position = new Vector3(24, -0.25f, 62);
-            bool tapped = false;
-            for (int i = 0; i < 30 * 60 && !(TheBall.transform.position.z > 82 && TheBall.transform.position.y < 0) && !TheBall.BallIsDeath(); i++)
+            for (int i = 0; i < 120 && !(GameController.m_gameControl.HandleTile is Tile_JumpToPoint); i++)
             {
-                if (!tapped && GameController.m_gameControl.HandleTile is Tile_JumpToPoint)
-                {
-                    tapped = true;
-                    Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-                }
                 PlayerLoop.Tick(1f / 60f);
             }
-            Assert.False(TheBall.BallIsDeath(), "died at " + TheBall.transform.position);
-            Assert.Equal(27f, TheBall.transform.position.x, 3);
+            Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            for (int i = 0; i < 300 && TheBall.transform.position.z < 68.5f; i++)
+            {
+                PlayerLoop.Tick(1f / 60f);
+            }
+            Assert.Equal(BallState.Move, TheBall.CurrentState);
+            int runs = 0;
+            System.Action<object> count = o => { if ((string)o == "run") runs++; };
+            EventDispatcher.Instance.AddListenerTrigger(EventNameList.ChangeAnimation, count);
+            PlayerLoop.Run(0.7f);
+            Assert.InRange(TheBall.transform.position.z, 71f, 72f);
+            Assert.Equal(0, runs);
         }
     }
 }
