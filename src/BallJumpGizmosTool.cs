@@ -89,11 +89,13 @@ public class BallJumpGizmosTool : MonoBehaviour
     {
         // Rebuilt on every gizmo repaint so inspector edits show at once.
         init();
+        Color lineColor = Gizmos.color;
         for(int i = 0; i < posList.Count - 1; ++i) {
             Gizmos.DrawLine(posList[i], posList[i + 1]);
             if(i % 5 == 0) {
                 Gizmos.color = Color.red;
                 Gizmos.DrawCube(posList[i], 0.16f * Vector3.one);
+                Gizmos.color = lineColor;
             }
         }
     }

@@ -23,9 +23,22 @@ public class CameraRenderPic : MonoBehaviour
         // 512x512 target.
         if (m_Cam != null&&m_Texture!=null)
         {
+            // The target of an earlier call is let go first.
+            if (_tex != null)
+            {
+                Destroy(_tex);
+            }
             _tex = new RenderTexture(512, 512, 32);
             m_Cam.targetTexture = _tex;
             m_Texture.mainTexture = _tex;
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (_tex != null)
+        {
+            Destroy(_tex);
         }
     }
 }

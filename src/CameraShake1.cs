@@ -129,7 +129,7 @@ public class CameraShake1 : MonoBehaviour
 				transform.localPosition =temp.toPos;
 				lookAtPos = temp.lookAtPos;
 				speed=temp.moveSpeed;
-				Quaternion targetRotation = Quaternion.LookRotation (lookAtPos - transform.position);
+				Quaternion targetRotation = Quaternion.LookRotation (Ball.theBall.transform.position + lookAtPos - transform.position);
 				transform.localRotation = targetRotation;
 		}
 	}

@@ -45,6 +45,7 @@ public class Follow : MonoBehaviour {
 	float currentHeight;
 	
 	Quaternion currentRotation;
+	Vector3 velocity;
 	
 	/// <summary>
 	/// Runs in LateUpdate so the ball has already moved this frame.
@@ -58,8 +59,6 @@ public class Follow : MonoBehaviour {
 			// Offset is in world space: height units above and distance units back along world z.
 			// It does not turn with the target.
 			Vector3 pos = new Vector3(target.position.x, target.position.y + height, target.position.z - distance);
-			Vector3 velocity = Vector3.zero;
-
 			// Smooth time is heightDamping * deltaTime, for example 2 * 0.016 = 0.032 s, so the
 			// camera nearly snaps to the target.
 			transform.position = Vector3.SmoothDamp(transform.position, pos, ref velocity, heightDamping * Time.deltaTime);
