@@ -142,7 +142,8 @@ public class CameraRole : MonoBehaviour
 			tweenPos = GetComponent<TweenPosition> ();
 			tweenRota = GetComponent<TweenRotation> ();
 			// Each finished position tween starts the next track segment, which chains the
-			// DoubleTrack moves. DoDropDie reuses this tween, so its end also calls DoDoubleTrack.
+			// DoubleTrack moves. DoDropDie reuses this tween, so its end also calls DoDoubleTrack,
+			// which then returns (MoveSave).
 			tweenPos.onFinished.Add (new EventDelegate (delegate {
 				
 				DoDoubleTrack ();
@@ -219,8 +220,8 @@ public class CameraRole : MonoBehaviour
                 else if (MoveType == Trigger_MoveCameraType.Fixed)
                 {
                     // Fixed works in local space; the Fixed branch of CameraForceMoveOpen has
-                    // already added the ball's position to targetPos and lookAtPos. lookAtPos is
-                    // used here as Euler angles, not as a point.
+                    // already added the ball's position to targetPos. lookAtPos is used here as
+                    // Euler angles, not as a point.
                     transform.localPosition = Vector3.MoveTowards(transform.localPosition, targetPos, moveSpeed * Time.deltaTime);
                     Quaternion target = Quaternion.Euler(lookAtPos);
                     transform.localRotation = Quaternion.Lerp(transform.localRotation, target, rotateSpeed * Time.deltaTime);
@@ -601,9 +602,9 @@ public class CameraRole : MonoBehaviour
         }
         else if (MoveType == Trigger_MoveCameraType.Fixed)
         {
-                // Fixed mode expects offsets relative to the ball's position at trigger time.
+                // Fixed mode expects a position offset relative to the ball's position at trigger
+                // time; lookAtPos stays as Euler angles.
                 targetPos += Ball.theBall.transform.position;
-                lookAtPos += Ball.theBall.transform.position;
         }
         else if (MoveType == Trigger_MoveCameraType.DoubleTrack)
         {
@@ -688,11 +689,11 @@ public class CameraRole : MonoBehaviour
 
     /// <summary>
     /// Starts the segment at trackIndex and advances the index. It returns once all segments are
-    /// used, or when no track list has been set.
+    /// used, when no track list has been set, or outside DoubleTrack (the drop tween's end).
     /// </summary>
     private void DoDoubleTrack()
     {
-        if (listTrackData == null || (trackIndex >= listTrackData.Count && MoveType == Trigger_MoveCameraType.DoubleTrack))
+        if (listTrackData == null || trackIndex >= listTrackData.Count || MoveType != Trigger_MoveCameraType.DoubleTrack)
             return;
 
         float xangle = transform.localEulerAngles.x;
