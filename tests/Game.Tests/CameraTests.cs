@@ -56,7 +56,8 @@ namespace Game.Tests
             Assert.False(mask.enabled);
             Assert.False(blur.enabled);
         }
-            // A run whose camera follows a two-segment DoubleTrack zone; the ball dies at the second
+
+        // A run whose camera follows a two-segment DoubleTrack zone; the ball dies at the second
         // turn while the first, long segment still plays: the camera eases to its drop pose (5
         // high) and stays there (the end of the drop tween starts no further segment).
         [Fact]
@@ -75,7 +76,8 @@ namespace Game.Tests
             PlayerLoop.Run(1f);
             Assert.Equal(5f, CameraManager.cameraManager.cameraShake.transform.position.y, 3);
         }
-            // A Fixed camera zone met with the ball 8 along z: the camera turns to the zone's angles.
+
+        // A Fixed camera zone met with the ball 8 along z: the camera turns to the zone's angles.
         [Fact]
         public void AFixedZoneTurnsTheCameraToItsAnglesWhereverTheBallIs()
         {
@@ -87,7 +89,8 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
             Near(new Vector3(30, 0, 0), CameraManager.cameraManager.cameraShake.transform.localEulerAngles);
         }
-            // A jump tile queued for its colours while the shader queue waits on an inactive shade
+
+        // A jump tile queued for its colours while the shader queue waits on an inactive shade
         // is taken at once by its own queue.
         [Fact]
         public void TheUVQueueRunsBesideAWaitingShaderQueue()
@@ -100,7 +103,8 @@ namespace Game.Tests
             PlayerLoop.Run(0.5f);
             Assert.Empty(colours.listQueueUV);
         }
-            // The fog materials by height: a height within 4 of a kept bucket, above or below, takes
+
+        // The fog materials by height: a height within 4 of a kept bucket, above or below, takes
         // that bucket's material; one further off gets its own, its fog start raised by the
         // height. The pool of one material serves one call, then new materials follow.
         [Fact]

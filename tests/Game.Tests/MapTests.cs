@@ -125,7 +125,8 @@ namespace Game.Tests
                 Assert.NotEqual(4, RevertMap.getLoadLevelID());
             }
         }
-            // The init state, sent to a controller that woke up already, builds the ball, the camera
+
+        // The init state, sent to a controller that woke up already, builds the ball, the camera
         // rig and the first level anew in place of the old ones.
         [Fact]
         public void TheInitStateRebuildsTheBallCameraAndFirstLevelInPlaceOfTheOld()
