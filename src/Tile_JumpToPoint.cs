@@ -252,8 +252,9 @@ public class Tile_JumpToPoint : BaseTile
             m_intermediateTrans = transform.Find("interPos");
         }
 
-        data.endPos = m_endTrans.position;
-        data.intermediatePos = m_intermediateTrans.position;
+        // Read lifts both markers 0.225 above the saved points: the lift is taken off again.
+        data.endPos = m_endTrans.position - new Vector3(0, 0.225f, 0);
+        data.intermediatePos = m_intermediateTrans.position - new Vector3(0, 0.225f, 0);
         
         if (m_model == null)
         {
@@ -266,8 +267,9 @@ public class Tile_JumpToPoint : BaseTile
             TweenPosition tween = GetComponent<TweenPosition>();
             if (tween)
             {
-                data.from = tween.from;
-                data.to = tween.to;
+                // Saved as offsets from the tile's local position, as Read applies them.
+                data.from = tween.from - transform.localPosition;
+                data.to = tween.to - transform.localPosition;
                 data.duration = tween.duration;
                 data.delay = tween.delay;
             }

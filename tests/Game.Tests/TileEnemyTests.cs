@@ -63,5 +63,21 @@ namespace Game.Tests
             Near(new Vector3(0, 6, 0), level.GetComponentInChildren<Enemy_DropRock>(true).transform.Find("model").localPosition);
             Near(new Vector3(1.5f, -3, 0), level.GetComponentInChildren<Trigger_MoveAllDirByTrigger>(true).transform.Find("model").localPosition);
         }
+
+        // A moving jump tile saved after its load loads again with its ends and its move in place.
+        [Fact]
+        public void AJumpTileSavedAfterItsLoadLoadsTheSame()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            Tile_JumpToPoint tile = Object.Instantiate(Resources.Load<GameObject>("Brush/Level1/Tile/Tile_JumpToPoint")).GetComponent<Tile_JumpToPoint>();
+            tile.transform.position = new Vector3(0, -1, 12);
+            tile.Read("{\"endPos\":{\"x\":0,\"y\":-1,\"z\":16},\"intermediatePos\":{\"x\":0,\"y\":1,\"z\":14},\"modelPos\":{\"x\":0,\"y\":-1,\"z\":12},\"isMove\":true,\"from\":{\"x\":0,\"y\":-3,\"z\":0},\"to\":{\"x\":0,\"y\":0,\"z\":0},\"duration\":0.3}");
+            Vector3 end = tile.m_endTrans.position, middle = tile.m_intermediateTrans.position, from = tile.GetComponent<TweenPosition>().from;
+            tile.Read(tile.Write());
+            Near(end, tile.m_endTrans.position);
+            Near(middle, tile.m_intermediateTrans.position);
+            Near(from, tile.GetComponent<TweenPosition>().from);
+        }
     }
 }
