@@ -22,13 +22,19 @@ public class TriggerDoor : BaseTriggerBox
 	public float disTime;
 	private Animator ani;
     /// <summary>
-    /// Starts at Warning and moves to Into on the first entry. It is never set back here, so each
-    /// door opens once per load.
+    /// Starts at Warning and moves to Into on the first entry. Initialize and Reset set it back,
+    /// with the key, so a door taken again from the level pool opens once more.
     /// </summary>
     private DoorTransferState transferState = DoorTransferState.Warning;
 	public override void Initialize ()
 	{
 		base.Initialize ();
+		transferState = DoorTransferState.Warning;
+		haveKey = false;
+		if(keyTrans)
+		{
+			keyTrans.gameObject.SetActive (false);
+		}
 	}
 
 	/// <summary>
@@ -50,8 +56,13 @@ public class TriggerDoor : BaseTriggerBox
 	public override void Reset ()
 	{
 		base.Reset ();
-		// Removing the listeners on Reset means that a door reset without a new Awake no longer
-		// hears GetKey or UIKeyPosition.
+		// The door keeps its listeners (they go in OnDestroy) and starts again without a key.
+		transferState = DoorTransferState.Warning;
+		haveKey = false;
+	}
+
+	void OnDestroy ()
+	{
 		CancelEvent ();
 	}
 
@@ -151,8 +162,7 @@ public class TriggerDoor : BaseTriggerBox
 
 	void GetKey (object dir)
 	{
-		// Keys with a different id are ignored. haveKey is only ever set to true here, never
-		// cleared.
+		// Keys with a different id are ignored. haveKey is cleared only by Initialize and Reset.
 		if (((Trigger_KeyData)dir).iKeyId == dirDoorData.iKeyId)
 		{
 			haveKey = true;

@@ -81,6 +81,34 @@ namespace Game.Tests
             Assert.True(inTurn);
         }
 
+        // Training level1 cleared, then again after a restart: its key and door come again from the
+        // pool, and the door takes the key each time.
+        [Fact]
+        public void ADoorTakenAgainFromThePoolUsesTheKeyAgain()
+        {
+            ModulePrefs.SetInt("isFirstLaunch", 1);
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(5f);
+            foreach (string button in new[] { "btn_TrainingMode", "btn_Start", "btn_Start", "", "btnRestart_Win", "btn_Start", "" })
+            {
+                if (button != "")
+                {
+                    Click(button);
+                    PlayerLoop.Run(0.5f);
+                    continue;
+                }
+                PlayerLoop.Run(1.45f);
+                for (int i = 0; i < 13; i++)
+                {
+                    Input.QueueTap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+                    PlayerLoop.Run(i < 11 ? 1f : 2f);
+                }
+                PlayerLoop.Run(4f);
+                Assert.NotNull(GameObject.Find("btnRestart_Win"));
+                Assert.False(GameData.HasKey(new Trigger_KeyData { iKeyId = 1 }));
+            }
+        }
+
         [Fact]
         public void TheGoldLevelPaysItsCoinsAndReturnsTheBallToThePath()
         {
