@@ -125,9 +125,8 @@ public class TriggerMoveRadian : BaseTriggerBox
     {
         Ball.theBall.transform.LookAt(EndPos.position);
         render.enabled = true;
-        // Subtracting (0,-1,0) raises center by 1 unit on every Move call, so the pivot climbs
-        // each frame while moving.
-        center -= new Vector3(0, -1, 0);
+        // The arc turns about the ring, which CalulateCirclePos put above the chord's midpoint.
+        center = testObj.transform.position;
         Vector3 p1 = Ball.theBall.transform.position - center;
         Vector3 p2 = EndPos.position - center;
         // Slerps positions relative to center, then adds center back. The fraction radius *

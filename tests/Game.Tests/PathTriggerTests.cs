@@ -41,5 +41,46 @@ namespace Game.Tests
             PlayerLoop.Run(2f);
             Assert.Equal(BallState.DropDie, Ball.theBall.CurrentState);
         }
+
+        static GameObject Spawn(string brush)
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            return Object.Instantiate(Resources.Load<GameObject>("Brush/Level1/TriggerBox/" + brush));
+        }
+
+        // Held from its start, the swing carries the ball on the arc under its ring (radius 5,
+        // above the middle of the 4-unit chord) to its end.
+        [Fact]
+        public void ASwingHeldFromItsStartCarriesTheBallUnderItsRingToItsEnd()
+        {
+            TriggerMoveRadian swing = Spawn("PathTrigger_MoveCurve").GetComponent<TriggerMoveRadian>();
+            swing.transform.position = new Vector3(0, -0.25f, 100);
+            swing.Initialize();
+            Transform ball = Ball.theBall.transform;
+            ball.position = swing.startPos.position;
+            Vector3 ring = new Vector3(0, -0.25f + Mathf.Sqrt(21f), 102);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, true);
+            for (int i = 0; i < 600 && Vector3.Distance(ball.position, swing.EndPos.position) >= 0.1f; i++)
+            {
+                swing.UpdateElement();
+                Assert.Equal(5f, Vector3.Distance(ball.position, ring), 2);
+            }
+            Assert.True(Vector3.Distance(ball.position, swing.EndPos.position) < 0.1f, "at " + ball.position);
+        }
+
+        // Each time the glowworm trigger is shown again it makes a new glowworm; the old one goes.
+        [Fact]
+        public void AGlowwormTriggerShownAgainKeepsOneGlowworm()
+        {
+            GameObject trigger = Spawn("PathTrigger_GlowWorm");
+            for (int i = 0; i < 3; i++)
+            {
+                trigger.SetActive(false);
+                trigger.SetActive(true);
+            }
+            PlayerLoop.Tick(1f / 60f);
+            Assert.Single(System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "glowworm(Clone)"));
+        }
     }
 }
