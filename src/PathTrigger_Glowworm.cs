@@ -27,7 +27,11 @@ public class PathTrigger_Glowworm : BaseTriggerBox
 
     private void OnEnable()
     {
-        // A new glowworm is created on every enable, and the previous instance is not destroyed.
+        // A new glowworm is created on every enable, and the previous instance is destroyed.
+        if (glowWorm)
+        {
+            Destroy(glowWorm);
+        }
         glowWorm = Instantiate(glowWormprefab, startPos.position, Quaternion.identity) as GameObject;
         glowWorm.SetActive(true);
     }
@@ -36,6 +40,11 @@ public class PathTrigger_Glowworm : BaseTriggerBox
     {
         base.Initialize();
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.LongPress,LongPressControl);
+    }
+
+    private void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, LongPressControl);
     }
 
     /// <summary>
