@@ -37,8 +37,7 @@ public class DangerTipTrigger : BaseTriggerBox
         triggerObj = transform.Find("Trigger").gameObject;
         triggerObj.SetActive(false);
         // GetCollect is broadcast, so every DangerTipTrigger in the level receives every collider.
-        // Each instance reacts to any collider named Startcollider or Endcollider, not just its
-        // own.
+        // Each instance reacts only to its own Startcollider or Endcollider.
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.GetCollect, TriggerAction);
     }
 
@@ -117,8 +116,12 @@ public class DangerTipTrigger : BaseTriggerBox
     /// <param name="data">救援点标记</param>
     void TriggerAction(object data)
     {
-        // Any other collider name leaves the tip unchanged.
+        // Any other collider, or another tip's, leaves the tip unchanged.
         Collider tig = data as Collider;
+        if (tig && tig.transform.parent != transform)
+        {
+            return;
+        }
         if (tig && tig.name == "Startcollider")
         {
             triggerObj.SetActive(true);

@@ -36,5 +36,23 @@ namespace Game.Tests
             Assert.Equal("sky2", RenderSettings.skybox.name);
             Assert.Equal(1, GameData.Partner);
         }
+
+        // Of two danger tips, only the one whose start the ball enters shows its tip.
+        [Fact]
+        public void ADangerTipShowsOnlyItsOwnTip()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+            PlayerLoop.Run(3f);
+            DangerTipTrigger[] tips = new DangerTipTrigger[2];
+            for (int i = 0; i < 2; i++)
+            {
+                tips[i] = Object.Instantiate(Resources.Load<GameObject>("Brush/Level1/TriggerBox/DangerTipTrigger")).GetComponent<DangerTipTrigger>();
+                tips[i].Read("{\"beginPos\":{\"x\":0,\"y\":0,\"z\":" + (10 * i) + "},\"endPos\":{\"x\":0,\"y\":0,\"z\":" + (10 * i + 3) + "}}");
+                tips[i].Initialize();
+            }
+            tips[0].TriggerEnter(tips[0].transform.Find("Startcollider").GetComponent<Collider>());
+            Assert.True(tips[0].transform.Find("Trigger").gameObject.activeSelf);
+            Assert.False(tips[1].transform.Find("Trigger").gameObject.activeSelf);
+        }
     }
 }
