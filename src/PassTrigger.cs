@@ -20,8 +20,7 @@ public class PassTrigger : BaseTriggerBox
     public DataPassTrigger freeData;
 
     /// <summary>
-    /// Registered in Awake and never removed, unlike the SwtichGameMode listener removed in
-    /// OnDestroy.
+    /// Registered in Awake and removed in OnDestroy, like the SwtichGameMode listener.
     /// </summary>
     void Awake()
     {
@@ -72,6 +71,7 @@ public class PassTrigger : BaseTriggerBox
 
     void OnDestroy()
     {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.SwtichGameMode, SwtichGameModeHandler);
     }
 

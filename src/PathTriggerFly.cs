@@ -57,6 +57,11 @@ public class PathTriggerFly : BaseTriggerBox
         _model.SetActive(false);
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerFly, TriggerAction);
+    }
     #endregion
 
     #region 读写

@@ -23,6 +23,11 @@ public class Tile_EnterGoldLevel : BaseTile
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
+    }
+
     private void TrainingViewToSkinView(object eventdata)
     {
         ShowThisOnInfiniteMode();

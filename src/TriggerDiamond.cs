@@ -10,9 +10,14 @@ public class TriggerDiamond : BaseTriggerBox
 
     void Awake()
     {
-        // The listener is added in Awake and never removed, so it keeps firing while this object
-        // exists.
+        // The listener is added in Awake and removed in OnDestroy, so it keeps firing while this
+        // object exists.
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
+    }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
     }
 
     void TrainingViewToSkinView(object eventdata)

@@ -16,6 +16,11 @@ public class TriggerFatiguePoint : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
+    }
+
     void TrainingViewToSkinView(object eventdata)
     {
         ShowThisOnInfiniteMode();
@@ -56,8 +61,8 @@ public class TriggerFatiguePoint : BaseTriggerBox
         }
 
         tp.from = gameObject.transform.localPosition;
-        // The tween raises the object by 2 units; MoveY is not used for this.
-        tp.to = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y+2, gameObject.transform.localPosition.z);
+        // The tween raises the object by MoveY units.
+        tp.to = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y+MoveY, gameObject.transform.localPosition.z);
         tp.Play(true);
 
         StartCoroutine(YieldDestroy());
