@@ -83,6 +83,9 @@ public class TriggerFallingBlock : BaseTriggerBox
     public override void Reset()
     {
         base.Reset();
+        // Blocks falling or waiting to fall stop, then all go back to rest.
+        m_fallingList.Clear();
+        CoroutineManager.DestroyCoroutine(CoroutineManagerType.FALLING_BLOCK);
         foreach (var item in m_blockPosDic.Keys)
         {
             item.transform.position = m_blockPosDic[item];
