@@ -8,8 +8,7 @@ public class TriggerFly : BaseTriggerBox
         base.Initialize();
         PathPreafab.SetActive(false);
         
-        // Every TriggerFly listens to the same global event, so one collider hitting any instance
-        // drives all of them.
+        // Every TriggerFly listens to the same global event; each acts only on its own colliders.
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
 
@@ -26,6 +25,10 @@ public class TriggerFly : BaseTriggerBox
 
     void TriggerAction(object data)
     {
+        if ((data as Collider) && ((Collider)data).transform.parent != transform)
+        {
+            return;
+        }
         PathPreafab.SetActive(true);
         Collider coll = data as Collider;
         // A "Trigger" collider is re-parented to the ball and disabled; "Endcollider" detaches the
