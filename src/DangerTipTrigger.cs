@@ -41,6 +41,11 @@ public class DangerTipTrigger : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.GetCollect, TriggerAction);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.GetCollect, TriggerAction);
+    }
+
     #endregion
 
     #region 读写

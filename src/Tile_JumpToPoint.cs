@@ -116,6 +116,11 @@ public class Tile_JumpToPoint : BaseTile
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.SwtichGameState, SwtichGameState);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.SwtichGameState, SwtichGameState);
+    }
+
     private void SwtichGameState(object eventdata)
     {
         // The event payload is a boxed int, so it is unboxed as int first and then cast to the

@@ -12,6 +12,11 @@ public class TriggerFly : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerFly, TriggerAction);
+    }
+
     private GameObject obj;
 
     public override void TriggerEnter(Collider collider)

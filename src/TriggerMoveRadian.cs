@@ -48,6 +48,11 @@ public class TriggerMoveRadian : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.LongPress, LongPressOperation);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, LongPressOperation);
+    }
+
     private void LongPressOperation(object data)
     {
         isReach = (bool)data;
@@ -105,6 +110,11 @@ public class TriggerMoveRadian : BaseTriggerBox
 
     private void CalulateCirclePos()
     {
+        // A swing taken again from the level pool puts a new ring in place of its old one.
+        if (testObj)
+        {
+            Destroy(testObj);
+        }
         testObj = GameObject.Instantiate(prefab) as GameObject;
 
         float length = Vector3.Distance(startPos.position, EndPos.transform.position) * 0.5f;

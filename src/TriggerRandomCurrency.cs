@@ -83,6 +83,11 @@ public class TriggerRandomCurrency : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
+    }
+
     private void TrainingViewToSkinView(object eventdata)
     {
         ShowThisOnInfiniteMode();

@@ -49,14 +49,22 @@ namespace Game.Tests
             return Object.Instantiate(Resources.Load<GameObject>("Brush/Level1/TriggerBox/" + brush));
         }
 
+        static int Count(string name)
+        {
+            return System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == name).Length;
+        }
+
         // Held from its start, the swing carries the ball on the arc under its ring (radius 5,
-        // above the middle of the 4-unit chord) to its end.
+        // above the middle of the 4-unit chord) to its end. Started again, it keeps one ring.
         [Fact]
         public void ASwingHeldFromItsStartCarriesTheBallUnderItsRingToItsEnd()
         {
             TriggerMoveRadian swing = Spawn("PathTrigger_MoveCurve").GetComponent<TriggerMoveRadian>();
+            swing.Initialize();
             swing.transform.position = new Vector3(0, -0.25f, 100);
             swing.Initialize();
+            PlayerLoop.Tick(1f / 60f);
+            Assert.Equal(1, Count("startPos(Clone)"));
             Transform ball = Ball.theBall.transform;
             ball.position = swing.startPos.position;
             Vector3 ring = new Vector3(0, -0.25f + Mathf.Sqrt(21f), 102);
@@ -80,7 +88,7 @@ namespace Game.Tests
                 trigger.SetActive(true);
             }
             PlayerLoop.Tick(1f / 60f);
-            Assert.Single(System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "glowworm(Clone)"));
+            Assert.Equal(1, Count("glowworm(Clone)"));
         }
     }
 }
