@@ -28,10 +28,16 @@ public class TriggerFallingBlock : BaseTriggerBox
         for (int i = 0; i < m_model.childCount; i++)
         {
             Transform tran = m_model.GetChild(i);
-            // World positions at init are the rest positions; Reset puts the blocks back there and
-            // the 30-unit fall limit is measured from them.
-            m_blockPosDic[tran.gameObject] = tran.position;
+            // Local positions at the first init are the rest positions; Reset puts the blocks back
+            // there, as does an init of a trigger taken again from the level pool, and the 30-unit
+            // fall limit is measured from them.
+            if (!m_blockPosDic.ContainsKey(tran.gameObject))
+            {
+                m_blockPosDic[tran.gameObject] = tran.localPosition;
+            }
+            tran.localPosition = m_blockPosDic[tran.gameObject];
         }
+        m_fallingList.Clear();
     }
 
 
@@ -72,7 +78,7 @@ public class TriggerFallingBlock : BaseTriggerBox
             tran.position -= new Vector3(0, Time.deltaTime * data.FallingSpeed, 0);
             // Stops moving a block once it has dropped 30 units below its rest position. i-- keeps
             // the loop from skipping the next entry after RemoveAt.
-            if (m_blockPosDic[tran.gameObject].y - tran.position.y >= 30f)
+            if (m_model.TransformPoint(m_blockPosDic[tran.gameObject]).y - tran.position.y >= 30f)
             {
                 m_fallingList.RemoveAt(i);
                 i--;
@@ -88,7 +94,7 @@ public class TriggerFallingBlock : BaseTriggerBox
         CoroutineManager.DestroyCoroutine(CoroutineManagerType.FALLING_BLOCK);
         foreach (var item in m_blockPosDic.Keys)
         {
-            item.transform.position = m_blockPosDic[item];
+            item.transform.localPosition = m_blockPosDic[item];
         }
     }
 }

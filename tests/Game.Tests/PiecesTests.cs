@@ -81,10 +81,10 @@ namespace Game.Tests
             Assert.True(inTurn);
         }
 
-        // Training level1 cleared, then again after a restart: its key and door come again from the
-        // pool, and the door takes the key each time.
+        // Training level1 cleared, then again after a restart: its pieces come again from the pool,
+        // the falling blocks at rest and the door taking the key each time.
         [Fact]
-        public void ADoorTakenAgainFromThePoolUsesTheKeyAgain()
+        public void ALevelTakenAgainFromThePoolDropsItsBlocksAndUsesItsKeyAgain()
         {
             ModulePrefs.SetInt("isFirstLaunch", 1);
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
@@ -97,6 +97,7 @@ namespace Game.Tests
                     PlayerLoop.Run(0.5f);
                     continue;
                 }
+                Near(new Vector3(0, 0, 1), GameObject.Find("block1").transform.localPosition);
                 PlayerLoop.Run(1.45f);
                 for (int i = 0; i < 13; i++)
                 {
