@@ -48,6 +48,11 @@ public class TriggerMoveRadian : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.LongPress, LongPressOperation);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, LongPressOperation);
+    }
+
     private void LongPressOperation(object data)
     {
         isReach = (bool)data;
@@ -105,6 +110,11 @@ public class TriggerMoveRadian : BaseTriggerBox
 
     private void CalulateCirclePos()
     {
+        // A swing taken again from the level pool puts a new ring in place of its old one.
+        if (testObj)
+        {
+            Destroy(testObj);
+        }
         testObj = GameObject.Instantiate(prefab) as GameObject;
 
         float length = Vector3.Distance(startPos.position, EndPos.transform.position) * 0.5f;
@@ -125,9 +135,8 @@ public class TriggerMoveRadian : BaseTriggerBox
     {
         Ball.theBall.transform.LookAt(EndPos.position);
         render.enabled = true;
-        // Subtracting (0,-1,0) raises center by 1 unit on every Move call, so the pivot climbs
-        // each frame while moving.
-        center -= new Vector3(0, -1, 0);
+        // The arc turns about the ring, which CalulateCirclePos put above the chord's midpoint.
+        center = testObj.transform.position;
         Vector3 p1 = Ball.theBall.transform.position - center;
         Vector3 p2 = EndPos.position - center;
         // Slerps positions relative to center, then adds center back. The fraction radius *
