@@ -6,17 +6,6 @@ namespace Game.Tests
 {
     public class CameraTests : SceneTest
     {
-        // Boot, Play, Start: the ball runs from (0,-0.25,8).
-        static void StartRun()
-        {
-            new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            PlayerLoop.Run(3f);
-            PiecesTests.Click("PlayStart");
-            PlayerLoop.Run(2f);
-            PiecesTests.Click("btn_Start");
-            PlayerLoop.Run(0.6f);
-        }
-
         [Fact]
         public void FollowKeepsTheCameraAtItsWorldOffsetFromTheTarget()
         {
@@ -63,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void ADeathDuringADoubleTrackZoneHoldsTheDropPose()
         {
-            StartRun();
+            RunTests.Start();
             TriggerMoveCamera zone = new GameObject("zone").AddComponent<TriggerMoveCamera>();
             zone.readedData = new MoveCameraData();
             zone.data.moveType = Trigger_MoveCameraType.DoubleTrack;
@@ -81,7 +70,7 @@ namespace Game.Tests
         [Fact]
         public void AFixedZoneTurnsTheCameraToItsAnglesWhereverTheBallIs()
         {
-            StartRun();
+            RunTests.Start();
             TriggerMoveCamera zone = new GameObject("zone").AddComponent<TriggerMoveCamera>();
             zone.readedData = new MoveCameraData { moveSpeed = 100f, rotateSpeed = 60f, toPos = new Vector3(0, 5, -5), lookAtPos = new Vector3(30, 0, 0) };
             zone.data.moveType = Trigger_MoveCameraType.Fixed;

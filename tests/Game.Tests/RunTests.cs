@@ -18,7 +18,7 @@ namespace Game.Tests
             go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         }
 
-        static void Start(int diamonds = 0)
+        internal static void Start(int diamonds = 0)
         {
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
             PlayerLoop.Run(3f);
@@ -108,11 +108,7 @@ namespace Game.Tests
         [Fact]
         public void AfterAJumpToPointTheBallRunsOnOverTheTilesWithoutLandingAgain()
         {
-            Start();
-            RevertMap.m_iCurrentLevelUp = 2;
-            RevertMap.m_iLevelIndex = 0;
-            RevertMap.LoadGridLevel(false);
-            PlayerLoop.Run(0.5f);
+            TileEnemyTests.StartOnLevel4();
             TheBall.transform.position = new Vector3(24, -0.25f, 62);
             for (int i = 0; i < 120 && !(GameController.m_gameControl.HandleTile is Tile_JumpToPoint); i++)
             {

@@ -10,14 +10,9 @@ namespace Game.Tests
     {
         // Starts a run, streams level4 onto level1's connector (stage 2 plays level4 first), its
         // origin at (24,0,52), and puts the ball on level4's (3,34), facing on along its path.
-        static void StartOnLevel4()
+        internal static void StartOnLevel4()
         {
-            new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            PlayerLoop.Run(3f);
-            PiecesTests.Click("PlayStart");
-            PlayerLoop.Run(2f);
-            PiecesTests.Click("btn_Start");
-            PlayerLoop.Run(0.6f);
+            RunTests.Start();
             RevertMap.m_iCurrentLevelUp = 2;
             RevertMap.m_iLevelIndex = 0;
             RevertMap.LoadGridLevel(false);
