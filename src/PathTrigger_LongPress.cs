@@ -46,6 +46,12 @@ public class PathTrigger_LongPress : BaseTriggerBox
         }
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, SwitchLongPress);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.StartTrigger, SwitchTrigger);
+    }
+
     public override void TriggerStay(Collider collider)
     {
         base.TriggerStay(collider);

@@ -10,6 +10,10 @@ public class TriggerGold : BaseTriggerBox {
     {
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
     }
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TrainingViewToSkinView, TrainingViewToSkinView);
+    }
     void TrainingViewToSkinView(object eventdata)
     {
         ShowThisOnInfiniteMode();

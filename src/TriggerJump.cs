@@ -11,6 +11,11 @@ public class TriggerJump : BaseTriggerBox
 
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerJump, SwitchTrigger);
+    }
+
     private void SwitchTrigger(object data)
 
     {
