@@ -59,7 +59,7 @@ namespace Game.Tests
             zone.data.TrackData = new List<Trigger_MoveCameraTrackData> { new Trigger_MoveCameraTrackData { posTo = new Vector3(0, 6, 0), duration = 10f }, new Trigger_MoveCameraTrackData { posTo = new Vector3(0, 12, 0), duration = 0.5f } };
             EventDispatcher.Instance.InvokeTrigger(EventNameList.CameraForceMoveOpen, zone);
             PlayerLoop.Run(2.5f);
-            PiecesTests.Click("HandleSprite");
+            RunTests.Click("HandleSprite");
             PlayerLoop.Run(4f);
             Assert.Equal(BallState.DropDie, Ball.theBall.CurrentState);
             PlayerLoop.Run(1f);

@@ -9,22 +9,10 @@ namespace Game.Tests
     // level-up tile, and on level1's two plain turns.
     public class PiecesTests : SceneTest
     {
-        internal static void Click(string name)
-        {
-            GameObject go = GameObject.Find(name);
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-        }
-
         // Plays from Start until done holds (or 120 s pass); false when the ball dies first.
         internal static bool Play(Func<bool> done)
         {
-            new GameObject("GameLauncher").AddComponent<GameLauncher>();
-            PlayerLoop.Run(3f);
-            Click("PlayStart");
-            PlayerLoop.Run(2f);
-            Click("btn_Start");
+            RunTests.Start();
             bool guided = false;
             HashSet<Vector3> tapped = new HashSet<Vector3>();
             Vector3[] plainTurns = { new Vector3(20, -1, 34), new Vector3(24, -1, 34) };
@@ -33,7 +21,7 @@ namespace Game.Tests
                 if (!guided && GameObject.Find("HandleSprite") != null)
                 {
                     guided = true;
-                    Click("HandleSprite");
+                    RunTests.Click("HandleSprite");
                 }
                 BaseTile tile = GameController.m_gameControl.HandleTile;
                 Vector3 ball = Ball.theBall.transform.position;
@@ -93,7 +81,7 @@ namespace Game.Tests
             {
                 if (button != "")
                 {
-                    Click(button);
+                    RunTests.Click(button);
                     PlayerLoop.Run(0.5f);
                     continue;
                 }

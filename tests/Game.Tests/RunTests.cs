@@ -10,7 +10,7 @@ namespace Game.Tests
         static Ball TheBall { get { return Ball.theBall; } }
 
         // As the host clicks: press, release, click.
-        static void Click(string name)
+        internal static void Click(string name)
         {
             GameObject go = GameObject.Find(name);
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
