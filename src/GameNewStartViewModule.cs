@@ -91,7 +91,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         temp_Target = new GameObject().transform;
         SelectLevelManager.GetSelectLevelDataModule.InitLevelData();
         TrainingDataManager.GetTrainingDataModule.InitData();
-        this.m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/MainViewUI")) as GameObject;
+        this.m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/MainViewUI"));
         Dictionary<string, GameObject> dic = ViewTools.collectAllGameObjects(m_gameobject);
         this.PlayStart = dic["PlayStart"];
         this.ShopButton = dic["ShopButton"];
@@ -565,7 +565,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
             UnityEngine.GameObject.Destroy(m_scene);
         }
         SceneData sceneData = GameDataModule.m_LevelDataDic[curLevelId];
-        game3dObj = UnityEngine.GameObject.Instantiate(sceneData.SenceMoudleObj) as UnityEngine.GameObject;
+        game3dObj = UnityEngine.GameObject.Instantiate(sceneData.SenceMoudleObj);
         m_scene = UnityEngine.GameObject.Instantiate(ResourcesManager.Load<GameObject>(sceneData.scenePathName));
 
         game3dObj.transform.position = Vector3.zero;

@@ -45,7 +45,7 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
     {
         // Every objDic lookup below uses the indexer, so a missing child name throws
         // KeyNotFoundException; the null checks only cover objects that exist but are destroyed.
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/GamePlayingUI")) as GameObject;
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/GamePlayingUI"));
         Dictionary<string, GameObject> objDic = ViewTools.collectAllGameObjects(m_gameobject);
         Anchor_Center = objDic["Anchor_Center"].transform;
         target_Gold = objDic["Gold"].transform;

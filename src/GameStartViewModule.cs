@@ -24,7 +24,7 @@ public class GameStartViewModule : EventObserver, Module, ViewModule , ILanguage
 
     public GameObject OnCreate()
     {
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/MainUI")) as GameObject;
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/MainUI"));
         //collect all gameobject
         Dictionary<string, GameObject> objDic = ViewTools.collectAllGameObjects(m_gameobject);
         Opition = objDic["Opition"];

@@ -20,7 +20,7 @@ public class GuideViewModule : EventObserver, Module, ViewModule
 
 	public GameObject OnCreate()
 	{
-        m_gameObject = UnityEngine.Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/GuideUI")) as GameObject;
+        m_gameObject = UnityEngine.Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/GuideUI"));
         Dictionary<string, GameObject> objDic = ViewTools.collectAllGameObjects(m_gameObject);
         HandleSprite = objDic["HandleSprite"];
 		tweenClick = objDic ["picQuan"].GetComponent<TweenScale> ();

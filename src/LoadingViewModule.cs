@@ -13,7 +13,7 @@ public class LoadingViewModule : EventObserver, Module, ViewModule {
 
     public GameObject OnCreate()
     {
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/LoadingUI")) as GameObject;
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/LoadingUI"));
         Dictionary<string, GameObject> objDic = ViewTools.collectAllGameObjects(m_gameobject);
         LoadPercentLabel = objDic["LoadPercentLabel"].GetComponent<UILabel>();
         LoadingSprite = objDic["LoadingSprite"].GetComponent<UISprite>();

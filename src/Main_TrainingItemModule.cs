@@ -179,7 +179,7 @@ public class Main_TrainingItemModule : ILanguage
 		if (data)
 		{
 			OnRefresh_TrainingUnlock (m_Data);
-			OnRefresh_Progress ((float)m_Data.Progress);
+			OnRefresh_Progress (m_Data.Progress);
 		}
 	}
 

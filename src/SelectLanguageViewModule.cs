@@ -23,7 +23,7 @@ public class SelectLanguageViewModule : EventObserver, Module, ViewModule, ILang
   
     public GameObject OnCreate()
     {
-        m_gameObject = Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/SelectLanguageUI")) as GameObject;
+        m_gameObject = Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/SelectLanguageUI"));
 
         var dict = ViewTools.collectAllGameObjects(m_gameObject);
 

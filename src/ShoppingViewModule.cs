@@ -78,7 +78,7 @@ public class ShoppingViewModule : EventObserver, Module, ViewModule, ILanguage
 
     public GameObject OnCreate()
     {
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/ShoppingMall")) as GameObject;
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/ShoppingMall"));
 
         var dic = ViewTools.collectAllGameObjects(m_gameobject);
         viewVideoObj = dic["Item_video"];

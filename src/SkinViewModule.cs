@@ -28,7 +28,7 @@ public class SkinViewModule : EventObserver, Module, ViewModule, ILanguage
     {
         // Skin data is initialised before dicSkinLevel is read to build the items.
         SkinDataManager.GetSkinDataModule.InitData();
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/SkinViewUI")) as GameObject;
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/SkinViewUI"));
 
         Dictionary<string, GameObject> transList = ViewTools.collectAllGameObjects(m_gameobject);
 

@@ -48,7 +48,7 @@ public class WarningViewModule : EventObserver, Module, ViewModule, ILanguage
 	}
 	public GameObject OnCreate()
 	{
-		m_gameobject = UnityEngine.Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/WarningUI")) as GameObject;
+		m_gameobject = UnityEngine.Object.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/WarningUI"));
 
 		// The indexer throws KeyNotFoundException for any name that is not in the prefab.
 		Dictionary<string, GameObject> mDic = ViewTools.collectAllGameObjects(m_gameobject);
