@@ -130,8 +130,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         get
         {
             var _SelectLevelDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule>(DataNames.SelectLevelDataModule);
-            var _SelectLevelData = _SelectLevelDataModule.GetLevelDataByCurId();
-            return _SelectLevelData;
+            return _SelectLevelDataModule.GetLevelDataByCurId();
         }
     }
 

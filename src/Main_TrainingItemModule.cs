@@ -116,8 +116,7 @@ public class Main_TrainingItemModule : ILanguage
 		// Every card gets this event; only the card whose table id matches reacts.
 		if (tempData.table.id == m_Data.table.id)
 		{
-			bool tempBool = tempData.IsUnlock;
-			if (tempBool)
+			if (tempData.IsUnlock)
 			{
 				//播放UI解锁效果
 				if (!m_Data.AlreadyPlayUnlock)

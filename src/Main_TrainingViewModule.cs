@@ -182,20 +182,19 @@ public class Main_TrainingViewModule : ILanguage
     /// </summary>
     private void SetCenterInfo(Transform m_Item)
     {
-        bool type = true; //判断
         currTrainingTarget = m_Item;
         int id = 0;
         bool isLock = ItemIsLock(m_Item.transform, out id);
         // isLock is true when the level is unlocked, so Start and the progress bar show for open
         // levels, and the lock and buy group show for closed ones.
-        groupStart.SetActive(isLock == type); //锁判定
+        groupStart.SetActive(isLock); //锁判定
         picLock.gameObject.SetActive(!isLock); //当前堂没打开
         groupBuy.SetActive(!isLock);
         TrainingDataManager.GetTrainingDataModule.CurLevelId = id; //当前Id
         currTrainingElement = TrainingDataManager.GetTrainingDataModule.GetLevelDataByCurId(); //当前选中信息
         lblName.text = string.Format("关卡:{0}", currTrainingElement.table.id);
         sliderProgress.gameObject.SetActive(isLock); //进度条
-        if(isLock==type)
+        if(isLock)
         {
             // Progress is a 0..1 fraction shown as a whole percent, e.g. 0.456 gives "46%".
             lblProgress.text = string.Format("{0}%", Math.Round(currTrainingElement.Progress * 100, 0));
@@ -210,10 +209,9 @@ public class Main_TrainingViewModule : ILanguage
     /// </summary>
     private void SetMapLockInfo()
     {
-        bool type = true; //判断
         int id = 0;
         bool isLock = ItemIsLock(currTrainingTarget, out id);
-        groupStart.SetActive(isLock == type); //锁判定
+        groupStart.SetActive(isLock); //锁判定
         picLock.gameObject.SetActive(!isLock); //当前堂没打开
         groupBuy.SetActive(!isLock);
     }

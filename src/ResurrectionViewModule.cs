@@ -46,8 +46,7 @@ public class ResurrectionViewModule : EventObserver, Module, ViewModule,ILanguag
     {
         get {
             SelectLevelDataModule dataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule>(DataNames.SelectLevelDataModule);
-            SelectLevelData p_selectLevelData = dataModule.GetLevelDataByCurId();
-            return p_selectLevelData;
+            return dataModule.GetLevelDataByCurId();
         }
     }
     private int FailNum

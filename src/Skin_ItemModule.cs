@@ -166,8 +166,7 @@ public class Skin_ItemModule : ILanguage
 	void SetUIUnlock(){
 		// The frame is shown exactly when the skin is unlocked, and the buy button exactly when it
 		// is not.
-		var _isFrame = true;
-		picUnlockFrame.gameObject.SetActive ( _isFrame ==  m_Data.IsUnlock );
+		picUnlockFrame.gameObject.SetActive ( m_Data.IsUnlock );
 		btnUnlock.gameObject.SetActive ( !m_Data.IsUnlock );
 	}
 
