@@ -152,7 +152,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         {
             // Of the two subscribed event ids, only 19 drives this view. The mode decides which
             // result group is shown and which animation runs.
-            case 19:
+            case (int)GameState.GAME_DEATH:
 
 
                 var _SelectLevelDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule>(DataNames.SelectLevelDataModule);

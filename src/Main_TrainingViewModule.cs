@@ -406,7 +406,7 @@ public class Main_TrainingViewModule : ILanguage
             if (gameData.FatiguePoint <= 0)
             {
                 Singleton<ViewModuleManager>.GetSingleton().OpenView(ViewNames.BuyPowerView);
-                ViewTools.WarningTips(LabelTipsType.Fixed, LanguageManager.GetInfoByID(44),Color.red);
+                ViewTools.WarningTips(LabelTipsType.Fixed, LanguageManager.GetInfoByID((int)InfoTipType.no_body_strength),Color.red);
             }
 
             else
