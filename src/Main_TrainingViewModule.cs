@@ -95,7 +95,7 @@ public class Main_TrainingViewModule : ILanguage
             // The name must be ItemName plus the level id, because SelectCurrItem finds the item
             // to center by building the same string.
             m_TrainingItemModule.m_Object.name = string.Format("{0}{1}", ItemName, j + 1);
-            // DicItem maps each item back to its level key; ItemIsLock depends on it to turn a
+            // DicItem maps each item back to its level key; ItemIsUnlock depends on it to turn a
             // centered item into level data.
             DicItem.Add(m_TrainingItemModule.m_Object, j + 1);
             m_TrainingItemModule.SetActionCenter(OnDragCenter); //拖拽回调
@@ -184,17 +184,17 @@ public class Main_TrainingViewModule : ILanguage
     {
         currTrainingTarget = m_Item;
         int id = 0;
-        bool isLock = ItemIsLock(m_Item.transform, out id);
-        // isLock is true when the level is unlocked, so Start and the progress bar show for open
+        bool isUnlock = ItemIsUnlock(m_Item.transform, out id);
+        // isUnlock is true when the level is unlocked, so Start and the progress bar show for open
         // levels, and the lock and buy group show for closed ones.
-        groupStart.SetActive(isLock); //锁判定
-        picLock.gameObject.SetActive(!isLock); //当前堂没打开
-        groupBuy.SetActive(!isLock);
+        groupStart.SetActive(isUnlock); //锁判定
+        picLock.gameObject.SetActive(!isUnlock); //当前堂没打开
+        groupBuy.SetActive(!isUnlock);
         TrainingDataManager.GetTrainingDataModule.CurLevelId = id; //当前Id
         currTrainingElement = TrainingDataManager.GetTrainingDataModule.GetLevelDataByCurId(); //当前选中信息
         lblName.text = string.Format("关卡:{0}", currTrainingElement.table.id);
-        sliderProgress.gameObject.SetActive(isLock); //进度条
-        if(isLock)
+        sliderProgress.gameObject.SetActive(isUnlock); //进度条
+        if(isUnlock)
         {
             // Progress is a 0..1 fraction shown as a whole percent, e.g. 0.456 gives "46%".
             lblProgress.text = string.Format("{0}%", Math.Round(currTrainingElement.Progress * 100, 0));
@@ -210,16 +210,16 @@ public class Main_TrainingViewModule : ILanguage
     private void SetMapLockInfo()
     {
         int id = 0;
-        bool isLock = ItemIsLock(currTrainingTarget, out id);
-        groupStart.SetActive(isLock); //锁判定
-        picLock.gameObject.SetActive(!isLock); //当前堂没打开
-        groupBuy.SetActive(!isLock);
+        bool isUnlock = ItemIsUnlock(currTrainingTarget, out id);
+        groupStart.SetActive(isUnlock); //锁判定
+        picLock.gameObject.SetActive(!isUnlock); //当前堂没打开
+        groupBuy.SetActive(!isUnlock);
     }
 
     /// <summary>
     /// 锁
     /// </summary>
-    private bool ItemIsLock(Transform m_Item, out int mID)
+    private bool ItemIsUnlock(Transform m_Item, out int mID)
     {
         if (DicItem.ContainsKey(m_Item.transform))
         {

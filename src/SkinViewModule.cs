@@ -298,7 +298,7 @@ public class SkinViewModule : EventObserver, Module, ViewModule, ILanguage
 
         int skinLevel;
 
-        bool isUnlock = SkinItemIsLock(m_Item.transform, out skinLevel);
+        bool isUnlock = SkinItemIsUnlock(m_Item.transform, out skinLevel);
         // The start button is shown only for an unlocked skin. A locked skin leaves CurLevelId on
         // the last unlocked choice.
         groupStart.SetActive(isUnlock == true);
@@ -312,7 +312,7 @@ public class SkinViewModule : EventObserver, Module, ViewModule, ILanguage
     /// Returns true when the skin is unlocked. mID falls back to 1 when the item is not in dicSkin
     /// or has no data element.
     /// </summary>
-    bool SkinItemIsLock(Transform m_Item, out int mID)
+    bool SkinItemIsUnlock(Transform m_Item, out int mID)
     {
         if (dicSkin.ContainsKey(m_Item.transform))
         {
