@@ -518,11 +518,11 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
 
 
-        GameDataModule _ViewModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
+        GameDataModule _GameDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
 
         // The unlock notice appears only while training is unlocked and its unlock sequence has
         // not been played yet.
-        bool _groupUnlock = _ViewModule.UnlockTraining && !_ViewModule.AlreadyPlayUnlockTraining;
+        bool _groupUnlock = _GameDataModule.UnlockTraining && !_GameDataModule.AlreadyPlayUnlockTraining;
         groupUnlockTraining.SetActive(_groupUnlock);
     }
 
@@ -555,9 +555,9 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         lblBestScore.text = deathLevelData.getBestMeterNum() > 0 ? string.Format("BEST  {0}", deathLevelData.getBestMeterNum()) : string.Empty;
 
-        GameDataModule _ViewModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
+        GameDataModule _GameDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
 
-        bool _groupUnlock = _ViewModule.UnlockTraining && !_ViewModule.AlreadyPlayUnlockTraining;
+        bool _groupUnlock = _GameDataModule.UnlockTraining && !_GameDataModule.AlreadyPlayUnlockTraining;
         groupUnlockTraining.SetActive(_groupUnlock);
     }
 
@@ -739,19 +739,19 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
     /// </summary>
     void Init()
     {
-        GameDataModule _ViewModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
+        GameDataModule _GameDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<GameDataModule>(DataNames.GameDataModule);
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_gold, OnRefresh_gold);
-        OnRefresh_gold(_ViewModule.Gold);
+        OnRefresh_gold(_GameDataModule.Gold);
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_diamond, OnRefresh_diamond);
-        OnRefresh_diamond(_ViewModule.Diamond);
+        OnRefresh_diamond(_GameDataModule.Diamond);
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_fatiguePoint, OnRefresh_fatiguePoint);
-        OnRefresh_fatiguePoint(_ViewModule.FatiguePoint);
+        OnRefresh_fatiguePoint(_GameDataModule.FatiguePoint);
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_partner, Refresh_partner);
-        Refresh_partner(_ViewModule.Partner);
+        Refresh_partner(_GameDataModule.Partner);
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.RefreshFatigueCoolDown, RefreshFatigueCoolDown);
     }

@@ -216,16 +216,16 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
 		// The diamond is counted only when the flight ends, so the total lags the pickup by the
 		// length of the tween.
 		PoolManager.instance.effectPool.Despwan (mTween.transform);
-		int tempGoldValue = 0;
+		int tempDiamondValue = 0;
 		if(GameController.m_gameControl)
         {
 			// If there is no GameController, nothing is counted and the number shown is 0.
 			GameController.m_gameControl.m_iDiamondNum += 1;
-			tempGoldValue = GameController.m_gameControl.m_iDiamondNum;
+			tempDiamondValue = GameController.m_gameControl.m_iDiamondNum;
 		}
 		
 		//展示处理
-		ViewTools.GenerateImgNum(tempGoldValue, 30, "score", m_scoreDiamondTrans, "UI/Atlas/BattleUI",
+		ViewTools.GenerateImgNum(tempDiamondValue, 30, "score", m_scoreDiamondTrans, "UI/Atlas/BattleUI",
 			LabelAnchor.LabelAnchor_Left, 0, 0, -1);
 		
 		if(m_diamondObj)

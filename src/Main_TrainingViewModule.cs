@@ -86,8 +86,8 @@ public class Main_TrainingViewModule : ILanguage
         centerView.onCenter += OnCenterSelect; //选中
         // Level keys run from 1 to Count with no gaps; item j+1 reads dicTrainingLevel[j + 1], so
         // a missing key throws here.
-        int i = TrainingDataManager.GetTrainingDataModule.dicTrainingLevel.Count;
-        for (int j = 0; j < i; j++)
+        int count = TrainingDataManager.GetTrainingDataModule.dicTrainingLevel.Count;
+        for (int j = 0; j < count; j++)
         {
             Main_TrainingItemModule m_TrainingItemModule =
                 new Main_TrainingItemModule(grid.transform, TrainingDataManager.GetTrainingDataModule.dicTrainingLevel[j + 1],

@@ -95,7 +95,7 @@ public class PassLevelViewModule : EventObserver, Module, ViewModule, ILanguage
 
     private void NextLevelButtonClick(GameObject go)
     {
-        var currLevelName = SelectLevelManager.GetSelectLevelDataModule.CurLevelId + 1;
+        var nextLevelId = SelectLevelManager.GetSelectLevelDataModule.CurLevelId + 1;
     }
 
     private void SharedButtonClick(GameObject go)
