@@ -259,8 +259,8 @@ public class ResurrectionViewModule : EventObserver, Module, ViewModule,ILanguag
     {
         // Shows the whole seconds left, rounded up. With waitTime 5, p 0.1 gives (int)4.5+1 = 5
         // and p 0.9 gives (int)0.5+1 = 1.
-        int p1 = (int)(waitTime * (1 - p)) + 1;
-        timeLabel.text = p1.ToString();
+        int secondsLeft = (int)(waitTime * (1 - p)) + 1;
+        timeLabel.text = secondsLeft.ToString();
     }
 
     private void OnTimerEnd()
