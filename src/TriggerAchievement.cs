@@ -63,7 +63,7 @@ public class TriggerAchievement : BaseTriggerBox {
     public override void TriggerEnter(Ball ball)
     {
         base.TriggerEnter(ball);
-        Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(27, data));
+        Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventID.TRIGGER_ACHIEVEMENT, data));
     }
 
 }
