@@ -115,11 +115,11 @@ public class PassTrigger : BaseTriggerBox
             {
                 // A titleChangeID of 0 keeps a preset id from the prefab and only replaces None
                 // with ChangeTileShadeID1. Any non-zero id always overrides.
-                if (freeData.titleChangeID == 0 && _changeShader.changeID == changeShadeID.None)
+                if (freeData.titleChangeID == changeShadeID.None && _changeShader.changeID == changeShadeID.None)
                 {
                     _changeShader.changeID = changeShadeID.ChangeTileShadeID1;
                 }
-                else if (freeData.titleChangeID != 0)
+                else if (freeData.titleChangeID != changeShadeID.None)
                 {
                     _changeShader.changeID = freeData.titleChangeID;
                 }
