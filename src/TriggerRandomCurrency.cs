@@ -66,7 +66,7 @@ public class TriggerRandomCurrency : BaseTriggerBox
     /// Each of the three trigger kinds acts only once per Initialize: collect, play animation,
     /// start tweens.
     /// </summary>
-    private bool isTriggered1, isTriggered2, isTriggered3;
+    private bool isCollectTriggered, isTweenTriggered, isAnimTriggered;
 
     private string _ranPrefsField;
     private bool _canDoRandom;
@@ -122,7 +122,7 @@ public class TriggerRandomCurrency : BaseTriggerBox
             }
         }
 
-        isTriggered1 = isTriggered2 = isTriggered3 = false;
+        isCollectTriggered = isTweenTriggered = isAnimTriggered = false;
         // Assumes "model" and "collider" children exist; a missing one throws here, while the
         // TriggerDie and animator children are optional.
         var model = this.transform.FindChild("model");
@@ -407,9 +407,9 @@ public class TriggerRandomCurrency : BaseTriggerBox
         base.TriggerEnter(collider);
         if (collider.CompareTag("TriggerDie"))
         {
-            if (!isTriggered1)
+            if (!isCollectTriggered)
             {
-                isTriggered1 = true;
+                isCollectTriggered = true;
                 // Collecting plays the currency's scale tween and YieldDestroy runs when it
                 // finishes; the flag is saved at once, so later loads roll a random currency.
                 ExtendTools.TweenScalePlay(currencyModel, true, new EventDelegate(YieldDestroy));
@@ -418,9 +418,9 @@ public class TriggerRandomCurrency : BaseTriggerBox
         }
         else if (collider.CompareTag("TriggerAnimator"))
         {
-            if (!isTriggered3)
+            if (!isAnimTriggered)
             {
-                isTriggered3 = true;
+                isAnimTriggered = true;
                 if (m_animator != null && !string.IsNullOrEmpty(freeData.animationTriggerName))
                 {
                     m_animator.Play(freeData.animationTriggerName);
@@ -431,9 +431,9 @@ public class TriggerRandomCurrency : BaseTriggerBox
         {
             // Any collider that is not tagged for dying or animating starts every configured tween
             // from the beginning.
-            if (!isTriggered2)
+            if (!isTweenTriggered)
             {
-                isTriggered2 = true;
+                isTweenTriggered = true;
                 for (int i = 0; i < freeData.listData.Count; i++)
                 {
                     if (freeData.listData[i].tweenType == Trigger_FreeTransformationType.position)
