@@ -25,7 +25,7 @@ public class TriggerMoveRadian : BaseTriggerBox
 
     Animator anim;
 
-    bool flag  = false;
+    bool isMoving  = false;
 
     bool moveSwitch = false;
 
@@ -87,9 +87,9 @@ public class TriggerMoveRadian : BaseTriggerBox
         {
             moveSwitch = false;
             Ball.theBall.transform.rotation = EndPos.rotation;
-            flag = false;
+            isMoving = false;
         }
-        else if (!isReach && flag)
+        else if (!isReach && isMoving)
         {
             // Once the move has started, releasing the long press before reaching EndPos ends the
             // game.
@@ -99,7 +99,7 @@ public class TriggerMoveRadian : BaseTriggerBox
         if (IsReachPosition() && isReach == true)
         {
             Move();
-            flag = true;
+            isMoving = true;
         }
         else
         {
