@@ -19,7 +19,7 @@ public class TriggerMoveRadian : BaseTriggerBox
 
     public Material material;
 
-    private GameObject testObj;
+    private GameObject ringObj;
 
     public GameObject cirrus;
 
@@ -111,11 +111,11 @@ public class TriggerMoveRadian : BaseTriggerBox
     private void CalulateCirclePos()
     {
         // A swing taken again from the level pool puts a new ring in place of its old one.
-        if (testObj)
+        if (ringObj)
         {
-            Destroy(testObj);
+            Destroy(ringObj);
         }
-        testObj = GameObject.Instantiate(prefab) as GameObject;
+        ringObj = GameObject.Instantiate(prefab) as GameObject;
 
         float length = Vector3.Distance(startPos.position, EndPos.transform.position) * 0.5f;
 
@@ -124,8 +124,8 @@ public class TriggerMoveRadian : BaseTriggerBox
         // distance of 8 give length 4 and height 3.
         float height = Mathf.Sqrt(Mathf.Pow(radius, 2) - Mathf.Pow(length, 2));
 
-        testObj.transform.localPosition = center + new Vector3(0, height, 0);
-        render = testObj.AddComponent<LineRenderer>();
+        ringObj.transform.localPosition = center + new Vector3(0, height, 0);
+        render = ringObj.AddComponent<LineRenderer>();
         render.SetWidth(0.3f,0.3f);
         render.material = material;
         render.enabled = false;
@@ -136,7 +136,7 @@ public class TriggerMoveRadian : BaseTriggerBox
         Ball.theBall.transform.LookAt(EndPos.position);
         render.enabled = true;
         // The arc turns about the ring, which CalulateCirclePos put above the chord's midpoint.
-        center = testObj.transform.position;
+        center = ringObj.transform.position;
         Vector3 p1 = Ball.theBall.transform.position - center;
         Vector3 p2 = EndPos.position - center;
         // Slerps positions relative to center, then adds center back. The fraction radius *
