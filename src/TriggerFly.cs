@@ -17,7 +17,7 @@ public class TriggerFly : BaseTriggerBox
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
 
-    private GameObject obj;
+    private GameObject flyObj;
 
     public override void TriggerEnter(Collider collider)
     {
@@ -37,18 +37,18 @@ public class TriggerFly : BaseTriggerBox
         PathPreafab.SetActive(true);
         Collider coll = data as Collider;
         // A "Trigger" collider is re-parented to the ball and disabled; "Endcollider" detaches the
-        // object stored then. The end case needs obj set by an earlier "Trigger".
+        // object stored then. The end case needs flyObj set by an earlier "Trigger".
         if (coll && coll.name == "Trigger")
         {
             coll.transform.parent = Ball.theBall.gameObject.transform;
-            obj = coll.transform.gameObject;
-            obj.GetComponent<Collider>().enabled = false;
+            flyObj = coll.transform.gameObject;
+            flyObj.GetComponent<Collider>().enabled = false;
 
         }
         else if (coll && coll.name == "Endcollider")
         {
 
-            obj.transform.parent = null;
+            flyObj.transform.parent = null;
 
         }
     }
