@@ -109,7 +109,7 @@ public class RevertMap
                 for (int j = 0; j < keyValuePair.Value.m_substanceDatas.Count; j++)
                 {
                     GameObject preFab = null;
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 0)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Tile)
                     {
 						// Substance type selects the brush table: 0 tile, 1 enemy, 2 midground, 3
 						// trigger box, 4 midi. Any other type is skipped silently.
@@ -141,7 +141,7 @@ public class RevertMap
 							roadElementList.Add(baseTile);
 						}
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 1)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Enemy)
                     {
 						preFab = Resources.Load(BrushsManager.m_enemyBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
                         GameObject go = GameObject.Instantiate(preFab) as GameObject;
@@ -158,7 +158,7 @@ public class RevertMap
                         baseEnemy.Initialize();
                         allElementList.Add(baseEnemy);
                     }
-					if (keyValuePair.Value.m_substanceDatas[j].m_type == 2)
+					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midground)
 					{
 						preFab = Resources.Load(BrushsManager.m_midgroundBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
 						GameObject go = GameObject.Instantiate(preFab) as GameObject;
@@ -174,7 +174,7 @@ public class RevertMap
 						// updated each frame and are removed only with the map.
 						go.transform.parent = grids[i].gameObject.transform;
                     }
-					if (keyValuePair.Value.m_substanceDatas[j].m_type == 3)
+					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Trigger)
 					{
 						preFab = Resources.Load(BrushsManager.m_triggerBoxBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
 						GameObject go = GameObject.Instantiate(preFab) as GameObject;
@@ -191,7 +191,7 @@ public class RevertMap
                         triggerBox.Initialize();
                         allElementList.Add(triggerBox);
                     }
-					if (keyValuePair.Value.m_substanceDatas[j].m_type == 4)
+					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midi)
 					{
 						preFab = Resources.Load(BrushsManager.m_midiBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
 						GameObject go = GameObject.Instantiate(preFab) as GameObject;
@@ -445,7 +445,7 @@ public class RevertMap
             {
                 for (int j = 0; j < keyValuePair.Value.m_substanceDatas.Count; j++)
                 {
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 0)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Tile)
                     {
                         BrushData brush = BrushsManager.m_tileBrushs[keyValuePair.Value.m_substanceDatas[j].m_id];
                         //使用Pool复用对象
@@ -467,7 +467,7 @@ public class RevertMap
                         baseTile.Initialize();
                         lv.elementList.Add(baseTile);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 1)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Enemy)
                     {
                         //使用Pool复用对象
 						Transform enemyTrans = PoolManager.instance.levelPool.DoSpawn (BrushsManager.m_enemyBrushs [keyValuePair.Value.m_substanceDatas [j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas [j].m_position,Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation),grids[i].gameObject.transform);
@@ -480,7 +480,7 @@ public class RevertMap
                         baseEnemy.Initialize();
                         lv.elementList.Add(baseEnemy);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 2)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midground)
                     {
                         //使用Pool复用对象
 						Transform midgroundTrans = PoolManager.instance.levelPool.DoSpawn (BrushsManager.m_midgroundBrushs [keyValuePair.Value.m_substanceDatas [j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas [j].m_position,Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation),grids[i].gameObject.transform);
@@ -490,7 +490,7 @@ public class RevertMap
                         BaseMidground midground = midgroundTrans.GetComponent<BaseMidground>();
 						midground.Read (keyValuePair.Value.m_substanceDatas [j].m_saveAttributes);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 3)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Trigger)
                     {
                         //使用Pool复用对象
 						Transform triggerTrans = PoolManager.instance.levelPool.DoSpawn (BrushsManager.m_triggerBoxBrushs [keyValuePair.Value.m_substanceDatas [j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas [j].m_position,Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation),grids[i].gameObject.transform);
@@ -503,7 +503,7 @@ public class RevertMap
                         triggerBox.Initialize();
                         lv.elementList.Add(triggerBox);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 4)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midi)
                     {
                         //使用Pool复用对象
 						Transform midiTrans = PoolManager.instance.levelPool.DoSpawn (BrushsManager.m_midiBrushs [keyValuePair.Value.m_substanceDatas [j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position,Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation),grids[i].gameObject.transform);
@@ -632,7 +632,7 @@ public class RevertMap
         Transform trans;
         switch (substance.m_type)
         {
-            case 0:
+            case (int)TileObjectType.Tile:
                 BrushData brush = BrushsManager.m_tileBrushs[substance.m_id];
                 trans = PoolManager.instance.levelPool.DoSpawn(brush.m_resourcesPath, substance.m_position, rot, gridTrans);
                 if (brush.m_typeClass == typeof(Tile_TurnDirection))
@@ -641,20 +641,20 @@ public class RevertMap
                 }
                 element = trans.GetComponent<BaseTile>();
                 break;
-            case 1:
+            case (int)TileObjectType.Enemy:
                 trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_enemyBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
                 element = trans.GetComponent<BaseEnemy>();
                 break;
-            case 2:
+            case (int)TileObjectType.Midground:
                 trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midgroundBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
                 User.LightingMap.LightingMapManager.SetSubstanceGroupDataByGameOject(trans.gameObject, substance.m_lightingMapSubstanceGroupData);
                 trans.GetComponent<BaseMidground>().Read(substance.m_saveAttributes);
                 return null;
-            case 3:
+            case (int)TileObjectType.Trigger:
                 trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_triggerBoxBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
                 element = trans.GetComponent<BaseTriggerBox>();
                 break;
-            case 4:
+            case (int)TileObjectType.Midi:
                 trans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midiBrushs[substance.m_id].m_resourcesPath, substance.m_position, rot, gridTrans);
                 element = trans.GetComponent<BaseMidi>();
                 break;
@@ -750,7 +750,7 @@ public class RevertMap
             {
                 for (int j = 0; j < keyValuePair.Value.m_substanceDatas.Count; j++)
                 {
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 0)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Tile)
                     {
                         BrushData brush = BrushsManager.m_tileBrushs[keyValuePair.Value.m_substanceDatas[j].m_id];
                         //使用Pool复用对象
@@ -770,7 +770,7 @@ public class RevertMap
                         baseTile.Initialize();
                         goldlevelInfo.elementList.Add(baseTile);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 1)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Enemy)
                     {
                         //使用Pool复用对象
                         Transform enemyTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_enemyBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -782,7 +782,7 @@ public class RevertMap
                         baseEnemy.Initialize();
                         goldlevelInfo.elementList.Add(baseEnemy);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 2)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midground)
                     {
                         //使用Pool复用对象
                         Transform midgroundTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midgroundBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -791,7 +791,7 @@ public class RevertMap
                         BaseMidground midground = midgroundTrans.GetComponent<BaseMidground>();
                         midground.Read(keyValuePair.Value.m_substanceDatas[j].m_saveAttributes);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 3)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Trigger)
                     {
                         //使用Pool复用对象
                         Transform triggerTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_triggerBoxBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -804,7 +804,7 @@ public class RevertMap
                         triggerBox.Initialize();
                         goldlevelInfo.elementList.Add(triggerBox);
                     }
-                    if (keyValuePair.Value.m_substanceDatas[j].m_type == 4)
+                    if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midi)
                     {
                         //使用Pool复用对象
                         Transform midiTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midiBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -887,7 +887,7 @@ public class RevertMap
 			foreach (KeyValuePair<Point,GridCellData> keyValuePair in tileMap.m_gridDatas[i].m_gridCellDatasDictionary){
 				for (int j = 0; j < keyValuePair.Value.m_substanceDatas.Count; j++) {
                     GameObject preFab = null;
-					if(keyValuePair.Value.m_substanceDatas[j].m_type==0)
+					if(keyValuePair.Value.m_substanceDatas[j].m_type==(int)TileObjectType.Tile)
 					{
                         BrushData brush = BrushsManager.m_tileBrushs[keyValuePair.Value.m_substanceDatas[j].m_id];
                         //使用Pool复用对象
@@ -913,7 +913,7 @@ public class RevertMap
 						}
 
 					}
-					if(keyValuePair.Value.m_substanceDatas[j].m_type==1)
+					if(keyValuePair.Value.m_substanceDatas[j].m_type==(int)TileObjectType.Enemy)
 					{
                         //使用Pool复用对象
                         Transform enemyTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_enemyBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -927,7 +927,7 @@ public class RevertMap
 
 
 					}
-					if(keyValuePair.Value.m_substanceDatas[j].m_type==2)
+					if(keyValuePair.Value.m_substanceDatas[j].m_type==(int)TileObjectType.Midground)
 					{
                         //使用Pool复用对象
                         Transform midgroundTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midgroundBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -937,7 +937,7 @@ public class RevertMap
                         midground.Read(keyValuePair.Value.m_substanceDatas[j].m_saveAttributes);
 
 					}
-					if(keyValuePair.Value.m_substanceDatas[j].m_type==3)
+					if(keyValuePair.Value.m_substanceDatas[j].m_type==(int)TileObjectType.Trigger)
 					{
                         //使用Pool复用对象
                         Transform triggerTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_triggerBoxBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
@@ -949,7 +949,7 @@ public class RevertMap
                         triggerBox.Initialize();
 						lv.elementList.Add(triggerBox);
 					}
-					if(keyValuePair.Value.m_substanceDatas[j].m_type==4)
+					if(keyValuePair.Value.m_substanceDatas[j].m_type==(int)TileObjectType.Midi)
 					{
                         //使用Pool复用对象
                         Transform midiTrans = PoolManager.instance.levelPool.DoSpawn(BrushsManager.m_midiBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath, keyValuePair.Value.m_substanceDatas[j].m_position, Quaternion.Euler(keyValuePair.Value.m_substanceDatas[j].m_rotation), grids[i].gameObject.transform);
