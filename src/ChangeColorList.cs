@@ -42,15 +42,15 @@ public class ChangeColorList
     IEnumerator YieldBeginChangeScene(object mValue)
     {
         int  i = 0;
-        float num=0;
+        float nextYield=0;
         for (i = 0; i < shaderList.Count; i++)
         {
             // Spreads the work over frames, about Count*deltaTime items per frame: 600 shaders at
             // 60 fps give 10 per frame, about one second in all. The live list is read across
             // yields, so later additions are included.
-            if (i >= num)
+            if (i >= nextYield)
             {
-                num = i + shaderList.Count*Time.deltaTime;
+                nextYield = i + shaderList.Count*Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
             if (shaderList[i] != null && shaderList[i].gameObject.activeSelf)
@@ -135,7 +135,7 @@ public class ChangeColorList
     {
         isQueue = true;
         int i = 0;
-        float num=0;
+        float nextYield=0;
         for (i = 0; i < listQueueShader.Count; i++)
         {
             // Processed entries are removed and i is stepped back, so i counts only null or
@@ -146,9 +146,9 @@ public class ChangeColorList
                 listQueueShader.Remove(listQueueShader[i]);
                 i--;
             }
-            if (i >= num)
+            if (i >= nextYield)
             {
-                num = i + listQueueShader.Count * Time.deltaTime;
+                nextYield = i + listQueueShader.Count * Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
            
@@ -168,7 +168,7 @@ public class ChangeColorList
     {
         isQueueUV = true;
         int i = 0;
-        float num=0;
+        float nextYield=0;
         for (i = 0; i < listQueueUV.Count; i++)
         {
             // Same removal rule as the shader queue, so skipped tiles stay queued.
@@ -179,9 +179,9 @@ public class ChangeColorList
                 i--;
             }
         
-            if (i >= num)
+            if (i >= nextYield)
             {
-                num = i + listQueueUV.Count * Time.deltaTime;
+                nextYield = i + listQueueUV.Count * Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
         }
