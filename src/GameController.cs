@@ -626,16 +626,16 @@ public class GameController : MonoBehaviour
         }
         int iCount = m_iListPassLevel.Count;
         // True means the id is not yet in the list.
-        bool isExit = true;
+        bool isNew = true;
         for (int i = 0; i < m_iListPassLevel.Count; i++)
         {
             if (m_iListPassLevel[i] == curId)
             {
-                isExit = false;
+                isNew = false;
             }
         }
 
-        if (isExit)
+        if (isNew)
         {
             m_iListPassLevel.Add(curId);
         }
