@@ -103,9 +103,9 @@ public class BallJumpGizmosTool : MonoBehaviour
     //上升中，并且执行跳跃
     void UpdateJump()
     {
-        float distFlag = Jumping();
+        float percent = Jumping();
         RunForward();
-        if (distFlag >= 1)
+        if (percent >= 1)
         {
         }
 
@@ -116,9 +116,9 @@ public class BallJumpGizmosTool : MonoBehaviour
         RunForward();
         // Distance travelled past the start point along jumpDir. It is negative before the start,
         // and there the height is left alone.
-        float distanceFlag = - Vector3.Dot(jumpBeginPos - BallPosition, jumpDir);
-        float distFlag = distanceFlag / jumpDistance;
-        if (distanceFlag >= 0)
+        float distance = - Vector3.Dot(jumpBeginPos - BallPosition, jumpDir);
+        float percent = distance / jumpDistance;
+        if (distance >= 0)
         {
             float beginDistanceSquared = Mathf.Pow(jumpDistance,2);
             if(beginDistanceSquared == 0) {
@@ -126,11 +126,11 @@ public class BallJumpGizmosTool : MonoBehaviour
             }
             // Parabola through 0 at both ends with peak jumpHeightY at mid-distance. With h = 2, d
             // = 4 and x = 1: 2 - 8/16 * (1 - 2)^2 = 1.5.
-            float posY = jumpHeightY - 4 * jumpHeightY / beginDistanceSquared * Mathf.Pow(distanceFlag - jumpDistance / 2,2);
+            float posY = jumpHeightY - 4 * jumpHeightY / beginDistanceSquared * Mathf.Pow(distance - jumpDistance / 2,2);
             SetPositionY(jumpBeginY + posY);
         }
         posList.Add(BallPosition);
-        return distFlag;
+        return percent;
     }
 
     void SetPositionY(float posY)
