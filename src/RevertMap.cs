@@ -347,18 +347,18 @@ public class RevertMap
 
         for (int i = 0; i < conditionList.Length; i++)
         {
-            int iOne = int.Parse(conditionList[i]);
-            bool b = false;
+            int conditionId = int.Parse(conditionList[i]);
+            bool passed = false;
             for (int j = 0; j < iPassList.Count; j++)
             {
-                if(iPassList[j] == iOne)
+                if(iPassList[j] == conditionId)
                 {
-                    b = true;
+                    passed = true;
                     break;
                 }
             }
 
-            if(b == false)
+            if(passed == false)
             {
                 return false;
             }
