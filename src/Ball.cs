@@ -1327,7 +1327,7 @@ public class Ball : MonoBehaviour
 						if (m_JumpProcess != JumpToPointProcessState.ToIntermediate && CurrentState != BallState.Move && CurrentState != BallState.JumpUp && CurrentState != BallState.JumpDown) {
 							ChangeStateTo (BallState.Land);
 							if (m_JumpProcess == JumpToPointProcessState.ToEnd) {
-								Tile_JumpToPoint tile1 = CurrentTile as Tile_JumpToPoint;
+								Tile_JumpToPoint jumpToPointTile = CurrentTile as Tile_JumpToPoint;
 								if (isJumptoPoint) {
 									isJumptoPoint = false;
 									m_JumpProcess = JumpToPointProcessState.HasEnd;
