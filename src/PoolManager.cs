@@ -68,7 +68,7 @@ public class SpawnPool
         if (t == null)
         {
             GameObject prefab = Resources.Load<GameObject>(m_folder + name);
-            t = ((GameObject)Object.Instantiate(prefab)).transform;
+            t = Object.Instantiate(prefab).transform;
             m_names[t] = name;
             if (m_recycleEffects && t.GetComponentInChildren<ParticleSystem>(true) != null)
             {
