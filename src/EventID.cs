@@ -3,7 +3,7 @@
 /// </summary>
 public static class EventID
 {
-    // TriggerAchievement sends the literal 27.
+    // Sent by TriggerAchievement when the ball enters it.
     public const int TRIGGER_ACHIEVEMENT = 27;
     // The warning view sends these when the splash ends: the first opens the main menu with its
     // data (ViewsMessageController), the second starts the menu's intro.
