@@ -758,7 +758,7 @@ public class Ball : MonoBehaviour
 		roleMoveDir = TurnDirection.FRONT;
 		transform.rotation = _quaternion;
 		transform.position = new Vector3 (m_FrontPos.x, transform.position.y, m_FrontPos.z);
-		GameObject cloud = GameObject.Instantiate (ResourcesManager.Load<GameObject>("Prefab/Game/CloudSS")) as GameObject;
+		GameObject cloud = GameObject.Instantiate (ResourcesManager.Load<GameObject>("Prefab/Game/CloudSS"));
 		cloud.transform.position = new Vector3 (theBall.transform.position.x - 9.5f, theBall.transform.position.y -6.0f, theBall.transform.position.z - 5.6f);
 		cloud.transform.parent = transform.parent;
 		cloud.name = "CloudSS";

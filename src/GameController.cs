@@ -267,14 +267,14 @@ public class GameController : MonoBehaviour
                 Destroy(m_ball.gameObject);
                 RevertMap.DeleteMap();
             }
-            m_ball = (Instantiate(ResourcesManager.Load<GameObject>("Prefab/Game/Role")) as GameObject).GetComponent<Ball>();
+            m_ball = Instantiate(ResourcesManager.Load<GameObject>("Prefab/Game/Role")).GetComponent<Ball>();
         EventDispatcher.Instance.InvokeTrigger(EventNameList.ChangeAnimation, "idle");
         m_ball.transform.parent = transform;
         m_ball.transform.position = ROLE_POS;
         m_ball.Init();
 
 
-        m_cameraManager = (Instantiate(ResourcesManager.Load<GameObject>("Prefab/Game/CameraController")) as GameObject).GetComponent<CameraManager>();
+        m_cameraManager = Instantiate(ResourcesManager.Load<GameObject>("Prefab/Game/CameraController")).GetComponent<CameraManager>();
         // The camera rig's position is zeroed before it is parented, so the position is set in
         // world space.
         m_cameraManager.transform.position = Vector3.zero;

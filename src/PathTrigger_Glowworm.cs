@@ -32,7 +32,7 @@ public class PathTrigger_Glowworm : BaseTriggerBox
         {
             Destroy(glowWorm);
         }
-        glowWorm = Instantiate(glowWormprefab, startPos.position, Quaternion.identity) as GameObject;
+        glowWorm = Instantiate(glowWormprefab, startPos.position, Quaternion.identity);
         glowWorm.SetActive(true);
     }
 

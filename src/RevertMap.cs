@@ -115,7 +115,7 @@ public class RevertMap
 						// trigger box, 4 midi. Any other type is skipped silently.
 						BrushData brush=BrushsManager.m_tileBrushs[keyValuePair.Value.m_substanceDatas[j].m_id];
 						preFab = Resources.Load(brush.m_resourcesPath) as GameObject;
-                        GameObject go = GameObject.Instantiate(preFab) as GameObject;
+                        GameObject go = GameObject.Instantiate(preFab);
 						go.transform.position = keyValuePair.Value.m_substanceDatas[j].m_position;
                         go.transform.eulerAngles = keyValuePair.Value.m_substanceDatas[j].m_rotation;
 						if(brush.m_typeClass==typeof(Tile_TurnDirection))
@@ -144,7 +144,7 @@ public class RevertMap
                     if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Enemy)
                     {
 						preFab = Resources.Load(BrushsManager.m_enemyBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
-                        GameObject go = GameObject.Instantiate(preFab) as GameObject;
+                        GameObject go = GameObject.Instantiate(preFab);
 						go.transform.position = keyValuePair.Value.m_substanceDatas[j].m_position;
                         go.transform.eulerAngles = keyValuePair.Value.m_substanceDatas[j].m_rotation;
 						go.transform.localScale=keyValuePair.Value.m_substanceDatas[j].m_scale;
@@ -161,7 +161,7 @@ public class RevertMap
 					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midground)
 					{
 						preFab = Resources.Load(BrushsManager.m_midgroundBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
-						GameObject go = GameObject.Instantiate(preFab) as GameObject;
+						GameObject go = GameObject.Instantiate(preFab);
 						go.transform.position = keyValuePair.Value.m_substanceDatas[j].m_position;
                         go.transform.eulerAngles = keyValuePair.Value.m_substanceDatas[j].m_rotation;
 						go.transform.localScale=keyValuePair.Value.m_substanceDatas[j].m_scale;
@@ -177,7 +177,7 @@ public class RevertMap
 					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Trigger)
 					{
 						preFab = Resources.Load(BrushsManager.m_triggerBoxBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
-						GameObject go = GameObject.Instantiate(preFab) as GameObject;
+						GameObject go = GameObject.Instantiate(preFab);
 						go.transform.position = keyValuePair.Value.m_substanceDatas[j].m_position;
                         go.transform.eulerAngles = keyValuePair.Value.m_substanceDatas[j].m_rotation;
 						go.transform.localScale=keyValuePair.Value.m_substanceDatas[j].m_scale;
@@ -194,7 +194,7 @@ public class RevertMap
 					if (keyValuePair.Value.m_substanceDatas[j].m_type == (int)TileObjectType.Midi)
 					{
 						preFab = Resources.Load(BrushsManager.m_midiBrushs[keyValuePair.Value.m_substanceDatas[j].m_id].m_resourcesPath) as GameObject;
-						GameObject go = GameObject.Instantiate(preFab) as GameObject;
+						GameObject go = GameObject.Instantiate(preFab);
 						go.transform.position = keyValuePair.Value.m_substanceDatas[j].m_position;
                         go.transform.eulerAngles = keyValuePair.Value.m_substanceDatas[j].m_rotation;
 

@@ -115,7 +115,7 @@ public class TriggerMoveRadian : BaseTriggerBox
         {
             Destroy(ringObj);
         }
-        ringObj = GameObject.Instantiate(prefab) as GameObject;
+        ringObj = GameObject.Instantiate(prefab);
 
         float length = Vector3.Distance(startPos.position, EndPos.transform.position) * 0.5f;
 
