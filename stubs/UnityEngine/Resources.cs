@@ -264,11 +264,11 @@ namespace UnityEngine
                 if (i < s.Length && s[i] == '{')
                 {
                     int open = i, depth = 0;
-                    bool str = false;
+                    bool inString = false;
                     for (; i < s.Length; i++)
                     {
                         char ch = s[i];
-                        if (str)
+                        if (inString)
                         {
                             if (ch == '\\')
                             {
@@ -276,12 +276,12 @@ namespace UnityEngine
                             }
                             else if (ch == '"')
                             {
-                                str = false;
+                                inString = false;
                             }
                         }
                         else if (ch == '"')
                         {
-                            str = true;
+                            inString = true;
                         }
                         else if (ch == '{')
                         {
