@@ -100,12 +100,12 @@ public class PathTrigger : BaseTriggerBox
         // group transform.
         EventDispatcher.Instance.InvokeTrigger(EventNameList.EndAutoMove, null);
         BaseTile currBaseTile = Ball.theBall.CurrentTile;
-        Transform temp = null;
+        Transform tileGroup = null;
         if (currBaseTile)
         {
-            temp = currBaseTile.groupTransform;
+            tileGroup = currBaseTile.groupTransform;
         }
-        if (temp)
+        if (tileGroup)
         {
             EventDispatcher.Instance.InvokeTrigger(EventNameList.EndAutoMove, null);//动态部分
             // EndTransfer is sent only when the ball stands on a tile with a group transform.

@@ -153,15 +153,15 @@ public class PathTriggerFly : BaseTriggerBox
         Ball.theBall.UpdateRoleForward(forwardObj.transform.forward);
         EventDispatcher.Instance.InvokeTrigger(EventNameList.EndAutoMove, null);
         BaseTile currBaseTile = Ball.theBall.CurrentTile;
-        Transform temp = null;
+        Transform tileGroup = null;
         if (currBaseTile)
         {
-            temp = currBaseTile.groupTransform;
+            tileGroup = currBaseTile.groupTransform;
         }
-        if (temp)
+        if (tileGroup)
         {
             // A tile's group forward, when present, overrides the path exit direction set above.
-            Ball.theBall.UpdateRoleForward(temp.forward);
+            Ball.theBall.UpdateRoleForward(tileGroup.forward);
             EventDispatcher.Instance.InvokeTrigger(EventNameList.EndAutoMove, null);//动态部分
             EventDispatcher.Instance.InvokeTrigger(EventNameList.EndTransfer, null);//静态部分
         }
