@@ -95,10 +95,10 @@ public class Tile_JumpToPoint : BaseTile
     /// </summary>
     void Awake()
     {
-        Transform temp = transform.Find("model/modelCenter");
-        if (temp != null)
+        Transform modelCenterTrans = transform.Find("model/modelCenter");
+        if (modelCenterTrans != null)
         {
-            modelCenter = temp.GetComponent<MeshFilter>();
+            modelCenter = modelCenterTrans.GetComponent<MeshFilter>();
             if (modelCenter != null)
             {
                 uvs = modelCenter.mesh.uv;
