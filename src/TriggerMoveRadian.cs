@@ -137,11 +137,11 @@ public class TriggerMoveRadian : BaseTriggerBox
         render.enabled = true;
         // The arc turns about the ring, which CalulateCirclePos put above the chord's midpoint.
         center = ringObj.transform.position;
-        Vector3 p1 = Ball.theBall.transform.position - center;
-        Vector3 p2 = EndPos.position - center;
+        Vector3 ballOffset = Ball.theBall.transform.position - center;
+        Vector3 endOffset = EndPos.position - center;
         // Slerps positions relative to center, then adds center back. The fraction radius *
         // deltaTime * speed is a per-frame step from the current position, not overall progress.
-        Ball.theBall.transform.position = Vector3.Slerp(p1, p2, (radius * Time.deltaTime * speed));
+        Ball.theBall.transform.position = Vector3.Slerp(ballOffset, endOffset, (radius * Time.deltaTime * speed));
         Ball.theBall.transform.position += center;
     }
 
