@@ -138,12 +138,12 @@ public class TriggerRandomCurrency : BaseTriggerBox
         var collider = this.transform.FindChild("collider");
         collider.localScale = freeData.triggerScale;
         collider.localPosition = freeData.triggerPosition;
-        var colliderTransformation = this.transform.FindChild("TriggerDie");
-        if (colliderTransformation != null)
+        var colliderDie = this.transform.FindChild("TriggerDie");
+        if (colliderDie != null)
         {
-            colliderTransformation.localScale = freeData.triggerDieScale;
-            colliderTransformation.localPosition = freeData.triggerDiePosition;
-            colliderTransformation.localEulerAngles = freeData.triggerDieRotation;
+            colliderDie.localScale = freeData.triggerDieScale;
+            colliderDie.localPosition = freeData.triggerDiePosition;
+            colliderDie.localEulerAngles = freeData.triggerDieRotation;
         }
         var colliderTransformationAni = this.transform.FindChild("TriggerAnimator");
         // An older child name is accepted as a fallback when TriggerAnimator is absent; Write uses
