@@ -113,8 +113,8 @@ public class PassTrigger : BaseTriggerBox
             changeShader _changeShader = _model.GetComponent<changeShader>();
             if (_changeShader)
             {
-                // A titleChangeID of 0 keeps a preset id from the prefab and only replaces None
-                // with ChangeTileShadeID1. Any non-zero id always overrides.
+                // A titleChangeID of None keeps a preset id from the prefab and only replaces None
+                // with ChangeTileShadeID1. Any other id always overrides.
                 if (freeData.titleChangeID == changeShadeID.None && _changeShader.changeID == changeShadeID.None)
                 {
                     _changeShader.changeID = changeShadeID.ChangeTileShadeID1;
