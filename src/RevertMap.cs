@@ -294,15 +294,15 @@ public class RevertMap
                 weightTotal += int.Parse(weights[i]);
             }
 
-            // Random.Range with ints excludes the upper bound, so level lies in 0..weightTotal-1.
+            // Random.Range with ints excludes the upper bound, so roll lies in 0..weightTotal-1.
             // Example: Weight "3,5" gives a total of 8 and a roll of 0..7; rolls 0..2 stop at
             // index 0 and rolls 3..7 at index 1.
-            int level = UnityEngine.Random.Range(0, weightTotal);
+            int roll = UnityEngine.Random.Range(0, weightTotal);
             weightTotal = 0;
             for (int i = 0; i < weights.Length; i++)
             {
                 weightTotal += int.Parse(weights[i]);
-                if (level < weightTotal)
+                if (roll < weightTotal)
                 {
                     // levelRandom is indexed with the same i as Weight. Both lists must have the
                     // same number of entries in the same order.
