@@ -314,8 +314,8 @@ public class RevertMap
                         // To avoid the same level twice in a row, the entry before i is taken
                         // instead, wrapping from index 0 to the last weight index. This checks
                         // only one neighbour, so the replacement can itself equal curLevelID.
-                        int v = (i - 1) < 0 ? weights.Length - 1 : (i - 1);
-                        iID = int.Parse(lvUpRandom[v]);
+                        int prevIndex = (i - 1) < 0 ? weights.Length - 1 : (i - 1);
+                        iID = int.Parse(lvUpRandom[prevIndex]);
                     }
                     break;
                 }
@@ -581,7 +581,7 @@ public class RevertMap
             }
         }
         //分帧创建
-        int iNum = 0;
+        int pieceCount = 0;
         for (int i = 0; i < table.m_gridDatas.Count; i++)
         {
             Transform gridTrans = grids[i].gameObject.transform;
@@ -600,7 +600,7 @@ public class RevertMap
                         element.groupTransform = gridTrans;
                         lv.elementList.Add(element);
                     }
-                    if (++iNum % 10 == 0)
+                    if (++pieceCount % 10 == 0)
                     {
                         yield return null;
                     }
