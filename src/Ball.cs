@@ -1386,8 +1386,7 @@ public class Ball : MonoBehaviour
 		// Only layer 9 is tested, up to 3 units below, to choose the tile to land on.
 		int layer_mask = 1 << 9;
 		if (Physics.Raycast (ray, out hit,3.0f,layer_mask)) {
-			BaseTile tile = hit.transform.parent.GetComponent<BaseTile>();
-			jumpLandingTile = tile;
+			jumpLandingTile = hit.transform.parent.GetComponent<BaseTile>();
 		}
 	}
 

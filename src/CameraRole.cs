@@ -621,14 +621,12 @@ public class CameraRole : MonoBehaviour
 
 	public void DeployCamera (object mEventObject)
 	{
-		DeployCameraData temp = (DeployCameraData)mEventObject;
-		DoDeployCamera (temp);
+		DoDeployCamera ((DeployCameraData)mEventObject);
 	}
 
 	public void ForceDeployCamera (object mEventObject)
 	{
-		DeployCameraData temp = (DeployCameraData)mEventObject;
-		DoDeployCamera (temp);
+		DoDeployCamera ((DeployCameraData)mEventObject);
         if (MoveType == Trigger_MoveCameraType.FixedBall)
         {
             transform.position = Ball.theBall.transform.position + targetPos;
