@@ -769,10 +769,10 @@ public class Ball : MonoBehaviour
 	}
 
 	void removeCloud(){
-		Transform go = transform.parent.Find ("CloudSS");
-		if (go) {
-			GameObject.Destroy(go.gameObject);
-			go = null;
+		Transform cloud = transform.parent.Find ("CloudSS");
+		if (cloud) {
+			GameObject.Destroy(cloud.gameObject);
+			cloud = null;
 		}
 		m_fDropSpeed = 10.0f;
 	}
@@ -1240,10 +1240,10 @@ public class Ball : MonoBehaviour
 		if (!GameController.m_gameControl.isFly) {
 			flyBirdTrans.rotation = transform.rotation;
 			if (bIsFlyToBall) {
-				Vector3 pos = transform.position - flyBirdTrans.position;
+				Vector3 toBall = transform.position - flyBirdTrans.position;
 				// The bird flies toward the ball at 20 units per second, kept 0.6 below it, and
 				// snaps back under the ball (1.6 below) once it is within 0.3.
-				flyBirdTrans.position += 20f*Time.deltaTime * pos.normalized;
+				flyBirdTrans.position += 20f*Time.deltaTime * toBall.normalized;
 				flyBirdTrans.transform.position = new Vector3 (flyBirdTrans.position.x, transform.position.y-0.6f, flyBirdTrans.position.z);
 				float distanc = Vector3.Distance (transform.position,flyBirdTrans.position);
 				if (distanc < 0.3f) {
@@ -1567,13 +1567,13 @@ public class Ball : MonoBehaviour
 		}else{
 			if (dis >= 0) 
 			{
-				float tDis = Mathf.Pow (jumpDistance, 2);
-				if (tDis == 0) {
-					tDis = 0.0001f;
+				float jumpDistanceSquared = Mathf.Pow (jumpDistance, 2);
+				if (jumpDistanceSquared == 0) {
+					jumpDistanceSquared = 0.0001f;
 				}
 				// Parabola with height 0 at both ends and peak H at mid-distance: H - 4H/D²·(d -
 				// D/2)². For example, D = 4, H = 2, d = 1 gives 1.5.
-				float heightY = jumpHeightY - 4 * jumpHeightY / tDis * Mathf.Pow (dis -  jumpDistance / 2, 2);
+				float heightY = jumpHeightY - 4 * jumpHeightY / jumpDistanceSquared * Mathf.Pow (dis -  jumpDistance / 2, 2);
 				// Landing is taken early once the ball comes within 1 unit above the landing tile;
 				// it is set to tile y plus both radii, 0.9.
 				if (jumpLandingTile != null && transform.position.y <= jumpLandingTile.transform.position.y + 1) {
