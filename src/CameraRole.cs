@@ -369,12 +369,12 @@ public class CameraRole : MonoBehaviour
 	/// </summary>
 	void CameraMoveSave (object mData)
 	{
-		TriggerMoveCamera temp = mData as TriggerMoveCamera;
-		savePoint = temp.transform.position;
-		savePosTime = temp.data.savePosTime;
-		savePosition = temp.data.savePosition;
-		saveRotTime = temp.data.saveRotTime;
-		saveRotation = temp.data.saveRotation;
+		TriggerMoveCamera moveCameraTile = mData as TriggerMoveCamera;
+		savePoint = moveCameraTile.transform.position;
+		savePosTime = moveCameraTile.data.savePosTime;
+		savePosition = moveCameraTile.data.savePosition;
+		saveRotTime = moveCameraTile.data.saveRotTime;
+		saveRotation = moveCameraTile.data.saveRotation;
 
 	}
 
@@ -593,10 +593,10 @@ public class CameraRole : MonoBehaviour
         {
             // Restarts the orbit tween and zeroes the pivot before SetIdle attaches the camera to
             // it.
-            TweenRotation temp = TargetRotation.GetComponent<TweenRotation>();
-            temp.duration = idleDuration;
-            temp.ResetToBeginning();
-            temp.Play(true);
+            TweenRotation orbitTween = TargetRotation.GetComponent<TweenRotation>();
+            orbitTween.duration = idleDuration;
+            orbitTween.ResetToBeginning();
+            orbitTween.Play(true);
             TargetRotation.localEulerAngles = Vector3.zero;
             SetIdle();
         }
@@ -668,10 +668,10 @@ public class CameraRole : MonoBehaviour
         Ball.theBall.CameraFollowTransform.localPosition = targetPos;
         if (MoveType == Trigger_MoveCameraType.Idle)
         {
-            TweenRotation temp = TargetRotation.GetComponent<TweenRotation>();
-            temp.duration = idleDuration;
-            temp.ResetToBeginning();
-            temp.Play(true);
+            TweenRotation orbitTween = TargetRotation.GetComponent<TweenRotation>();
+            orbitTween.duration = idleDuration;
+            orbitTween.ResetToBeginning();
+            orbitTween.Play(true);
             TargetRotation.localEulerAngles = Vector3.zero;
             SetIdle();
         }

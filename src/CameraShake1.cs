@@ -92,12 +92,12 @@ public class CameraShake1 : MonoBehaviour
 
 	void CameraForceMoveOpen (object eventdata)
 	{
-		TriggerMoveCamera temp = (TriggerMoveCamera)eventdata;
+		TriggerMoveCamera moveCameraTile = (TriggerMoveCamera)eventdata;
 		isForceMove=true;
-		speed=temp.readedData.moveSpeed;
-		targetPos=temp.readedData.toPos;
-		lookAtPos=temp.readedData.lookAtPos;
-		MoveType=temp.data.moveType;
+		speed=moveCameraTile.readedData.moveSpeed;
+		targetPos=moveCameraTile.readedData.toPos;
+		lookAtPos=moveCameraTile.readedData.lookAtPos;
+		MoveType=moveCameraTile.data.moveType;
 		Ball.theBall.CameraFollowTransform.localPosition = targetPos;
 	}
 	void SwtichGameState(object eventdata){
@@ -119,16 +119,16 @@ public class CameraShake1 : MonoBehaviour
 	{
 		if (Ball.theBall != null) { 
 		isForceMove=false;
-		MoveCameraData temp;
-		temp = new MoveCameraData ();
+		MoveCameraData moveData;
+		moveData = new MoveCameraData ();
 
 		if (GameDataModule.m_ListMoveCameraData.ContainsKey(GameController.CAMERA_MODEINDEX)) {
 			
-			temp = GameDataModule.m_ListMoveCameraData[GameController.CAMERA_MODEINDEX];
+			moveData = GameDataModule.m_ListMoveCameraData[GameController.CAMERA_MODEINDEX];
 		} 
-				transform.localPosition =temp.toPos;
-				lookAtPos = temp.lookAtPos;
-				speed=temp.moveSpeed;
+				transform.localPosition =moveData.toPos;
+				lookAtPos = moveData.lookAtPos;
+				speed=moveData.moveSpeed;
 				Quaternion targetRotation = Quaternion.LookRotation (Ball.theBall.transform.position + lookAtPos - transform.position);
 				transform.localRotation = targetRotation;
 		}
