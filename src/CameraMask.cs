@@ -10,10 +10,10 @@ public class CameraMask : MonoBehaviour
     private float _num;
 
     private bool isActive;
-    private Color tempColor;
+    private Color baseColor;
 	// Use this for initialization
 	void Awake () {
-        tempColor = m_mesh.material.GetColor("_Color");
+        baseColor = m_mesh.material.GetColor("_Color");
         // Expects a BlurBehind on the same object.
         blurBehind = GetComponent<BlurBehind>();
 	}
@@ -29,11 +29,11 @@ public class CameraMask : MonoBehaviour
 	            // per second, and numTime 0 reaches the bound in one frame.
 	            _num += (numMax - numMin)*Time.deltaTime/numTime;
 
-                m_mesh.material.SetColor("_Color", new Color(tempColor.r, tempColor.g, tempColor.b, _num));
+                m_mesh.material.SetColor("_Color", new Color(baseColor.r, baseColor.g, baseColor.b, _num));
 	            if (_num > numMax)
 	            {
 	                _num = numMax;
-                    m_mesh.material.SetColor("_Color", new Color(tempColor.r, tempColor.g, tempColor.b, _num));
+                    m_mesh.material.SetColor("_Color", new Color(baseColor.r, baseColor.g, baseColor.b, _num));
 	                // Reaching a bound turns off the blur and this component, so SetBool alone
 	                // does not restart the fade.
 	                blurBehind.enabled = false;
@@ -43,11 +43,11 @@ public class CameraMask : MonoBehaviour
 	        else
 	        {
 	            _num -= (numMax - numMin)*Time.deltaTime/numTime;
-                m_mesh.material.SetColor("_Color", new Color(tempColor.r, tempColor.g, tempColor.b, _num));
+                m_mesh.material.SetColor("_Color", new Color(baseColor.r, baseColor.g, baseColor.b, _num));
 	            if (_num < numMin)
 	            {
 	                _num = numMin;
-                    m_mesh.material.SetColor("_Color", new Color(tempColor.r, tempColor.g, tempColor.b, _num));
+                    m_mesh.material.SetColor("_Color", new Color(baseColor.r, baseColor.g, baseColor.b, _num));
 	                blurBehind.enabled = false;
 	                enabled = false;
 	            }

@@ -200,30 +200,30 @@ public class ChangeColor
             };
         }
 
-        List<int> tempList = new List<int>();
+        List<int> shuffledList = new List<int>();
         bool first = false;
         // The i--, i++ pair leaves i at 0. The loop therefore ends only when every value has been
         // removed from randomColorList, which happens one per pass.
         for (int i = 0; i < GameController.m_gameControl.randomColorList.Count; i--, i++)
         {
-            int tempValue;
+            int pickedId;
             if (first == false)
             {
                 first = true;
                 // Random.Range with ints excludes the upper bound. The first pick therefore never
                 // takes the last element: with {1,3,2,4,5}, 5 cannot come first.
-                tempValue = GameController.m_gameControl.randomColorList[Random.Range(0, GameController.m_gameControl.randomColorList.Count - 1)];
+                pickedId = GameController.m_gameControl.randomColorList[Random.Range(0, GameController.m_gameControl.randomColorList.Count - 1)];
             }
             else
-                tempValue = GameController.m_gameControl.randomColorList[Random.Range(0, GameController.m_gameControl.randomColorList.Count)];
+                pickedId = GameController.m_gameControl.randomColorList[Random.Range(0, GameController.m_gameControl.randomColorList.Count)];
 
-            tempList.Add(tempValue);
+            shuffledList.Add(pickedId);
             // Remove drops only the first matching value, so duplicate ids each survive into the
             // new order.
-            GameController.m_gameControl.randomColorList.Remove(tempValue);
+            GameController.m_gameControl.randomColorList.Remove(pickedId);
         }
         // Replaces the emptied list with the shuffled order.
-        GameController.m_gameControl.randomColorList = new List<int>(tempList);
+        GameController.m_gameControl.randomColorList = new List<int>(shuffledList);
         return GameController.m_gameControl.randomColorList;
     }
 

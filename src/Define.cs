@@ -85,10 +85,10 @@ public class ChangeShaderList
         //修改shader里面的属性值
         float mLineY = mat.GetFloat("_FogYStartPos");
         mat.SetFloat("_FogYStartPos", mLineY + mY);
-        Dictionary<string, Material> tempDic = new Dictionary<string, Material>();
-        tempDic.Add(mName, mat);
+        Dictionary<string, Material> bucket = new Dictionary<string, Material>();
+        bucket.Add(mName, mat);
         // ChangeShader comes here only when no bucket lies within 4 of mY, so this adds a bucket.
-        ChangeShaderList.dicMaterial[mY] = tempDic;
+        ChangeShaderList.dicMaterial[mY] = bucket;
         return mat;
     }
 }
