@@ -605,7 +605,7 @@ public class Ball : MonoBehaviour
 			}
 		case BallState.GoldLevelDown:
 			{
-				m_update = new onUpdate (UpdateDrop2);
+				m_update = new onUpdate (UpdateDrop);
 				break;
 			}
 		case BallState.GoldLevelUp:
@@ -657,8 +657,8 @@ public class Ball : MonoBehaviour
 				jumpLandingTile = null;
 				EventDispatcher.Instance.InvokeTrigger(EventNameList.ChangeAnimation, "dropDie");
 				StartCoroutine (waiteToEndGame ());
-				UpdateDrop ();
-				m_update = new onUpdate (UpdateDrop);
+				UpdateDropDie ();
+				m_update = new onUpdate (UpdateDropDie);
 				MusicController.StopMusic ();
 				MusicController.PlayAudio ("down");
 				CameraManager.cameraManager.cameraShake.DoDropDie ();
@@ -674,7 +674,7 @@ public class Ball : MonoBehaviour
 			}
 		case BallState.Drop:
 			{
-				m_update = new onUpdate(UpdateDrop2);
+				m_update = new onUpdate(UpdateDrop);
 				break;
 			}
 		case BallState.TriggerJump:{
@@ -1105,7 +1105,7 @@ public class Ball : MonoBehaviour
 	#endregion
 
 	#region drop
-	public void UpdateDrop(){
+	public void UpdateDropDie(){
 		CameraManager.cameraManager.CameraSlow ();
 		float distance = (m_fDropSpeed) * Time.deltaTime;
 		transform.position = new Vector3 (transform.position.x, 
@@ -1119,7 +1119,7 @@ public class Ball : MonoBehaviour
 		}
 	}
 
-	public void UpdateDrop2()
+	public void UpdateDrop()
 	{
 		float distance = m_fDropSpeed * Time.deltaTime;
 		transform.position = new Vector3(transform.position.x, transform.position.y - distance, transform.position.z);
