@@ -474,8 +474,7 @@ public class GameController : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            Vector3 v3 = Input.mousePosition;
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnInputAction, v3);//按下鼠标
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnInputAction, Input.mousePosition);//按下鼠标
         }
     }
 
@@ -489,8 +488,7 @@ public class GameController : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                Vector3 v3 = (Vector3)Input.GetTouch(0).position;
-                EventDispatcher.Instance.InvokeTrigger(EventNameList.OnInputAction, v3);
+                EventDispatcher.Instance.InvokeTrigger(EventNameList.OnInputAction, (Vector3)Input.GetTouch(0).position);
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, true);
             }
             else if (Input.GetTouch(0).phase == TouchPhase.Ended)
