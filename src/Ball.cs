@@ -605,7 +605,7 @@ public class Ball : MonoBehaviour
 			}
 		case BallState.GoldLevelDown:
 			{
-				m_update = new onUpdate (UpdateDrop2);
+				m_update = new onUpdate (UpdateDrop);
 				break;
 			}
 		case BallState.GoldLevelUp:
@@ -657,8 +657,8 @@ public class Ball : MonoBehaviour
 				jumpLandingTile = null;
 				EventDispatcher.Instance.InvokeTrigger(EventNameList.ChangeAnimation, "dropDie");
 				StartCoroutine (waiteToEndGame ());
-				UpdateDrop ();
-				m_update = new onUpdate (UpdateDrop);
+				UpdateDropDie ();
+				m_update = new onUpdate (UpdateDropDie);
 				MusicController.StopMusic ();
 				MusicController.PlayAudio ("down");
 				CameraManager.cameraManager.cameraShake.DoDropDie ();
@@ -674,7 +674,7 @@ public class Ball : MonoBehaviour
 			}
 		case BallState.Drop:
 			{
-				m_update = new onUpdate(UpdateDrop2);
+				m_update = new onUpdate(UpdateDrop);
 				break;
 			}
 		case BallState.TriggerJump:{
@@ -769,10 +769,10 @@ public class Ball : MonoBehaviour
 	}
 
 	void removeCloud(){
-		Transform go = transform.parent.Find ("CloudSS");
-		if (go) {
-			GameObject.Destroy(go.gameObject);
-			go = null;
+		Transform cloud = transform.parent.Find ("CloudSS");
+		if (cloud) {
+			GameObject.Destroy(cloud.gameObject);
+			cloud = null;
 		}
 		m_fDropSpeed = 10.0f;
 	}
@@ -1105,7 +1105,7 @@ public class Ball : MonoBehaviour
 	#endregion
 
 	#region drop
-	public void UpdateDrop(){
+	public void UpdateDropDie(){
 		CameraManager.cameraManager.CameraSlow ();
 		float distance = (m_fDropSpeed) * Time.deltaTime;
 		transform.position = new Vector3 (transform.position.x, 
@@ -1119,7 +1119,7 @@ public class Ball : MonoBehaviour
 		}
 	}
 
-	public void UpdateDrop2()
+	public void UpdateDrop()
 	{
 		float distance = m_fDropSpeed * Time.deltaTime;
 		transform.position = new Vector3(transform.position.x, transform.position.y - distance, transform.position.z);
@@ -1240,10 +1240,10 @@ public class Ball : MonoBehaviour
 		if (!GameController.m_gameControl.isFly) {
 			flyBirdTrans.rotation = transform.rotation;
 			if (bIsFlyToBall) {
-				Vector3 pos = transform.position - flyBirdTrans.position;
+				Vector3 toBall = transform.position - flyBirdTrans.position;
 				// The bird flies toward the ball at 20 units per second, kept 0.6 below it, and
 				// snaps back under the ball (1.6 below) once it is within 0.3.
-				flyBirdTrans.position += 20f*Time.deltaTime * pos.normalized;
+				flyBirdTrans.position += 20f*Time.deltaTime * toBall.normalized;
 				flyBirdTrans.transform.position = new Vector3 (flyBirdTrans.position.x, transform.position.y-0.6f, flyBirdTrans.position.z);
 				float distanc = Vector3.Distance (transform.position,flyBirdTrans.position);
 				if (distanc < 0.3f) {
@@ -1386,8 +1386,7 @@ public class Ball : MonoBehaviour
 		// Only layer 9 is tested, up to 3 units below, to choose the tile to land on.
 		int layer_mask = 1 << 9;
 		if (Physics.Raycast (ray, out hit,3.0f,layer_mask)) {
-			BaseTile tile = hit.transform.parent.GetComponent<BaseTile>();
-			jumpLandingTile = tile;
+			jumpLandingTile = hit.transform.parent.GetComponent<BaseTile>();
 		}
 	}
 
@@ -1568,13 +1567,13 @@ public class Ball : MonoBehaviour
 		}else{
 			if (dis >= 0) 
 			{
-				float tDis = Mathf.Pow (jumpDistance, 2);
-				if (tDis == 0) {
-					tDis = 0.0001f;
+				float jumpDistanceSquared = Mathf.Pow (jumpDistance, 2);
+				if (jumpDistanceSquared == 0) {
+					jumpDistanceSquared = 0.0001f;
 				}
 				// Parabola with height 0 at both ends and peak H at mid-distance: H - 4H/D²·(d -
 				// D/2)². For example, D = 4, H = 2, d = 1 gives 1.5.
-				float heightY = jumpHeightY - 4 * jumpHeightY / tDis * Mathf.Pow (dis -  jumpDistance / 2, 2);
+				float heightY = jumpHeightY - 4 * jumpHeightY / jumpDistanceSquared * Mathf.Pow (dis -  jumpDistance / 2, 2);
 				// Landing is taken early once the ball comes within 1 unit above the landing tile;
 				// it is set to tile y plus both radii, 0.9.
 				if (jumpLandingTile != null && transform.position.y <= jumpLandingTile.transform.position.y + 1) {

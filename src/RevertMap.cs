@@ -294,15 +294,15 @@ public class RevertMap
                 weightTotal += int.Parse(weights[i]);
             }
 
-            // Random.Range with ints excludes the upper bound, so level lies in 0..weightTotal-1.
+            // Random.Range with ints excludes the upper bound, so roll lies in 0..weightTotal-1.
             // Example: Weight "3,5" gives a total of 8 and a roll of 0..7; rolls 0..2 stop at
             // index 0 and rolls 3..7 at index 1.
-            int level = UnityEngine.Random.Range(0, weightTotal);
+            int roll = UnityEngine.Random.Range(0, weightTotal);
             weightTotal = 0;
             for (int i = 0; i < weights.Length; i++)
             {
                 weightTotal += int.Parse(weights[i]);
-                if (level < weightTotal)
+                if (roll < weightTotal)
                 {
                     // levelRandom is indexed with the same i as Weight. Both lists must have the
                     // same number of entries in the same order.
@@ -314,8 +314,8 @@ public class RevertMap
                         // To avoid the same level twice in a row, the entry before i is taken
                         // instead, wrapping from index 0 to the last weight index. This checks
                         // only one neighbour, so the replacement can itself equal curLevelID.
-                        int v = (i - 1) < 0 ? weights.Length - 1 : (i - 1);
-                        iID = int.Parse(lvUpRandom[v]);
+                        int prevIndex = (i - 1) < 0 ? weights.Length - 1 : (i - 1);
+                        iID = int.Parse(lvUpRandom[prevIndex]);
                     }
                     break;
                 }
@@ -581,7 +581,7 @@ public class RevertMap
             }
         }
         //分帧创建
-        int iNum = 0;
+        int pieceCount = 0;
         for (int i = 0; i < table.m_gridDatas.Count; i++)
         {
             Transform gridTrans = grids[i].gameObject.transform;
@@ -600,7 +600,7 @@ public class RevertMap
                         element.groupTransform = gridTrans;
                         lv.elementList.Add(element);
                     }
-                    if (++iNum % 10 == 0)
+                    if (++pieceCount % 10 == 0)
                     {
                         yield return null;
                     }
