@@ -68,10 +68,10 @@ namespace UnityEngine
             }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
-                string text = s_textExtensions.Select(e => file + e).FirstOrDefault(File.Exists);
-                if (text != null)
+                string textFile = s_textExtensions.Select(e => file + e).FirstOrDefault(File.Exists);
+                if (textFile != null)
                 {
-                    return Cached(path + "#text", () => new TextAsset(File.ReadAllBytes(text)) { name = Path.GetFileName(path) });
+                    return Cached(path + "#text", () => new TextAsset(File.ReadAllBytes(textFile)) { name = Path.GetFileName(path) });
                 }
                 if (type == typeof(TextAsset))
                 {
