@@ -29,7 +29,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
     GameObject HomeButton;
 
-    TweenScale tweenPosLevelName;
+    TweenScale tweenScaleLevelName;
 
     TweenPosition tweenPosLevelButton;
 
@@ -203,8 +203,8 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         LevelName.text = LanguageManager.GetInfoByID(27 + curLevelData.LevelID - 1);
 
 
-        tweenPosLevelName.ResetToBeginning();
-        tweenPosLevelName.Play(true);
+        tweenScaleLevelName.ResetToBeginning();
+        tweenScaleLevelName.Play(true);
 
         tweenPosLevelButton.ResetToBeginning();
 
@@ -360,8 +360,8 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         LevelName.text = LanguageManager.GetInfoByID(27 + curLevelData.LevelID - 1);
 
 
-        tweenPosLevelName.ResetToBeginning();
-        tweenPosLevelName.Play(true);
+        tweenScaleLevelName.ResetToBeginning();
+        tweenScaleLevelName.Play(true);
 
         tweenPosLevelButton.ResetToBeginning();
 
@@ -634,7 +634,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         gridStar = _Dic["Sprite_Star_list"].GetComponent<UIGrid>();
 
 
-        tweenPosLevelName = _Dic["LevelName"].GetComponent<TweenScale>();
+        tweenScaleLevelName = _Dic["LevelName"].GetComponent<TweenScale>();
 
 		tweenPosLevelButton = _Dic["Tween_Button"].GetComponent<TweenPosition>();
 
