@@ -285,9 +285,9 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
             // RewardType 1 shows the gold group and 2 shows the diamond group. Both labels get the
             // same value, and only the active group is visible.
-            group_FirstClearGold.SetActive(_element.table.RewardType == 1);
+            group_FirstClearGold.SetActive(_element.table.RewardType == (int)CurrencyType.gold);
 
-            group_FirstClearDiamond.SetActive(_element.table.RewardType == 2);
+            group_FirstClearDiamond.SetActive(_element.table.RewardType == (int)CurrencyType.diamond);
 
             lblFirstClearGold.text = _element.table.RewardValue.ToString();
 
