@@ -252,16 +252,16 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         // second whatever the target. For example, a target of 0.6 adds 1.8 per second. The clamp
         // stops the last frame from overshooting, and a target of 0 skips the loop entirely. One
         // effect is spawned every frame while the loop runs.
-        float _tempNum = 0;
-        while (_tempNum < curLevelData.levelTempProgress)
+        float _shownProgress = 0;
+        while (_shownProgress < curLevelData.levelTempProgress)
         {
-            _tempNum += Time.deltaTime * curLevelData.levelTempProgress *3;
-            if (_tempNum > curLevelData.levelTempProgress)
+            _shownProgress += Time.deltaTime * curLevelData.levelTempProgress *3;
+            if (_shownProgress > curLevelData.levelTempProgress)
             {
-                _tempNum = curLevelData.levelTempProgress;
+                _shownProgress = curLevelData.levelTempProgress;
             }
-            picProgress.value = _tempNum;
-            lbl_TrainingProgress.text = string.Format("{0}%", Math.Round(_tempNum * 100, 0));
+            picProgress.value = _shownProgress;
+            lbl_TrainingProgress.text = string.Format("{0}%", Math.Round(_shownProgress * 100, 0));
             PoolManager.instance.effectPool.DoSpawn("Effect_UIProgress", picProgress.transform.position, picProgress.transform.rotation);
             yield return new WaitForEndOfFrame();
         }
@@ -407,15 +407,15 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         // The score counts up at getMeterNum() * 3 per second, taking about a third of a second,
         // and is clamped to the exact score on the last frame. A score of 0 skips the loop.
-        float _tempNum = 0;
-        while (_tempNum < curLevelData.getMeterNum())
+        float _shownScore = 0;
+        while (_shownScore < curLevelData.getMeterNum())
         {
-            _tempNum += Time.deltaTime * curLevelData.getMeterNum() * 3;
-            if (_tempNum > curLevelData.getMeterNum())
+            _shownScore += Time.deltaTime * curLevelData.getMeterNum() * 3;
+            if (_shownScore > curLevelData.getMeterNum())
             {
-                _tempNum = curLevelData.getMeterNum();
+                _shownScore = curLevelData.getMeterNum();
             }
-            LevelProgress.text = string.Format("{0}", Math.Round(_tempNum, 0));
+            LevelProgress.text = string.Format("{0}", Math.Round(_shownScore, 0));
             PoolManager.instance.effectPool.DoSpawn("Effect_UIProgress", picProgress.transform.position, picProgress.transform.rotation);
             yield return new WaitForEndOfFrame();
         }
