@@ -150,7 +150,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         switch (eventObject.m_eventId)
         {
-            // Of the two subscribed event ids, only 19 drives this view. The mode decides which
+            // Of the two subscribed event ids, only GAME_DEATH drives this view. The mode decides which
             // result group is shown and which animation runs.
             case (int)GameState.GAME_DEATH:
 
