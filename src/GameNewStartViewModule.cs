@@ -65,7 +65,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
     GameObject Anchor_Center_SettingMode;
     GameObject Anchor_Bottom_Public;
     GameObject groupGameObject;
-    int setLineTween;
+    int infiniteEnterTimes;
     bool isSetLine;
     bool isAlreadyInitLevel;
     bool isInit;
@@ -293,8 +293,8 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
 
             // The line and title tweens only run from the second time the endless tab is entered.
             // The first entry is covered by the intro run from DoInitUI.
-            setLineTween++;
-            if (setLineTween > 1)
+            infiniteEnterTimes++;
+            if (infiniteEnterTimes > 1)
             {
                 // The line tween ends are fixed only once, from the positions at that moment, as
                 // plus or minus 5 on x. Later entries replay the same range rather than drifting
