@@ -501,13 +501,13 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
             lblBestScore.gameObject.SetActive(true);
         });
 
-        string dateStr = "meng_StartGame";
+        string dateKey = "meng_StartGame";
         // The start-game analytics event is sent at most once per calendar day, keyed by this pref
         // name.
-        if (!GameController.IsToday(dateStr))
+        if (!GameController.IsToday(dateKey))
         {
             UmengUtils.m_builder.SendMessageByID(GAEventType.M1_StartGame);
-            GameController.SaveTime(dateStr);
+            GameController.SaveTime(dateKey);
         }
     }
 
