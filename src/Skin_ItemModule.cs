@@ -102,8 +102,8 @@ public class Skin_ItemModule : ILanguage
 	void OnRefresh_SkinUnlock(object mValue)
 	{
 		// The payload must be a boxed int skin id; any other type throws on the cast.
-		int index = ( int )mValue;
-		if ( index == m_Data.table.id) {
+		int skinId = ( int )mValue;
+		if ( skinId == m_Data.table.id) {
 			SetUIUnlock();
 		}
 	}
