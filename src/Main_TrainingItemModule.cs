@@ -145,10 +145,10 @@ public class Main_TrainingItemModule : ILanguage
 
 	private void OnRefresh_Progress (object mData)
 	{
-		float tempData = (float)mData;
+		float progress = (float)mData;
 		// A progress of 1 or more counts as cleared; the clear animation plays only once per data
 		// element.
-		if (tempData >= 1)
+		if (progress >= 1)
 		{
 			//第一前置条件,已经解锁
 			picClear.spriteName = fieldClear;
@@ -174,8 +174,8 @@ public class Main_TrainingItemModule : ILanguage
 	private void OnOpen (object mData)
 	{
 		// The payload must be a boxed bool; false leaves the card unchanged.
-		bool data = (bool)mData;
-		if (data)
+		bool isActive = (bool)mData;
+		if (isActive)
 		{
 			OnRefresh_TrainingUnlock (m_Data);
 			OnRefresh_Progress (m_Data.Progress);
