@@ -186,10 +186,10 @@ public class SkinViewModule : EventObserver, Module, ViewModule, ILanguage
     void OnRefresh_fatiguePoint(object mData)
     {
         int point = (int)mData;
-        string tempText = point > 0 ? "[ffffff]" : "[ff0000]";
+        string color = point > 0 ? "[ffffff]" : "[ff0000]";
         // Stamina is drawn red when it is zero or below and white otherwise, followed by a white
         // "/15". For example, 3 shows as white "3/15".
-        lblFatiguePoint.text = string.Format("{0}{1}[ffffff]/{2}", tempText, point, 15);
+        lblFatiguePoint.text = string.Format("{0}{1}[ffffff]/{2}", color, point, 15);
 
     }
 
