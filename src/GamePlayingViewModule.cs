@@ -294,18 +294,18 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
     {
 		if(m_AxisObj)
         {
-			int tempValue = 0;
+			int scoreAxis = 0;
 			if(GameController.m_gameControl)
             {
-				tempValue = GameController.m_gameControl.m_iScoreAxis;
+				scoreAxis = GameController.m_gameControl.m_iScoreAxis;
 			}
 
 			//展示处理
-			ViewTools.GenerateImgNum(tempValue, 70, "Axis", m_AxisScoreTrans, "UI/Atlas/BattleUI",
+			ViewTools.GenerateImgNum(scoreAxis, 70, "Axis", m_AxisScoreTrans, "UI/Atlas/BattleUI",
 				LabelAnchor.LabelAnchor_Left, 0, 0, -1);
 			// The label shows only a coloured "x"; the multiplier digits are drawn separately as
 			// images in m_AxisScoreTrans.
-			lbl_AxisNum.text = string.Format ("[b][{0}]x{1}[-]", GetiAxisColor(tempValue),"  ");
+			lbl_AxisNum.text = string.Format ("[b][{0}]x{1}[-]", GetiAxisColor(scoreAxis),"  ");
 
 			m_AxisObj.SetActive(true);
 			TweenScale cur_scaleTween = m_AxisObj.GetComponent<TweenScale>();
@@ -330,14 +330,14 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
     {
 		if(m_AxisObj)
         {
-			int tempValue = 0;
+			int scoreAxis = 0;
 			if(GameController.m_gameControl)
             {
-				tempValue = GameController.m_gameControl.m_iScoreAxis;
+				scoreAxis = GameController.m_gameControl.m_iScoreAxis;
 			}
 			
 			//展示处理
-			ViewTools.GenerateImgNum(tempValue, 70, "Axis", m_AxisScoreTrans, "UI/Atlas/BattleUI",
+			ViewTools.GenerateImgNum(scoreAxis, 70, "Axis", m_AxisScoreTrans, "UI/Atlas/BattleUI",
 				LabelAnchor.LabelAnchor_Left, 0, 0, -1);
 		}
 	}
@@ -436,42 +436,42 @@ public class GamePlayingViewModule : EventObserver, Module, ViewModule {
 	/// </summary>
 	private string GetiAxisColor(int mAxis)
     {
-		string tempValue = string.Empty;
+		string color = string.Empty;
 
 		switch (mAxis) {
 		case 1:
-			tempValue = "ffff66";
+			color = "ffff66";
 			break;
 		case 2:
-			tempValue = "99ff66";
+			color = "99ff66";
 			break;
 		case 3:
-			tempValue = "66ffcc";
+			color = "66ffcc";
 			break;
 		case 4:
-			tempValue = "009966";
+			color = "009966";
 			break;
 		case 5:
-			tempValue = "3399ff";
+			color = "3399ff";
 			break;
 		case 6:
-			tempValue = "003399";
+			color = "003399";
 			break;
 		case 7:
-			tempValue = "9933ff";
+			color = "9933ff";
 			break;
 		case 8:
-			tempValue = "ff66ff";
+			color = "ff66ff";
 			break;
 		case 9:
-			tempValue = "990033";
+			color = "990033";
 			break;
 		case 10:
-			tempValue = "ff0000";
+			color = "ff0000";
 			break;
 		}
 		
-		return tempValue;
+		return color;
 	}
 
 
