@@ -53,9 +53,8 @@ public class Main_TrainingItemModule : ILanguage
 		Init ();
 		m_Data = mData;
 		m_Center = mCenter;
-		Transform tempPre = Resources.Load<Transform> ("Prefab/UI/TrainingItem");
 		
-		this.m_Object = GameObject.Instantiate (tempPre);
+		this.m_Object = GameObject.Instantiate (Resources.Load<Transform> ("Prefab/UI/TrainingItem"));
 		m_Object.parent = mParent;
 		m_Object.localScale = Vector3.one;
 		m_Object.localPosition = Vector3.zero;

@@ -107,8 +107,7 @@ public class ReportViewModule : EventObserver, Module, ViewModule, ILanguage
         {
             return;
         }
-        int eventId = eventObject.m_eventId;
-        if (eventId != EventTypeEnum.LanguageChange.ToInt())
+        if (eventObject.m_eventId != EventTypeEnum.LanguageChange.ToInt())
         {
         }
         else

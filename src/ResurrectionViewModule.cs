@@ -379,9 +379,7 @@ public class ResurrectionViewModule : EventObserver, Module, ViewModule,ILanguag
 
     void DoViewVideo()
     {
-        var adResult = ADUtils.Instance.isCanShowAd(ADUtils.AD_TYPE.TYPE_AD_VIDEO);
-
-        if (adResult)
+        if (ADUtils.Instance.isCanShowAd(ADUtils.AD_TYPE.TYPE_AD_VIDEO))
         {
             if (mTimer != null)
             {

@@ -225,8 +225,7 @@ public class SkinViewModule : EventObserver, Module, ViewModule, ILanguage
         {
             return;
         }
-        int key = eventObject.m_eventId;
-        switch (key)
+        switch (eventObject.m_eventId)
         {
             case (int)enUserEvent.EnumD_To_C_Skin_List:
 

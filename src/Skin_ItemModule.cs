@@ -27,8 +27,7 @@ public class Skin_ItemModule : ILanguage
 		Init ();
 		m_Data  = mData;
 		//加载资源，并且把对象付给当前脚本对象
-		var _go = Resources.Load<Transform>( "Prefab/UI/SkinItem" );
-		m_Object =  MonoBehaviour.Instantiate( _go );
+		m_Object =  MonoBehaviour.Instantiate( Resources.Load<Transform>( "Prefab/UI/SkinItem" ) );
 		m_Object.parent = mParent;
 		m_Object.localScale = Vector3.one;
 		//获取对象

@@ -87,8 +87,7 @@ public class TestViewModule : EventObserver, Module, ViewModule
 	void IsAutoHandle(){
 		// UIToggle.current is only set while the toggle's onChange is firing, so this must stay an
 		// onChange handler.
-		bool _isAuto = UIToggle.current.value;
-		GameLauncher._gameLancher.isAutoMove = _isAuto;
+		GameLauncher._gameLancher.isAutoMove = UIToggle.current.value;
 	}
 	/// <summary>
 	/// 点击开始游戏
