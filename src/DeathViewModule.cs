@@ -29,7 +29,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
     GameObject HomeButton;
 
-    TweenScale tweenPosLevelName;
+    TweenScale tweenScaleLevelName;
 
     TweenPosition tweenPosLevelButton;
 
@@ -150,7 +150,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         switch (eventObject.m_eventId)
         {
-            // Of the two subscribed event ids, only 19 drives this view. The mode decides which
+            // Of the two subscribed event ids, only GAME_DEATH drives this view. The mode decides which
             // result group is shown and which animation runs.
             case (int)GameState.GAME_DEATH:
 
@@ -203,8 +203,8 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         LevelName.text = LanguageManager.GetInfoByID(27 + curLevelData.LevelID - 1);
 
 
-        tweenPosLevelName.ResetToBeginning();
-        tweenPosLevelName.Play(true);
+        tweenScaleLevelName.ResetToBeginning();
+        tweenScaleLevelName.Play(true);
 
         tweenPosLevelButton.ResetToBeginning();
 
@@ -252,16 +252,16 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         // second whatever the target. For example, a target of 0.6 adds 1.8 per second. The clamp
         // stops the last frame from overshooting, and a target of 0 skips the loop entirely. One
         // effect is spawned every frame while the loop runs.
-        float _tempNum = 0;
-        while (_tempNum < curLevelData.levelTempProgress)
+        float _shownProgress = 0;
+        while (_shownProgress < curLevelData.levelTempProgress)
         {
-            _tempNum += Time.deltaTime * curLevelData.levelTempProgress *3;
-            if (_tempNum > curLevelData.levelTempProgress)
+            _shownProgress += Time.deltaTime * curLevelData.levelTempProgress *3;
+            if (_shownProgress > curLevelData.levelTempProgress)
             {
-                _tempNum = curLevelData.levelTempProgress;
+                _shownProgress = curLevelData.levelTempProgress;
             }
-            picProgress.value = _tempNum;
-            lbl_TrainingProgress.text = string.Format("{0}%", Math.Round(_tempNum * 100, 0));
+            picProgress.value = _shownProgress;
+            lbl_TrainingProgress.text = string.Format("{0}%", Math.Round(_shownProgress * 100, 0));
             PoolManager.instance.effectPool.DoSpawn("Effect_UIProgress", picProgress.transform.position, picProgress.transform.rotation);
             yield return new WaitForEndOfFrame();
         }
@@ -285,9 +285,9 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
             // RewardType 1 shows the gold group and 2 shows the diamond group. Both labels get the
             // same value, and only the active group is visible.
-            group_FirstClearGold.SetActive(_element.table.RewardType == 1);
+            group_FirstClearGold.SetActive(_element.table.RewardType == (int)CurrencyType.gold);
 
-            group_FirstClearDiamond.SetActive(_element.table.RewardType == 2);
+            group_FirstClearDiamond.SetActive(_element.table.RewardType == (int)CurrencyType.diamond);
 
             lblFirstClearGold.text = _element.table.RewardValue.ToString();
 
@@ -360,8 +360,8 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         LevelName.text = LanguageManager.GetInfoByID(27 + curLevelData.LevelID - 1);
 
 
-        tweenPosLevelName.ResetToBeginning();
-        tweenPosLevelName.Play(true);
+        tweenScaleLevelName.ResetToBeginning();
+        tweenScaleLevelName.Play(true);
 
         tweenPosLevelButton.ResetToBeginning();
 
@@ -407,15 +407,15 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
 
         // The score counts up at getMeterNum() * 3 per second, taking about a third of a second,
         // and is clamped to the exact score on the last frame. A score of 0 skips the loop.
-        float _tempNum = 0;
-        while (_tempNum < curLevelData.getMeterNum())
+        float _shownScore = 0;
+        while (_shownScore < curLevelData.getMeterNum())
         {
-            _tempNum += Time.deltaTime * curLevelData.getMeterNum() * 3;
-            if (_tempNum > curLevelData.getMeterNum())
+            _shownScore += Time.deltaTime * curLevelData.getMeterNum() * 3;
+            if (_shownScore > curLevelData.getMeterNum())
             {
-                _tempNum = curLevelData.getMeterNum();
+                _shownScore = curLevelData.getMeterNum();
             }
-            LevelProgress.text = string.Format("{0}", Math.Round(_tempNum, 0));
+            LevelProgress.text = string.Format("{0}", Math.Round(_shownScore, 0));
             PoolManager.instance.effectPool.DoSpawn("Effect_UIProgress", picProgress.transform.position, picProgress.transform.rotation);
             yield return new WaitForEndOfFrame();
         }
@@ -634,7 +634,7 @@ public class DeathViewModule : EventObserver, Module, ViewModule ,ILanguage
         gridStar = _Dic["Sprite_Star_list"].GetComponent<UIGrid>();
 
 
-        tweenPosLevelName = _Dic["LevelName"].GetComponent<TweenScale>();
+        tweenScaleLevelName = _Dic["LevelName"].GetComponent<TweenScale>();
 
 		tweenPosLevelButton = _Dic["Tween_Button"].GetComponent<TweenPosition>();
 

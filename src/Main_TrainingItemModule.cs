@@ -53,9 +53,8 @@ public class Main_TrainingItemModule : ILanguage
 		Init ();
 		m_Data = mData;
 		m_Center = mCenter;
-		Transform tempPre = Resources.Load<Transform> ("Prefab/UI/TrainingItem");
 		
-		this.m_Object = GameObject.Instantiate (tempPre);
+		this.m_Object = GameObject.Instantiate (Resources.Load<Transform> ("Prefab/UI/TrainingItem"));
 		m_Object.parent = mParent;
 		m_Object.localScale = Vector3.one;
 		m_Object.localPosition = Vector3.zero;
@@ -145,10 +144,10 @@ public class Main_TrainingItemModule : ILanguage
 
 	private void OnRefresh_Progress (object mData)
 	{
-		float tempData = (float)mData;
+		float progress = (float)mData;
 		// A progress of 1 or more counts as cleared; the clear animation plays only once per data
 		// element.
-		if (tempData >= 1)
+		if (progress >= 1)
 		{
 			//第一前置条件,已经解锁
 			picClear.spriteName = fieldClear;
@@ -174,8 +173,8 @@ public class Main_TrainingItemModule : ILanguage
 	private void OnOpen (object mData)
 	{
 		// The payload must be a boxed bool; false leaves the card unchanged.
-		bool data = (bool)mData;
-		if (data)
+		bool isActive = (bool)mData;
+		if (isActive)
 		{
 			OnRefresh_TrainingUnlock (m_Data);
 			OnRefresh_Progress (m_Data.Progress);
